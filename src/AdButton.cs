@@ -1,0 +1,46 @@
+using UnityEngine;
+using System.Collections;
+
+public class AdButton : MonoBehaviour {
+
+    bool flag = false;
+
+	void Update ()
+    {
+        // Opens the banner on the first frame only. The flag stops later frames from calling it
+        // again.
+        if (!flag)
+        {
+            OpenBanner();
+            flag = true;
+        }
+	}
+
+    public void OpenBanner()
+    {
+        AdfurikunManager.instance.ShowBannerAd(0);
+    }
+
+    public void CloseBanner()
+    {
+        AdfurikunManager.instance.HideBannerAd(0);
+    }
+
+    public void OpenInters()
+    {
+        AdfurikunManager.instance.canShowInters = true;
+        // Started by method name, so renaming CheckOpenInters breaks this without a compile error.
+        StartCoroutine("CheckOpenInters");
+    }
+
+    public void CloseAd()
+    {
+        
+    }
+
+    IEnumerator CheckOpenInters()
+    {
+        yield return new WaitForSeconds(AdfurikunManager.instance.durationCheckInters);
+        AdfurikunManager.instance.CheckOpenInters();
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class AllGetInfoBoard: MonoBehaviour
+{
+    public void PushBackButton()
+    {
+        Destroy(this.gameObject);
+    }
+}

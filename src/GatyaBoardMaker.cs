@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class GatyaBoardMaker : MonoBehaviour
+{
+    public GameObject CreateBoard(GameObject obj)
+    {
+        // The board is parented under this maker.
+        GameObject board = CreateObject.CreateGameObject(obj, transform, false);        
+        return board;
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ItemListIconMaker : ListIconMaker
+{
+    public override void SetUp()
+    {
+        createdGameObject.Clear ();
+		// The +1 always adds a dot; for example 12 items in groups of 6 gives 3 dots, the last one
+		// for an empty page.
+		imageNum = ItemDataManager.instance.use.Count / _drawNumGroup +1;
+
+        offsetX = (imageNum - 1) / 2.0f;
+
+        SetUpArrowButton();
+    }
+}

@@ -1,0 +1,70 @@
+using UnityEngine;
+
+public class LoginStampChecker : MonoBehaviour {
+
+    [SerializeField]
+    private GameObject StampButtonObj;
+
+    [SerializeField]
+    private UnityEngine.UI.Text textGet;
+
+    [SerializeField]
+    private GameObject[] StampBaseObj;
+
+    public bool isPushLoginStamp = false;
+
+    /// <summary>
+    /// countLogin is 1-based. Earlier days show the stamp, and today and later days hide it, before
+    /// today's stamp button is spawned.
+    /// </summary>
+    public void SetUp(int countLogin,int maxLogin,PresentData[] dats)
+    {
+        int tmp = 0;
+        for (tmp = 0; tmp < maxLogin; tmp++)
+        {
+            if (tmp < countLogin-1)
+            {
+                ProcessStampAlready(StampBaseObj[tmp]);
+            }
+            else
+            {
+                ProcessStampStill(StampBaseObj[tmp]);
+            }
+        }
+        ProcessStampNow(StampBaseObj[countLogin-1],dats[countLogin-1]);
+    }
+
+    public void ProcessStampAlready(GameObject obj)
+    {
+        Transform StampImage = obj.transform.Find("StampImage");
+        SetItemImage(StampImage, true);
+    }
+
+    public void ProcessStampStill(GameObject obj)
+    {
+        Transform StampImage = obj.transform.Find("StampImage");
+        SetItemImage(StampImage, false);
+    }
+
+    void ProcessStampNow(GameObject obj,PresentData dat)
+    {
+        string name = dat.GetPresentCategoryText();
+
+        textGet.text = "今日は「" + name + "」をゲット!";
+
+        Transform StampImage = obj.transform.Find("StampImage");
+        SetItemImage(StampImage, false);
+
+
+        // The stamp button is spawned at today's slot and reparented so that it sits in the same
+        // UI container.
+        GameObject tempStamp = Instantiate(StampButtonObj, obj.transform.position, Quaternion.identity);
+        tempStamp.transform.parent = obj.transform.parent;
+        tempStamp.transform.localScale = new Vector3(1f,1f,1f);
+    }
+
+    void SetItemImage(Transform Stamp, bool isActive)
+    {
+        Stamp.gameObject.SetActive(isActive);
+    }
+}

@@ -1,0 +1,103 @@
+using UnityEngine;
+
+/// <summary>
+/// Slide-in board for missions. Its page and icon lists are built only once the slide has finished.
+/// </summary>
+public class MissionMenuBoard : Board {
+
+	[SerializeField] private GameObject missionMenu;
+	private bool boardOn;
+	private float start;
+	[SerializeField] private float y;
+	private float time;
+
+	[SerializeField] private MissionPageMaker missionPageMaker;
+	[SerializeField] private MissionListIconMaker missionListIconMaker;
+
+	void Awake()
+	{
+		boardOn = false;
+		mode = MODE.START;
+		time = 0;
+		RectTransform rect = this.gameObject.GetComponent <RectTransform>();
+		// The resting position at wake-up is the slide's start, so the scene must place the board
+		// above y.
+		start = rect.localPosition.y;
+	}
+
+	public override void ModeUpdate()
+	{
+		if (!this.gameObject.activeSelf)return;
+
+		switch(this.mode)
+		{
+		case MODE.START:
+			StartUpdate();
+			break;
+
+		case MODE.NORMAL:
+			NormalUpdate();
+			break;
+
+		case MODE.DESTROY:
+			DestroyUpdate();
+			break;
+		}
+	}
+
+	public override void StartUpdate()
+	{
+		if (!boardOn) {
+			time += Time.deltaTime;
+			RectTransform rect = this.gameObject.GetComponent<RectTransform>();
+			Vector3 pos = rect.localPosition;
+			pos.y += (y - start) / 0.5f * time;
+			if (pos.y <= y) {
+				pos.y = y;
+				boardOn = true;
+				ChangeMode(Board.MODE.NORMAL);
+				// Built on arrival rather than in Awake. Each time the board slides in again it
+				// runs SetUp again.
+				missionPageMaker.SetUp();
+				missionListIconMaker.SetUp();
+			}
+			rect.localPosition = pos;
+		}
+	}
+
+	public override void NormalUpdate()
+	{
+	}
+
+	public override void DestroyUpdate()
+	{
+		if (!boardOn) {
+			this.gameObject.SetActive(false);
+			// missionMenu must carry a MainMenu component or this throws.
+			missionMenu.GetComponent<MainMenu>().ChangeMode(MainButton.MODE.DESTROY);
+		} else {
+			boardOn = false;
+		}
+	}
+
+	public override void ChangeMode(MODE next)
+	{
+		mode = next;
+	}
+
+	public void OnPuzzleStartMenuBoard()
+	{
+		this.gameObject.SetActive (true);
+		this.mode = MODE.START;
+	}
+
+	public void OffPuzzleStartMenuBoard()
+	{
+		this.boardOn = false;
+	}
+
+	public void ChangeModeDestroy()
+	{
+		ChangeMode(Board.MODE.DESTROY);
+	}
+}

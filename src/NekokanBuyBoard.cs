@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Carries no logic of its own.
+/// </summary>
+public class NekokanBuyBoard : MonoBehaviour {
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class UpdateInfo : MonoBehaviour
+{
+    [SerializeField] private CautionScene cautionMain;
+    private VersionCheck versionCheck;
+
+	[SerializeField] private string urlToGooglePlay = string.Empty;
+	[SerializeField] private string urlToAppleStore = string.Empty;
+
+
+    public void ApplicationQuit()
+    {
+        Application.Quit();
+    }
+
+	public void OpenStore()
+	{
+		string url = string.Empty;
+
+		url = this.urlToGooglePlay;
+
+        cautionMain.Restart();
+        versionCheck = FindObjectOfType<VersionCheck>();
+        versionCheck.Restart();
+		Application.OpenURL(url);
+	}
+}
