@@ -48,7 +48,7 @@ public class BallManager : MonoBehaviour
     // 玉を生成する数
     [SerializeField] private int dropBallNum;
     // 選択した玉
-    private GameObject firstBall;
+    protected GameObject firstBall;
     // 選択した玉の画像
     [SerializeField] private GameObject tapBall;
     // 削除予定の玉
@@ -56,9 +56,9 @@ public class BallManager : MonoBehaviour
     // 削除予定無限ループの元
     public List<RemovableBall> removableBallList = new List<RemovableBall>();
     // 玉を補充するフラグ
-    private bool ballDropFlag = false;
+    protected bool ballDropFlag = false;
     // 玉を補充するスタックの数
-    private Queue<int> ballDropQueue = new Queue<int>();
+    protected Queue<int> ballDropQueue = new Queue<int>();
     // にゃんこ爆弾が入った時のフラグ
     private bool endFlag = false;
 
@@ -69,7 +69,7 @@ public class BallManager : MonoBehaviour
     // 削除時にメモしておく玉の各猫の数
     public Dictionary<NekoData.NekoID, int> removableBallNum = new Dictionary<NekoData.NekoID, int>();
 
-    IEnumerator coroutine;
+    protected IEnumerator coroutine;
     // フィッシュメーカー
     [SerializeField] private GameObject fishMakerParent;
     [SerializeField] private GameObject fishMaker;
@@ -282,7 +282,7 @@ public class BallManager : MonoBehaviour
 
 
     // 掴んだ玉の処理
-    private void OnDragStart()
+    protected void OnDragStart()
     {
         // Passing a zero direction makes the ray test only the point under the cursor.
         RaycastHit2D hit = Physics2D.Raycast(
@@ -298,6 +298,7 @@ public class BallManager : MonoBehaviour
             {
                 // A ball already marked for removal cannot be grabbed.
                 if (obj.GetComponent<Ball>().removableFlag) return;
+                if (!CanMove(obj)) return;
                 firstBall = obj;
                 obj.GetComponent<Pause>().SetPause();
                 // When both balls are swapped, firstBall and obj are the same object here, so the
@@ -317,7 +318,7 @@ public class BallManager : MonoBehaviour
     }
 
     // ドラッグして玉を入れ替える
-    private void OnDragging()
+    protected void OnDragging()
     {
         RaycastHit2D hit = Physics2D.Raycast(
             (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition),
@@ -334,6 +335,7 @@ public class BallManager : MonoBehaviour
                 if(firstBall != obj)
                 {
                     if (obj.GetComponent<Ball>().removableFlag) return;
+                    if (!CanMove(obj)) return;
                     float distance = Vector2.Distance(firstBall.transform.position, obj.transform.position);
                     // The extra 0.2 lets the swap reach a little beyond the chain distance.
                     // OnSupportBall uses the same range for its highlight, so the two must stay
@@ -362,6 +364,7 @@ public class BallManager : MonoBehaviour
                         // Clearing firstBall ends the drag after a single swap. A new press is
                         // needed to swap again.
                         firstBall = null;
+                        OnSwap();
                         AudioManager.instance.PlaySE("07_にゃんこ移動");
                     }
                 }
@@ -369,8 +372,14 @@ public class BallManager : MonoBehaviour
         }
     }
 
+    // 動かしてよい玉か(チュートリアルで制限する)
+    protected virtual bool CanMove(GameObject obj) { return true; }
+
+    // 玉を入れ替えた後の処理
+    protected virtual void OnSwap() { }
+
     // ドラッグ終了
-    private void OnDragEnd()
+    protected void OnDragEnd()
     {
         tapBall.SetActive(false);
         if(firstBall != null)
@@ -381,7 +390,7 @@ public class BallManager : MonoBehaviour
     }
 
     // 玉生成時の処理
-    private IEnumerator DropBall(int count)
+    protected IEnumerator DropBall(int count)
     {
         // 列が追加され、列数だけループ
         for (int i = 0; i < count; i++)
@@ -444,7 +453,7 @@ public class BallManager : MonoBehaviour
     }
 
     // 繋がりチェック
-    private void ChainBall()
+    protected void ChainBall()
     {
         // Check flags are reset on every call, so chains are rebuilt from the current positions
         // each frame.
@@ -554,7 +563,7 @@ public class BallManager : MonoBehaviour
     }
 
     // 入れ替え、削除時のアクション処理
-    private void BallAction()
+    protected void BallAction()
     {
         for (int i = 0; i < ballManagerList.Count; i++)
         {
@@ -570,7 +579,7 @@ public class BallManager : MonoBehaviour
         }
     }
     // 複数繋がり玉の処理(無限ため処理)
-    private void ChainBallRemovableListForList()
+    protected void ChainBallRemovableListForList()
     {
         // 新しくリストを作成する
         List<RemovableBall> newRemovableBallList = new List<RemovableBall>();
@@ -646,7 +655,7 @@ public class BallManager : MonoBehaviour
     }
 
     // 削除予定の玉の処理　無限ループリストから呼ばれている
-    private void DestroyBallReady()
+    protected void DestroyBallReady()
     {
         List<RemovableBall> removableStandbyBallList = new List<RemovableBall>();
         List<RemovableBall> stackRemovableStandbyBallList = new List<RemovableBall>();
@@ -945,7 +954,7 @@ public class BallManager : MonoBehaviour
         obj.GetComponent<FishMaker>().SetUp(connect);
     }
 
-    private void BoundUpdate()
+    protected void BoundUpdate()
     {
         for (int i = 0; i < ballManagerList.Count; i++)
         {

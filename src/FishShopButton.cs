@@ -12,6 +12,6 @@ public class FishShopButton : MonoBehaviour
     {
         // Passes this button's inspector-set fish and nekokan amounts to the first FishShopBoard
         // found.
-        FindObjectOfType<FishShopBoard>().PushFishButton(_fishNum, _nekoKanNum);
+        FindObjectOfType<FishShopMenuBoard>().PushFishButton(_fishNum, _nekoKanNum);
     }
 }

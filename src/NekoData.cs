@@ -28,7 +28,10 @@ public class NekoData : MonoBehaviour
         /// <summary>
         /// ID_ALL follows the real cats and is not one of them.
         /// </summary>
-        ID_ALL
+        ID_ALL,
+        MAX,
+        NEKOROBE = ID_NEKO1,    //ラウンドを埋める基本ネコの最初
+        NEKOROBE_B = ID_NEKO9,  //ラウンドを埋める基本ネコの最後
     };
 
     

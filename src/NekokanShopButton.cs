@@ -20,7 +20,7 @@ public class NekokanShopButton : MonoBehaviour
         // the press does nothing.
         if (_fishNum <= PlayerDataManager.instance.fishNum)
         {
-            FindObjectOfType<NekocanShopBoard>().CreateNekokanBuyBoardFish(_fishNum, _nekokan);
+            FindObjectOfType<NekokanShopMenuBoard>().CreateNekokanBuyBoardFish(_fishNum, _nekokan);
         }
     }
 

@@ -26,6 +26,8 @@ public class PresentData : MonoBehaviour
         ITEM,           //アイテム
         NEKO,           //ネコのスキルレベル
         NOKIND,         //何もない
+        KIND_MAX,
+        NONE = NOKIND,
 	}
     /// <summary>
     /// Indexed by Kind; FISH to GATYA map to their names, and ITEM and NEKO take the other paths in

@@ -11,7 +11,7 @@ public class PurchaserButton : MonoBehaviour
 
     public void PushButton()
     {
-        NekocanShopBoard nekocanShopBoard = FindObjectOfType<NekocanShopBoard>();
+        NekokanShopMenuBoard nekocanShopBoard = FindObjectOfType<NekokanShopMenuBoard>();
         nekocanShopBoard.CreateNekokanBuyBoardMoney(_purchaseKey, _nekokanCount, _requireYen);
     }
 }

@@ -32,7 +32,9 @@ public class PuzzleManager : MonoBehaviour {
         FINISH,
         LASTSKILL,
         LASTBONUS,
-        SCENECHANGE
+        SCENECHANGE,
+        INIT = READY,
+        FOCUS = READY,
     }
 
     public STATE state;

@@ -23,7 +23,7 @@ public class SaveData : MonoBehaviour {
     public const string PLAY_COUNT_KEY          = "PlayCountKey";               //プレイ回数保存用キー
     public const string LAST_LOGIN_DAY_KEY      = "LastLoginDayKey";            //最終ログイン日保存用キー
 
-    public const string LEADER_NEKO_KEY         = "LeaderNekoKey";              //リーダーネコ保存キー
+    public const string LEADER_NEKO_KEY         = "SelectLeaderNeko";           //リーダーネコ保存キー
     public const string FISH_NUM_KEY            = "FishNumKey";                 //魚保存キー
     public const string NEKOCAN_NUM_KEY         = "NekoCanNumKey";              //ネコかん保存キー
     public const string GATYATICKET_NUM_KEY     = "GachaTicketNumKey";          //ガチャチケット保存キー

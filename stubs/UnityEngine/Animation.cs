@@ -1,0 +1,94 @@
+// Stand-in for the Unity engine: Animator plays clips that the host describes (a length and events
+// that call a method by name on the object's components at given times). Nothing moves on screen.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    [Serializable]
+    public class ClipEvent
+    {
+        public float time;
+        public string functionName;
+        public object argument;
+    }
+
+    public class AnimationClip : Object
+    {
+        public float length = 1f;
+        public bool isLooping;
+        public List<ClipEvent> events = new List<ClipEvent>();
+        public AnimationClip() { }
+        public AnimationClip(string name, float length, bool loop = false) { this.name = name; this.length = length; isLooping = loop; }
+        /// <summary>Adds an event that calls the named method on the object's components at a time into the clip.</summary>
+        public AnimationClip Event(float time, string functionName, object argument = null)
+        {
+            events.Add(new ClipEvent { time = time, functionName = functionName, argument = argument });
+            return this;
+        }
+    }
+
+    public struct AnimatorClipInfo
+    {
+        public AnimationClip clip;
+        public float weight;
+    }
+
+    public class Animator : Behaviour
+    {
+        public List<AnimationClip> clips = new List<AnimationClip>();
+        /// <summary>The clip that plays when the object becomes active ("" for none).</summary>
+        public string defaultClip = "";
+        /// <summary>Trigger name to the clip it starts.</summary>
+        public Dictionary<string, string> triggers = new Dictionary<string, string>();
+        public float speed = 1f;
+        AnimationClip current;
+        float time;
+
+        public string currentClip { get { return current != null ? current.name : ""; } }
+
+        void OnEnable() { if (defaultClip != "") Play(defaultClip); }
+
+        public void Play(string stateName) { Play(stateName, -1, 0f); }
+        public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
+        public void Play(string stateName, int layer, float normalizedTime)
+        {
+            current = clips.FirstOrDefault(c => c.name == stateName);
+            time = current == null ? 0 : normalizedTime * current.length;
+        }
+        public void SetTrigger(string name)
+        {
+            string clip;
+            if (triggers.TryGetValue(name, out clip)) Play(clip);
+        }
+        public void ResetTrigger(string name) { }
+        public void SetBool(string name, bool value) { }
+        public void SetInteger(string name, int value) { }
+        public void SetFloat(string name, float value) { }
+        public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layer)
+        {
+            return current == null ? new AnimatorClipInfo[0] : new[] { new AnimatorClipInfo { clip = current, weight = 1 } };
+        }
+
+        internal void Advance(float dt)
+        {
+            if (current == null || !enabled) return;
+            var clip = current;
+            float from = time;
+            time += dt * speed;
+            foreach (var e in clip.events.ToArray())
+                if (e.time >= from && e.time < time)
+                {
+                    if (e.argument != null) Engine.SendToObject(gameObject, e.functionName, e.argument);
+                    else Engine.SendToObject(gameObject, e.functionName);
+                    if (current != clip || destroyed) return;
+                }
+            if (time >= clip.length)
+            {
+                if (clip.isLooping) time -= clip.length;
+                else current = null;
+            }
+        }
+    }
+}
