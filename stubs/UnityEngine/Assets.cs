@@ -181,7 +181,7 @@ namespace UnityEngine
             if (!assets.Contains(assetName)) return null;
             Object o;
             if (registry.TryGetValue(assetName, out o) && type.IsInstanceOfType(o)) return o;
-            if (type == typeof(Sprite)) return Sprite.Create(assetName);
+            if (type == typeof(Sprite) || type == typeof(Object)) return Sprite.Create(assetName);
             if (type == typeof(AudioClip)) return AudioClip.Create(assetName);
             if (type == typeof(Texture2D)) return new Texture2D(1, 1) { name = assetName };
             return o;

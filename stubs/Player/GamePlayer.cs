@@ -1,0 +1,138 @@
+// Stand-in for the Unity player: it registers the scene builders, loads the first scene, runs the
+// frame loop and turns typed commands into input. Tests drive the same class.
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Player
+{
+    public class GamePlayer
+    {
+        /// <summary>The local folder that stands in for the game's server.</summary>
+        public static string ServerDir
+        {
+            get { return Environment.GetEnvironmentVariable("GAME_SERVER_DIR") ?? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Server"); }
+        }
+        public static string ServerUrl { get { return "file://" + ServerDir.Replace('\\', '/') + "/"; } }
+
+        public const string FirstScene = "Caution";
+
+        /// <summary>Starts the player as a new launch would: nothing in memory, the saved prefs read again.</summary>
+        public void Start()
+        {
+            Engine.Reset();
+            PlayerPrefs.Reload();
+            Scenes.Register();
+            Engine.LoadSceneNow(FirstScene);
+        }
+
+        public string Scene { get { return Engine.sceneName; } }
+
+        /// <summary>Runs one typed command; returns what it prints.</summary>
+        public string Run(string line)
+        {
+            var parts = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length == 0) return "";
+            switch (parts[0])
+            {
+                case "screen": return Screen();
+                case "press": return Press(string.Join(" ", parts.Skip(1).ToArray())) ? "" : "no button " + string.Join(" ", parts.Skip(1).ToArray()) + "\n";
+                case "tap": Tap(F(parts[1]), F(parts[2])); return "";
+                case "drag": Drag(F(parts[1]), F(parts[2]), F(parts[3]), F(parts[4])); return "";
+                case "wait": Wait(F(parts[1])); return "";
+                case "quit": Quit(); return "";
+                default: return "commands: screen, press NAME, tap X Y, drag X1 Y1 X2 Y2, wait SECONDS, quit\n";
+            }
+        }
+        static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+        public void Frame()
+        {
+            if (!Engine.quitRequested) Engine.Frame();
+        }
+
+        public void Wait(float seconds)
+        {
+            int frames = Math.Max(1, (int)Math.Ceiling(seconds / Time.step - 1e-4));
+            for (int i = 0; i < frames && !Engine.quitRequested; i++) Engine.Frame();
+        }
+
+        /// <summary>Clicks the active, interactable button with that object name.</summary>
+        public bool Press(string name)
+        {
+            var button = Engine.All().Where(g => g.name == name && g.activeInHierarchy)
+                .Select(g => g.GetComponent<Button>()).FirstOrDefault(b => b != null && b.enabled && b.interactable);
+            if (button == null) return false;
+            button.Press();
+            Frame();
+            return true;
+        }
+
+        static Vector3 ToScreen(float x, float y)
+        {
+            var cam = Camera.main;
+            return cam != null ? cam.WorldToScreenPoint(new Vector3(x, y, 0)) : new Vector3(x, y, 0);
+        }
+
+        public void Tap(float x, float y)
+        {
+            Input.SetMouse(ToScreen(x, y), true);
+            Frame();
+            Input.SetMouse(ToScreen(x, y), false);
+            Frame();
+        }
+
+        public void Drag(float x1, float y1, float x2, float y2)
+        {
+            const int steps = 6;
+            Input.SetMouse(ToScreen(x1, y1), true);
+            Frame();
+            for (int i = 1; i <= steps; i++)
+            {
+                Input.SetMouse(ToScreen(x1 + (x2 - x1) * i / steps, y1 + (y2 - y1) * i / steps), null);
+                Frame();
+            }
+            Input.SetMouse(ToScreen(x2, y2), false);
+            Frame();
+        }
+
+        /// <summary>Sends OnApplicationQuit, so the managers save, and writes the prefs file.</summary>
+        public void Quit()
+        {
+            Engine.Broadcast("OnApplicationQuit");
+            PlayerPrefs.Save();
+            Engine.quitRequested = true;
+        }
+
+        /// <summary>What a person would see, in hierarchy order.</summary>
+        public string Screen()
+        {
+            var sb = new StringBuilder();
+            sb.Append("scene ").Append(Engine.sceneName).Append('\n');
+            foreach (var go in Engine.All())
+            {
+                if (!go.activeInHierarchy) continue;
+                var text = go.GetComponent<Text>();
+                if (text != null && text.enabled && text.text != "") sb.Append("  text ").Append(go.name).Append(": ").Append(text.text.Replace("\n", " / ")).Append('\n');
+                var button = go.GetComponent<Button>();
+                if (button != null && button.enabled) sb.Append("  button ").Append(go.name).Append(button.interactable ? "" : " [locked]").Append('\n');
+                var image = go.GetComponent<Image>();
+                if (image != null && image.enabled && image.sprite != null && image.color.a > 0)
+                    sb.Append("  image ").Append(go.name).Append(": ").Append(image.sprite.name)
+                      .Append(image.fillAmount < 1f ? " " + (int)Math.Round(image.fillAmount * 100) + "%" : "").Append('\n');
+                var ball = go.GetComponent<Ball>();
+                if (ball != null)
+                {
+                    var p = go.transform.position;
+                    sb.Append("  ball ").Append(go.name).Append(" (").Append(p.x.ToString("F1", CultureInfo.InvariantCulture))
+                      .Append(", ").Append(p.y.ToString("F1", CultureInfo.InvariantCulture)).Append(")").Append('\n');
+                }
+            }
+            return sb.ToString();
+        }
+    }
+}

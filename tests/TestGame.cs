@@ -1,0 +1,83 @@
+using System;
+using System.IO;
+using System.Linq;
+using Player;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// The player as the start command runs it, with its own prefs folder and server folder, so that
+/// tests share nothing. A new Start() is a new launch on the same save.
+/// </summary>
+public class TestGame : IDisposable
+{
+    public readonly GamePlayer player = new GamePlayer();
+    public readonly string prefsDir = Path.Combine(Path.GetTempPath(), "nekotest-" + Guid.NewGuid().ToString("N"));
+    public readonly string serverDir;
+    public readonly StringWriter log = new StringWriter();
+
+    public TestGame(string appVersion = "1.0.0")
+    {
+        serverDir = Path.Combine(prefsDir, "Server");
+        CopyDir(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Server"), serverDir);
+        Environment.SetEnvironmentVariable("UNITY_PREFS_DIR", prefsDir);
+        Environment.SetEnvironmentVariable("GAME_SERVER_DIR", serverDir);
+        Environment.SetEnvironmentVariable("UNITY_APP_VERSION", appVersion);
+        Debug.output = log;
+        UnityEngine.Random.InitState(1);
+    }
+
+    static void CopyDir(string from, string to)
+    {
+        Directory.CreateDirectory(to);
+        foreach (var f in Directory.GetFiles(from)) File.Copy(f, Path.Combine(to, Path.GetFileName(f)));
+        foreach (var d in Directory.GetDirectories(from)) CopyDir(d, Path.Combine(to, Path.GetFileName(d)));
+    }
+
+    public TestGame Start() { player.Start(); return this; }
+    public string Scene { get { return player.Scene; } }
+    public string Screen() { return player.Screen(); }
+    public void Wait(float seconds) { player.Wait(seconds); }
+    public void Press(string name) { Assert.True(player.Press(name), "no button " + name + "\n" + Screen()); }
+
+    /// <summary>Runs frames until the condition holds, failing after the given game time.</summary>
+    public void Until(Func<bool> condition, float seconds = 10f)
+    {
+        for (float t = 0; t < seconds; t += Time.step)
+        {
+            if (condition()) return;
+            player.Frame();
+        }
+        Assert.True(condition(), "timed out in " + Scene + "\n" + Screen() + "\n" + Errors());
+    }
+    public void UntilScene(string scene, float seconds = 10f) { Until(() => Scene == scene, seconds); }
+
+    /// <summary>From a new launch to the title with its buttons unlocked.</summary>
+    public void ToTitle()
+    {
+        Start();
+        UntilScene("Title");
+        Until(() => Screen().Contains("button StartButton\n"));
+    }
+
+    /// <summary>From a new launch through the title and Init to where Init routes.</summary>
+    public void ToInitRoute()
+    {
+        ToTitle();
+        Press("StartButton");
+        Until(() => Scene != "Title" && Scene != "Init");
+    }
+
+    public void Quit() { player.Quit(); }
+
+    public string Errors() { return string.Join("\n", Engine.errors.Select(e => e.ToString()).ToArray()); }
+    public void NoErrors() { Assert.True(Engine.errors.Count == 0, Errors()); }
+
+    public void Dispose()
+    {
+        Debug.output = Console.Out;
+        try { Directory.Delete(prefsDir, true); } catch (IOException) { }
+    }
+}
