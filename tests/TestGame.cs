@@ -40,7 +40,12 @@ public class TestGame : IDisposable
     public string Scene { get { return player.Scene; } }
     public string Screen() { return player.Screen(); }
     public void Wait(float seconds) { player.Wait(seconds); }
-    public void Press(string name) { Assert.True(player.Press(name), "no button " + name + "\n" + Screen()); }
+    /// <summary>Presses once the fade between scenes is over, as the curtain blocks taps until then.</summary>
+    public void Press(string name)
+    {
+        Until(() => !FadeManager.instance.isFading);
+        Assert.True(player.Press(name), "no button " + name + "\n" + Screen());
+    }
 
     /// <summary>Runs frames until the condition holds, failing after the given game time.</summary>
     public void Until(Func<bool> condition, float seconds = 10f)
@@ -50,7 +55,7 @@ public class TestGame : IDisposable
             if (condition()) return;
             player.Frame();
         }
-        Assert.True(condition(), "timed out in " + Scene + "\n" + Screen() + "\n" + Errors());
+        Assert.True(condition(), "timed out in " + Scene + "\n" + Screen() + "\n" + Errors() + "\n" + LastLog());
     }
     public void UntilScene(string scene, float seconds = 10f) { Until(() => Scene == scene, seconds); }
 
@@ -59,7 +64,7 @@ public class TestGame : IDisposable
     {
         Start();
         UntilScene("Title");
-        Until(() => Screen().Contains("button StartButton\n"));
+        Until(() => SoundChangeManager.instance != null && Screen().Contains("button StartButton\n"));
     }
 
     /// <summary>From a new launch through the title and Init to where Init routes.</summary>
@@ -68,9 +73,16 @@ public class TestGame : IDisposable
         ToTitle();
         Press("StartButton");
         Until(() => Scene != "Title" && Scene != "Init");
+        player.Frame();
     }
 
     public void Quit() { player.Quit(); }
+
+    string LastLog()
+    {
+        var lines = log.ToString().Split('\n');
+        return string.Join("\n", lines.Skip(Math.Max(0, lines.Length - 15)).ToArray());
+    }
 
     public string Errors() { return string.Join("\n", Engine.errors.Select(e => e.ToString()).ToArray()); }
     public void NoErrors() { Assert.True(Engine.errors.Count == 0, Errors()); }

@@ -206,6 +206,7 @@ namespace UnityEngine
             try
             {
                 copy = CopyTree(srcGo, map);
+                AddRoot(copy);
                 foreach (var pair in map.ToArray())
                     if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map);
                 var src = srcGo.transform; var dst = copy.transform;
@@ -248,7 +249,6 @@ namespace UnityEngine
                 cg.transform.parentT = dstT;
                 dstT.children.Add(cg.transform);
             }
-            AddRoot(go);
             return go;
         }
         static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
@@ -328,6 +328,7 @@ namespace UnityEngine
             foreach (var r in roots.ToArray()) if (!before.Contains(r)) WakeTree(r);
             foreach (var r in before) if (!r.destroyed)
                 foreach (var c in r.GetComponentsInChildren<MonoBehaviour>()) Send(c, "OnLevelWasLoaded", 0);
+            DestroyDue();
         }
 
         // ---- frame ----
@@ -348,10 +349,14 @@ namespace UnityEngine
             foreach (var a in ActiveComponents().OfType<Animator>().ToArray()) a.Advance(Time.deltaTime);
             Each("LateUpdate");
             Each("OnGUI");
-            foreach (var d in toDestroy.ToArray())
-                if (d.Value <= Time.time) { toDestroy.Remove(d); DestroyNow(d.Key, true); }
+            DestroyDue();
             Input.EndFrame();
             if (pendingScene != null) LoadSceneNow(pendingScene);
+        }
+        static void DestroyDue()
+        {
+            foreach (var d in toDestroy.ToArray())
+                if (d.Value <= Time.time) { toDestroy.Remove(d); DestroyNow(d.Key, true); }
         }
         static void Each(string message)
         {
