@@ -73,8 +73,7 @@ public class MissionMenuBoard : Board {
 	{
 		if (!boardOn) {
 			this.gameObject.SetActive(false);
-			// missionMenu must carry a MainMenu component or this throws.
-			missionMenu.GetComponent<MainMenu>().ChangeMode(MainButton.MODE.DESTROY);
+			missionMenu.GetComponent<MissionMenu>().ChangeMode(MainButton.MODE.DESTROY);
 		} else {
 			boardOn = false;
 		}

@@ -69,7 +69,7 @@ public class PuzzleStartMenuBoard : Board {
 	{
 		if (!boardOn) {
 			this.gameObject.SetActive(false);
-			puzzleStartMenu.GetComponent<MainMenu>().ChangeMode(MainButton.MODE.DESTROY);
+			puzzleStartMenu.GetComponent<PuzzleStartMenu>().ChangeMode(MainButton.MODE.DESTROY);
 		} else {
 			boardOn = false;
 		}

@@ -27,7 +27,7 @@ public class SystemMenuHowToPlayBoard : Board
         mode = MODE.NORMAL;
 
         howToPlayPageMaker.GetComponent<HowToPlayPageMaker>().SetUp();
-        listIconMaker.GetComponent<HowToPlayListIconMaker>().SetUp();
+        listIconMaker.GetComponent<HowToPlayListIconMaker>().Initialize();
     }
 
     public override void ModeUpdate()

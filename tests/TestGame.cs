@@ -76,6 +76,23 @@ public class TestGame : IDisposable
         player.Frame();
     }
 
+    /// <summary>A fresh save through the first run's tutorial to the main screen.</summary>
+    public void ToMain()
+    {
+        ToInitRoute();
+        Assert.Equal("Tutorial1_1", Scene);
+        Press("NextButton");
+        UntilScene("Main");
+        Until(() => !FadeManager.instance.isFading);
+    }
+
+    /// <summary>Opens a menu from the main screen's buttons and waits for its board to slide in.</summary>
+    public void Open(string menuButton, float seconds = 1f)
+    {
+        Press(menuButton);
+        Wait(seconds);
+    }
+
     public void Quit() { player.Quit(); }
 
     string LastLog()

@@ -64,8 +64,11 @@ namespace Player
         /// <summary>Clicks the active, interactable button with that object name.</summary>
         public bool Press(string name)
         {
-            var button = Engine.All().Where(g => g.name == name && g.activeInHierarchy)
-                .Select(g => g.GetComponent<Button>()).FirstOrDefault(b => b != null && b.enabled && b.interactable);
+            var buttons = Engine.All().Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Button>())
+                .Where(b => b != null && b.enabled && b.interactable).ToList();
+            // By object name, else by the picture on the button, as a person picks a cat by its image.
+            var button = buttons.FirstOrDefault(b => b.name == name)
+                ?? buttons.FirstOrDefault(b => b.GetComponentsInChildren<Image>().Any(i => i.sprite != null && i.sprite.name == name));
             if (button == null) return false;
             button.Press();
             Frame();
@@ -86,18 +89,28 @@ namespace Player
             Frame();
         }
 
+        /// <summary>A press held a moment, a move over a few frames, and a release; swipe areas get the touch too.</summary>
         public void Drag(float x1, float y1, float x2, float y2)
         {
-            const int steps = 6;
+            const int hold = 12, steps = 6;
             Input.SetMouse(ToScreen(x1, y1), true);
+            Swipe("StartTouch");
             Frame();
+            for (int i = 0; i < hold; i++) { Input.SetMouse(ToScreen(x1, y1), null); Frame(); }
             for (int i = 1; i <= steps; i++)
             {
                 Input.SetMouse(ToScreen(x1 + (x2 - x1) * i / steps, y1 + (y2 - y1) * i / steps), null);
                 Frame();
             }
             Input.SetMouse(ToScreen(x2, y2), false);
+            Swipe("EndTouch");
             Frame();
+        }
+
+        /// <summary>Stands in for the EventTrigger that hands press and release on a swipe area to its SwipeManager.</summary>
+        static void Swipe(string message)
+        {
+            foreach (var s in UnityEngine.Object.FindObjectsOfType<SwipeManager>()) Engine.SendToObject(s.gameObject, message);
         }
 
         /// <summary>Sends OnApplicationQuit, so the managers save, and writes the prefs file.</summary>
@@ -108,6 +121,24 @@ namespace Player
             Engine.quitRequested = true;
         }
 
+        /// <summary>Outside the rectangle of a RectMask2D above it, so not seen.</summary>
+        static bool Clipped(GameObject go)
+        {
+            for (var t = go.transform.parent; t != null; t = t.parent)
+            {
+                if (t.GetComponent<RectMask2D>() == null) continue;
+                var local = t.InverseTransformPoint(go.transform.position);
+                var size = ((RectTransform)t).sizeDelta;
+                if (Math.Abs(local.x) > size.x / 2 + 0.01f || Math.Abs(local.y) > size.y / 2 + 0.01f) return true;
+            }
+            return false;
+        }
+
+        static string At(Vector3 p)
+        {
+            return " (" + p.x.ToString("F1", CultureInfo.InvariantCulture) + ", " + p.y.ToString("F1", CultureInfo.InvariantCulture) + ")";
+        }
+
         /// <summary>What a person would see, in hierarchy order.</summary>
         public string Screen()
         {
@@ -115,7 +146,7 @@ namespace Player
             sb.Append("scene ").Append(Engine.sceneName).Append('\n');
             foreach (var go in Engine.All())
             {
-                if (!go.activeInHierarchy) continue;
+                if (!go.activeInHierarchy || Clipped(go)) continue;
                 var text = go.GetComponent<Text>();
                 if (text != null && text.enabled && text.text != "") sb.Append("  text ").Append(go.name).Append(": ").Append(text.text.Replace("\n", " / ")).Append('\n');
                 var button = go.GetComponent<Button>();
@@ -124,13 +155,9 @@ namespace Player
                 if (image != null && image.enabled && image.sprite != null && image.color.a > 0)
                     sb.Append("  image ").Append(go.name).Append(": ").Append(image.sprite.name)
                       .Append(image.fillAmount < 1f ? " " + (int)Math.Round(image.fillAmount * 100) + "%" : "").Append('\n');
-                var ball = go.GetComponent<Ball>();
-                if (ball != null)
-                {
-                    var p = go.transform.position;
-                    sb.Append("  ball ").Append(go.name).Append(" (").Append(p.x.ToString("F1", CultureInfo.InvariantCulture))
-                      .Append(", ").Append(p.y.ToString("F1", CultureInfo.InvariantCulture)).Append(")").Append('\n');
-                }
+                if (go.GetComponent<Ball>() != null) sb.Append("  ball ").Append(go.name).Append(At(go.transform.position)).Append('\n');
+                if (go.GetComponent<MainNekoBall>() != null) sb.Append("  cat ").Append(go.name).Append(At(go.transform.position)).Append('\n');
+                if (go.tag == "Marker") sb.Append("  marker ").Append(go.name).Append(" x=").Append(go.transform.localPosition.x.ToString("F0", CultureInfo.InvariantCulture)).Append('\n');
             }
             return sb.ToString();
         }

@@ -200,13 +200,14 @@ namespace UnityEngine
             GameObject srcGo = original is Component ? ((Component)original).gameObject : original as GameObject;
             if (srcGo == null) return original;
             var map = new Dictionary<Object, Object>();
+            bool intoPrefab = makingPrefab;
             bool wasBuilding = building;
             building = true;
             GameObject copy;
             try
             {
-                copy = CopyTree(srcGo, map);
-                AddRoot(copy);
+                copy = CopyTree(srcGo, map, intoPrefab);
+                if (!intoPrefab) AddRoot(copy);
                 foreach (var pair in map.ToArray())
                     if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map);
                 var src = srcGo.transform; var dst = copy.transform;
@@ -219,13 +220,13 @@ namespace UnityEngine
             if (!building && copy.InScene) WakeTree(copy);
             return map[original];
         }
-        static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map)
+        static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map, bool prefab)
         {
             bool was = makingPrefab;
             makingPrefab = true;
             var go = new GameObject(src.name);
             makingPrefab = was;
-            go.isPrefab = false;
+            go.isPrefab = prefab;
             go.active = src.active;
             go.tag = src.tag; go.layer = src.layer;
             map[src] = go;
@@ -245,7 +246,7 @@ namespace UnityEngine
             }
             foreach (var child in srcT.children)
             {
-                var cg = CopyTree(child.gameObject, map);
+                var cg = CopyTree(child.gameObject, map, prefab);
                 cg.transform.parentT = dstT;
                 dstT.children.Add(cg.transform);
             }

@@ -31,6 +31,8 @@ namespace Player
         {
             var go = Kit.Obj(name);
             go.AddComponent<UnityEngine.UI.Canvas>();
+            // A camera-space canvas: 100 UI units to a world unit.
+            go.transform.localScale = new Vector3(0.01f, 0.01f, 1f);
             return go;
         }
     }
