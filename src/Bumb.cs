@@ -92,10 +92,10 @@ public class Bumb : MonoBehaviour
         // tutorial it always counts.
         if ( GameManager.instance.tutorialState == GameManager.TUTORIAL_STATE.TUTORIAL_END ) {
             if ( (int) PuzzleManager.instance.state > (int) PuzzleManager.STATE.FOCUS) {
-                PuzzleDataManager.instance.AddUseBumbNum((Bumb.Kind) ball.ballKind);
+                PuzzleDataManager.instance.AddUseBumbNum((Bumb.Kind) ball.ballID);
             }
         } else {
-            PuzzleDataManager.instance.AddUseBumbNum((Bumb.Kind) ball.ballKind);
+            PuzzleDataManager.instance.AddUseBumbNum((Bumb.Kind) ball.ballID);
         }
     }
 

@@ -93,6 +93,18 @@ public class TestGame : IDisposable
         Wait(seconds);
     }
 
+    /// <summary>From the main screen through free play's start to a round whose balls have settled, not yet started.</summary>
+    public void ToRound(int fish = 0)
+    {
+        ToMain();
+        PlayerDataManager.instance.GetFish(fish);
+        Open("MenuButton3", 0.5f);
+        Open("FreePlayButton");
+        Press("MenuButton3");
+        UntilScene("GameMain");
+        Wait(4f);
+    }
+
     public void Quit() { player.Quit(); }
 
     string LastLog()

@@ -18,8 +18,8 @@ namespace Player
             new object[] { "ニヤトロン", NekoCategory.NekoColor.PURPLE, typeof(SkillHorizontal), NekoCategory.Skill.ERASEHORISONTAL },
             new object[] { "シャチねこ", NekoCategory.NekoColor.BLUE, typeof(SkillTapErase), NekoCategory.Skill.ERASETAP },
             new object[] { "三毛猫", NekoCategory.NekoColor.RED, typeof(SkillAddTime), NekoCategory.Skill.TIME },
-            new object[] { "金箔猫", NekoCategory.NekoColor.YELLOW, typeof(SkillFishUp), NekoCategory.Skill.MONEY },
-            new object[] { "黒白猫", NekoCategory.NekoColor.BLACK, typeof(SkillCreateBumb), NekoCategory.Skill.RANGEBUMB },
+            new object[] { "金箔猫", NekoCategory.NekoColor.YELLOW, typeof(SkillCreateBumb), NekoCategory.Skill.RANGEBUMB },
+            new object[] { "黒白猫", NekoCategory.NekoColor.BLACK, typeof(SkillCreateBomb1), NekoCategory.Skill.RANGEBUMB },
             new object[] { "マフマフ猫", NekoCategory.NekoColor.PINK, typeof(SkillChangeNyanko), NekoCategory.Skill.CHANGENEKO },
             new object[] { "サビ猫", NekoCategory.NekoColor.BROUN, typeof(SkillCenterErase), NekoCategory.Skill.ERASECENTER },
             new object[] { "虹猫", NekoCategory.NekoColor.PURPLE, typeof(SkillCreateBomb1), NekoCategory.Skill.RANGEBUMB },
@@ -27,9 +27,9 @@ namespace Player
             new object[] { "グレーニャ", NekoCategory.NekoColor.WHITE, typeof(SkillHorizontal), NekoCategory.Skill.ERASEHORISONTAL },
             new object[] { "ブラウニャ", NekoCategory.NekoColor.BROUN, typeof(SkillVirticalErase), NekoCategory.Skill.ERASEVIRTICAL },
             new object[] { "サバ猫", NekoCategory.NekoColor.BLUE, typeof(SkillAddTime), NekoCategory.Skill.TIME },
-            new object[] { "トラ猫", NekoCategory.NekoColor.YELLOW, typeof(SkillTapErase), NekoCategory.Skill.ERASETAP },
-            new object[] { "ぶちくん", NekoCategory.NekoColor.BLACK, typeof(SkillFishUp), NekoCategory.Skill.MONEY },
-            new object[] { "フチ猫", NekoCategory.NekoColor.GREEN, typeof(SkillCreateBumb), NekoCategory.Skill.RANGEBUMB },
+            new object[] { "トラ猫", NekoCategory.NekoColor.YELLOW, typeof(SkillCenterErase), NekoCategory.Skill.ERASECENTER },
+            new object[] { "ぶちくん", NekoCategory.NekoColor.BLACK, typeof(SkillChangeNyanko), NekoCategory.Skill.CHANGENEKO },
+            new object[] { "フチ猫", NekoCategory.NekoColor.GREEN, typeof(SkillFishUp), NekoCategory.Skill.MONEY },
             new object[] { "しっぽ丸", NekoCategory.NekoColor.RED, typeof(SkillChangeNyanko), NekoCategory.Skill.CHANGENEKO },
         };
         public static int CatCount { get { return cats.Length; } }
@@ -61,6 +61,7 @@ namespace Player
                     "saveKey", "Neko" + (i + 1), "maxLv", 30, "point", 100 + i * 10, "pointUp", 10,
                     "color", cats[i][1], "ornaments", new NekoCategory.Ornaments[0], "appearance", new NekoCategory.Appearance[0],
                     "skillCategory", cats[i][3], "skillMemo", CatName(i) + "のスキル");
+                if (skill is SkillChangeNyanko) Set(skill, "nekoData", go.GetComponent<NekoData>());
                 list[i] = go;
             }
             return list;
@@ -68,7 +69,6 @@ namespace Player
 
         static void SetSkillTables(NekoSkill skill, GameObject go)
         {
-            var six = new[] { 1f, 1.2f, 1.4f, 1.6f, 1.8f, 2f };
             var counts = new[] { 3, 4, 5, 6, 7, 8 };
             if (skill is Neko1Skill || skill is SkillCenterErase) Set(skill, "range", 1.8f);
             if (skill is SkillAddTime) Set(skill, "AddTime", new[] { 3f, 4f, 5f, 6f, 7f, 8f });
@@ -77,7 +77,7 @@ namespace Player
             if (skill is SkillCreateBumb) Set(skill, "createNum", new[] { 1f, 1f, 2f, 2f, 3f, 3f });
             if (skill is SkillFishUp) Set(skill, "tapTime", new[] { 3f, 4f, 5f, 6f, 7f, 8f }, "magnification", 2f);
             if (skill is SkillTapErase) Set(skill, "tapTime", new[] { 3f, 4f, 5f, 6f, 7f, 8f });
-            if (skill is SkillHorizontal || skill is SkillVirticalErase) Set(skill, "line", six);
+            if (skill is SkillHorizontal || skill is SkillVirticalErase) Set(skill, "line", new[] { 0f }, "param", 0.6f);
             if (skill is SkillRandomErase) Set(skill, "eraseBallNum", counts);
         }
 

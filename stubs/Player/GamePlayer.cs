@@ -155,7 +155,11 @@ namespace Player
                 if (image != null && image.enabled && image.sprite != null && image.color.a > 0)
                     sb.Append("  image ").Append(go.name).Append(": ").Append(image.sprite.name)
                       .Append(image.fillAmount < 1f ? " " + (int)Math.Round(image.fillAmount * 100) + "%" : "").Append('\n');
-                if (go.GetComponent<Ball>() != null) sb.Append("  ball ").Append(go.name).Append(At(go.transform.position)).Append('\n');
+                if (go.GetComponent<Ball>() != null)
+                {
+                    var sprite = go.GetComponent<SpriteRenderer>().sprite;
+                    sb.Append("  ball ").Append(go.name).Append(": ").Append(sprite != null ? sprite.name : "").Append(At(go.transform.position)).Append('\n');
+                }
                 if (go.GetComponent<MainNekoBall>() != null) sb.Append("  cat ").Append(go.name).Append(At(go.transform.position)).Append('\n');
                 if (go.tag == "Marker") sb.Append("  marker ").Append(go.name).Append(" x=").Append(go.transform.localPosition.x.ToString("F0", CultureInfo.InvariantCulture)).Append('\n');
             }

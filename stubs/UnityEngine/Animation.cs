@@ -77,8 +77,9 @@ namespace UnityEngine
             var clip = current;
             float from = time;
             time += dt * speed;
+            bool ends = time >= clip.length;
             foreach (var e in clip.events.ToArray())
-                if (e.time >= from && e.time < time)
+                if (e.time >= from && (e.time < time || ends && e.time <= clip.length))
                 {
                     if (e.argument != null) Engine.SendToObject(gameObject, e.functionName, e.argument);
                     else Engine.SendToObject(gameObject, e.functionName);

@@ -35,6 +35,7 @@ namespace Player
             Obj("ManagerList").AddComponent<ManagerList>();
             Obj("AssetBundleManager").AddComponent<AssetBundleManager>();
             Obj("AdfurikunManager").AddComponent<AdfurikunManager>();
+            Add<EffectManager>(Obj("EffectManager"), "effectList", effects);
             Obj("AdfurikunMovieManager").AddComponent<AdfurikunMovieManager>();
             Add<TutorialManager>(Obj("TutorialManager"), "tutorialScene", TutorialScenes);
 

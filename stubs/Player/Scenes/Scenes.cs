@@ -6,6 +6,8 @@ namespace Player
 {
     public static partial class Scenes
     {
+        static GameObject[] effects;
+
         public static void Register()
         {
             Resources.Register("ErrorCanvas", ErrorCanvas());
@@ -15,6 +17,9 @@ namespace Player
             Engine.RegisterScene("Login Bonus", LoginBonus);
             Engine.RegisterScene("Main", MainScene);
             Engine.RegisterScene("Tutorial1_1", Tutorial1_1);
+            Engine.RegisterScene("GameMain", GameMain);
+            Engine.RegisterScene("Result", Result);
+            effects = Effects.Register();
             MusicBundle();
         }
 
