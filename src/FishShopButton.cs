@@ -10,7 +10,7 @@ public class FishShopButton : MonoBehaviour
 
     public void PushFishButton()
     {
-        // Passes this button's inspector-set fish and nekokan amounts to the first FishShopBoard
+        // Passes this button's inspector-set fish and nekokan amounts to the first FishShopMenuBoard
         // found.
         FindObjectOfType<FishShopMenuBoard>().PushFishButton(_fishNum, _nekoKanNum);
     }

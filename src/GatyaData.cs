@@ -169,9 +169,13 @@ public class GatyaData : MonoBehaviour {
     }
 
     //ガチャから引いたねこを返す
+    //最後の抽選がアップテーブルからだったか
+    public bool isUpSelect { get; private set; }
+
     public NekoData.NekoID GatyaSelect() {
         //%で取り出す
-        if (ProbabilityCalclator.DetectFromPercent(up)&& up!=0) {
+        isUpSelect = ProbabilityCalclator.DetectFromPercent(up) && up != 0;
+        if (isUpSelect) {
             return GatyaUpNekoSelect();
         }
         else {

@@ -87,8 +87,9 @@ public class GatyaManager : MonoBehaviour {
         // Levelling up before UpdatePersonalGatyaTable lets a cat that just hit its limit have its
         // count zeroed there.
         NekoDataManager.instance.NekoSkillLvUp(id, 1);
-        //選ばれたねこをガチャ配列から減らす
-        cap.UpdatePersonalGatyaTable(id);
+        //選ばれたねこを引いたガチャ配列から減らす
+        if (cap.isUpSelect) cap.UpdatePersonalUpGatyaTable(id);
+        else cap.UpdatePersonalGatyaTable(id);
         nekoId = id;
         getNeko = dat;
         AudioManager.instance.AllSEStop();

@@ -42,7 +42,7 @@ namespace Player
                 case "screen": return Screen();
                 case "press": return Press(string.Join(" ", parts.Skip(1).ToArray())) ? "" : "no button " + string.Join(" ", parts.Skip(1).ToArray()) + "\n";
                 case "tap": Tap(F(parts[1]), F(parts[2])); return "";
-                case "drag": Drag(F(parts[1]), F(parts[2]), F(parts[3]), F(parts[4])); return "";
+                case "drag": Drag(parts.Skip(1).Select(F).ToArray()); return "";
                 case "wait": Wait(F(parts[1])); return "";
                 case "quit": Quit(); return "";
                 default: return "commands: screen, press NAME, tap X Y, drag X1 Y1 X2 Y2, wait SECONDS, quit\n";
@@ -66,9 +66,10 @@ namespace Player
         {
             var buttons = Engine.All().Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Button>())
                 .Where(b => b != null && b.enabled && b.interactable).ToList();
-            // By object name, else by the picture on the button, as a person picks a cat by its image.
-            var button = buttons.FirstOrDefault(b => b.name == name)
-                ?? buttons.FirstOrDefault(b => b.GetComponentsInChildren<Image>().Any(i => i.sprite != null && i.sprite.name == name));
+            // By object name, else by the picture on the button, as a person picks a cat by its image;
+            // the last in hierarchy order is drawn on top, so it takes the tap.
+            var button = buttons.LastOrDefault(b => b.name == name)
+                ?? buttons.LastOrDefault(b => b.GetComponentsInChildren<Image>().Any(i => i.sprite != null && i.sprite.name == name));
             if (button == null) return false;
             button.Press();
             Frame();
@@ -89,20 +90,26 @@ namespace Player
             Frame();
         }
 
-        /// <summary>A press held a moment, a move over a few frames, and a release; swipe areas get the touch too.</summary>
-        public void Drag(float x1, float y1, float x2, float y2)
+        /// <summary>
+        /// A press held a moment, a move through the points (x y pairs) over a few frames each, and a
+        /// release; swipe areas get the press, the moves and the release too.
+        /// </summary>
+        public void Drag(params float[] path)
         {
             const int hold = 12, steps = 6;
-            Input.SetMouse(ToScreen(x1, y1), true);
+            Input.SetMouse(ToScreen(path[0], path[1]), true);
             Swipe("StartTouch");
             Frame();
-            for (int i = 0; i < hold; i++) { Input.SetMouse(ToScreen(x1, y1), null); Frame(); }
-            for (int i = 1; i <= steps; i++)
-            {
-                Input.SetMouse(ToScreen(x1 + (x2 - x1) * i / steps, y1 + (y2 - y1) * i / steps), null);
-                Frame();
-            }
-            Input.SetMouse(ToScreen(x2, y2), false);
+            for (int i = 0; i < hold; i++) { Input.SetMouse(ToScreen(path[0], path[1]), null); Frame(); }
+            for (int p = 2; p + 1 < path.Length; p += 2)
+                for (int i = 1; i <= steps; i++)
+                {
+                    float t = (float)i / steps;
+                    Input.SetMouse(ToScreen(path[p - 2] + (path[p] - path[p - 2]) * t, path[p - 1] + (path[p + 1] - path[p - 1]) * t), null);
+                    Swipe("Drag");
+                    Frame();
+                }
+            Input.SetMouse(ToScreen(path[path.Length - 2], path[path.Length - 1]), false);
             Swipe("EndTouch");
             Frame();
         }

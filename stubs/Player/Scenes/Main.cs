@@ -378,11 +378,52 @@ namespace Player
             return Prefab("NekokanShopMenu", go =>
             {
                 var menu = go.AddComponent<NekokanShopMenu>();
-                var board = SlideBoard(go);
-                var shop = Add<NekokanShopMenuBoard>(board, "nekokanShopMenu", menu, "y", 0f, "changeFishToNekokan", new GameObject[0]);
-                Button(board, "BackButton", shop, "PushBackButton");
+                var board = NekokanShopBoard(go, menu, "PushBackButton");
                 Set(menu, "board", board, "button1Image", Sprite("btn_system"), "button2Image", Sprite("btn_nekoselect"));
             });
+        }
+
+        /// <summary>The nekokan shop's board: fish for nekokan, packs for money, and the reward movie.</summary>
+        static GameObject NekokanShopBoard(GameObject parent, NekokanShopMenu menu, string back)
+        {
+            var board = SlideBoard(parent);
+            var info = MessageBoard("ShopInfoBoard", "");
+            var fishBoard = Prefab("NekokanBuyBoardFish", b =>
+            {
+                var f = Add<NekokanBuyBoardFish>(b, "fishNum", Text(b, "FishNum"), "nekokanNum", Text(b, "NekokanNum"),
+                    "infoBoard", MessageBoard("NekokanGetBoard", "ねこ缶を手に入れました"));
+                Button(b, "YesButton", f, "PushNekokanBuyBoardYes");
+                Button(b, "NoButton", f, "BackButton");
+            });
+            var moneyBoard = Prefab("NekokanBuyBoardMoney", b =>
+            {
+                var m = Add<NekokanBuyBoardMoney>(b, "nekokanNum", Text(b, "NekokanNum"), "money", Text(b, "Money"));
+                Button(b, "YesButton", m, "PushYes");
+                Button(b, "NoButton", m, "PushBack");
+            });
+            var movieBoard = AdvertisementBoardPrefab();
+            int[][] trades = { new[] { 100, 1 }, new[] { 500, 6 }, new[] { 1000, 13 } };
+            var fishButtons = new GameObject[trades.Length];
+            for (int i = 0; i < trades.Length; i++)
+            {
+                var b = Button(board, "FishToNekokan" + trades[i][1], null, null);
+                Text(b.gameObject, "Text", "おさかな" + trades[i][0] + " → ねこ缶" + trades[i][1]);
+                Wire(b, Add<NekokanShopButton>(b.gameObject, "_fishNum", trades[i][0], "_nekokan", trades[i][1], "movieBoard", movieBoard), "PushFish");
+                fishButtons[i] = b.gameObject;
+            }
+            foreach (var pack in new CurrencyAssets().purchasableCurrencyPack)
+            {
+                var b = Button(board, "Buy_" + pack.name, null, null);
+                Text(b.gameObject, "Text", "ねこ缶" + pack.currencyCount + " ￥" + (int)pack.price);
+                Add<PurchaserButton>(b.gameObject, "_purchaseKey", pack.name, "_nekokanCount", pack.currencyCount, "_requireYen", (int)pack.price);
+                Wire(b, Add<NekokanShopButton>(b.gameObject, "movieBoard", movieBoard), "PushMoney");
+            }
+            var movie = Button(board, "MovieShopButton", null, null);
+            Wire(movie, Add<NekokanShopButton>(movie.gameObject, "movieBoard", movieBoard), "PushAdversement");
+            var shop = Add<NekokanShopMenuBoard>(board, "nekokanShopMenu", menu, "y", 0f, "AdvertisementBoard", movieBoard,
+                "fishBoard", fishBoard, "moneyBoard", moneyBoard, "infoBoard", info, "changeFishToNekokan", fishButtons);
+            Button(board, "BackButton", shop, back);
+            return board;
         }
 
         static GameObject FishShopMenuPrefab()
@@ -391,7 +432,33 @@ namespace Player
             {
                 var menu = go.AddComponent<FishShopMenu>();
                 var board = SlideBoard(go);
-                var shop = Add<FishShopMenuBoard>(board, "fishShopMenu", menu, "y", 0f);
+                var info = Prefab("FishBuiInfoBoard", b =>
+                {
+                    Text(b, "Text", "おさかなを手に入れました");
+                    Button(b, "OKButton", b.AddComponent<FishBuiInfoBoard>(), "PushBackButton");
+                });
+                var lack = Prefab("FishShopNekoKanLackBoard", b =>
+                {
+                    Text(b, "Text", "ねこ缶が足りません");
+                    var l = b.AddComponent<FishShopNekoKanLackBoard>();
+                    Button(b, "NekokanShopButton", l, "PushNekokanShopButton");
+                    Button(b, "BackButton", l, "PushBackButton");
+                });
+                var buy = Prefab("FishBuyBoard", b =>
+                {
+                    var f = Add<FishBuyBoard>(b, "fishNum", Text(b, "FishNum"), "nekocanNum", Text(b, "NekocanNum"),
+                        "fishInfoBoard", info, "nekocanLackBoard", lack);
+                    Button(b, "YesButton", f, "PushFishBuyBoardYes");
+                    Button(b, "NoButton", f, "PushFishBuyBoardNo");
+                });
+                int[][] packs = { new[] { 100, 1 }, new[] { 600, 5 }, new[] { 1300, 10 } };
+                foreach (var p in packs)
+                {
+                    var b = Button(board, "Fish" + p[0], null, null);
+                    Text(b.gameObject, "Text", "ねこ缶" + p[1] + " → おさかな" + p[0]);
+                    Wire(b, Add<FishShopButton>(b.gameObject, "_fishNum", p[0], "_nekoKanNum", p[1]), "PushFishButton");
+                }
+                var shop = Add<FishShopMenuBoard>(board, "fishShopMenu", menu, "y", 0f, "fishBuyBoard", buy, "lackBoard", lack, "infoBoard", info);
                 Button(board, "BackButton", shop, "PushBackButton");
                 Set(menu, "board", board, "button1Image", Sprite("btn_system"), "button2Image", Sprite("btn_nekoselect"));
             });

@@ -19,6 +19,8 @@ namespace Player
             Engine.RegisterScene("Tutorial1_1", Tutorial1_1);
             Engine.RegisterScene("GameMain", GameMain);
             Engine.RegisterScene("Result", Result);
+            Engine.RegisterScene("Gatya", Gatya);
+            Engine.RegisterScene("GatyaOpen", GatyaOpen);
             effects = Effects.Register();
             MusicBundle();
         }
