@@ -59,7 +59,7 @@ public class MissionMenuBoard : Board {
 				// Built on arrival rather than in Awake. Each time the board slides in again it
 				// runs SetUp again.
 				missionPageMaker.SetUp();
-				missionListIconMaker.SetUp();
+				missionListIconMaker.Initialize();
 			}
 			rect.localPosition = pos;
 		}

@@ -64,6 +64,8 @@ public class MissionOrderManager : MonoBehaviour
         orderClearFlag = false;
         orderGroupFlag = false;
         orderPageFlag = false;
+        //あそんだ回数のミッションはこのプレイを数える
+        if (CheckCategory(MissionData.MissionKind.PLAYCOUNT)) orderMission.AddPlayCount();
     }
     /// <summary>
     /// Group is checked only if the mission cleared, and the page only if the group cleared, so

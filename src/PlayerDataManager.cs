@@ -109,6 +109,17 @@ public class PlayerDataManager : MonoBehaviour
         SaveData.instance.Save(SaveData.FISH_NUM_KEY, fishNum, true);
     }
 
+    //アプリが止まる前におさかなを保存する
+    void OnApplicationPause(bool pauseStatus)
+    {
+        if (pauseStatus) { SaveFish(); }
+    }
+
+    void OnApplicationQuit()
+    {
+        SaveFish();
+    }
+
     public void AddGatyaTicket(int num)
     {
         gatyaTicketNum += num;

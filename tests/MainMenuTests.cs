@@ -241,8 +241,10 @@ public class MainMenuTests
         using (var game = new TestGame())
         {
             game.ToMain();
+            int before = PresentStock.instance.hasPresentNum;
             TapBonusCat(game, kind);
-            Assert.Equal(1, PresentStock.instance.hasPresentNum);
+            Assert.Equal(before + 1, PresentStock.instance.hasPresentNum);
+            Assert.Equal(kind, PresentStock.instance.GetPresentList()[0].kind);
             Assert.Contains("text PresentText: " + text, game.Screen());
             game.Press("OKButton");
             Assert.DoesNotContain("PresentText", game.Screen());
@@ -255,8 +257,9 @@ public class MainMenuTests
         using (var game = new TestGame())
         {
             game.ToMain();
+            int before = PresentStock.instance.hasPresentNum;
             TapBonusCat(game, PresentData.Kind.NEKOCAN);
-            Assert.Equal(0, PresentStock.instance.hasPresentNum);
+            Assert.Equal(before, PresentStock.instance.hasPresentNum);
             Assert.Contains("text MovieRewardCount: 0/5", game.Screen());
             game.Press("MovieButton");
             Assert.Equal(1, PurchasableCurrencyManager.instance.currencyCount);

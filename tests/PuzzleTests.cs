@@ -5,41 +5,8 @@ using Xunit;
 
 public class PuzzleTests
 {
-    static List<GameObject> Balls() { return BallManager.instance.ballManagerList.Where(b => b.activeSelf).ToList(); }
-
-    /// <summary>The balls that chain with a start ball under the game's rule: same ID, closer than maxDistance.</summary>
-    static List<GameObject> Component(GameObject start)
-    {
-        var found = new List<GameObject> { start };
-        for (int i = 0; i < found.Count; i++)
-            foreach (var b in Balls())
-                if (!found.Contains(b) && b.GetComponent<Ball>().ballKind == Ball.KIND.NEKO
-                    && b.GetComponent<Ball>().ballID == start.GetComponent<Ball>().ballID
-                    && found[i].GetComponent<Ball>().CheckDistance(b, BallManager.instance.maxDistance))
-                    found.Add(b);
-        return found;
-    }
-
-    /// <summary>Turns n touching balls into one cat (BallManager.ChangeNyanko, as a skill does) so they chain alone.</summary>
-    static List<GameObject> MakeChain(int n)
-    {
-        var manager = BallManager.instance;
-        foreach (var seed in Balls().OrderBy(b => b.transform.position.y))
-            for (int id = 0; id < 6; id++)
-            {
-                var group = new List<GameObject> { seed };
-                for (int i = 0; i < group.Count && group.Count < n; i++)
-                    foreach (var b in Balls())
-                        if (group.Count < n && !group.Contains(b) && group[i].GetComponent<Ball>().CheckDistance(b, manager.maxDistance)) group.Add(b);
-                if (group.Count < n) continue;
-                var before = group.Select(b => b.GetComponent<Ball>().ballID).ToList();
-                foreach (var b in group) manager.ChangeNyanko(b, manager.dropBallManager.GetDropNekoData(id));
-                if (Component(seed).Count == n) return group;
-                for (int i = 0; i < group.Count; i++) manager.ChangeNyanko(group[i], manager.dropBallManager.GetDropNekoData(before[i]));
-            }
-        Assert.True(false, "no place for a chain of " + n);
-        return null;
-    }
+    static List<GameObject> Balls() { return Board.Balls(); }
+    static List<GameObject> MakeChain(int n) { return Board.MakeChain(n); }
 
     static void Start(TestGame game)
     {

@@ -149,7 +149,9 @@ public class StartUpTests
             game.ToInitRoute();
             Assert.Equal("Login Bonus", game.Scene);
             Assert.Contains("今日は「おさかな×100」をゲット!", game.Screen());
-            Assert.Equal(1, PresentStock.instance.hasPresentNum);
+            var newest = PresentStock.instance.GetPresentList()[0];
+            Assert.Equal(PresentData.Reason.REASON_LOGIN_BONUS, newest.reason);
+            Assert.Equal(100, newest.presentNum);
             Assert.Equal(1, PlayerDataManager.instance.countContinueLogin);
             Assert.Contains("button StartButton [locked]", game.Screen());
             game.Until(() => game.Screen().Contains("button StartButton\n"));

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Player;
@@ -98,6 +99,12 @@ public class TestGame : IDisposable
     {
         ToMain();
         PlayerDataManager.instance.GetFish(fish);
+        FreePlay();
+    }
+
+    /// <summary>From the main screen through free play's start to a round whose balls have settled.</summary>
+    public void FreePlay()
+    {
         Open("MenuButton3", 0.5f);
         Open("FreePlayButton");
         Press("MenuButton3");
@@ -121,4 +128,45 @@ public class TestGame : IDisposable
         Debug.output = Console.Out;
         try { Directory.Delete(prefsDir, true); } catch (IOException) { }
     }
+}
+
+/// <summary>The round's board, read and arranged through the game's own BallManager.</summary>
+public static class Board
+{
+    public static List<GameObject> Balls() { return BallManager.instance.ballManagerList.Where(b => b.activeSelf).ToList(); }
+
+    /// <summary>The balls that chain with a start ball under the game's rule: same ID, closer than maxDistance.</summary>
+    static List<GameObject> Component(GameObject start)
+    {
+        var found = new List<GameObject> { start };
+        for (int i = 0; i < found.Count; i++)
+            foreach (var b in Balls())
+                if (!found.Contains(b) && b.GetComponent<Ball>().ballKind == Ball.KIND.NEKO
+                    && b.GetComponent<Ball>().ballID == start.GetComponent<Ball>().ballID
+                    && found[i].GetComponent<Ball>().CheckDistance(b, BallManager.instance.maxDistance))
+                    found.Add(b);
+        return found;
+    }
+
+    /// <summary>Turns n touching balls into one cat (BallManager.ChangeNyanko, as a skill does) so they chain alone.</summary>
+    public static List<GameObject> MakeChain(int n)
+    {
+        var manager = BallManager.instance;
+        foreach (var seed in Balls().OrderBy(b => b.transform.position.y))
+            for (int id = 0; id < 6; id++)
+            {
+                var group = new List<GameObject> { seed };
+                for (int i = 0; i < group.Count && group.Count < n; i++)
+                    foreach (var b in Balls())
+                        if (group.Count < n && !group.Contains(b) && group[i].GetComponent<Ball>().CheckDistance(b, manager.maxDistance)) group.Add(b);
+                if (group.Count < n) continue;
+                var before = group.Select(b => b.GetComponent<Ball>().ballID).ToList();
+                foreach (var b in group) manager.ChangeNyanko(b, manager.dropBallManager.GetDropNekoData(id));
+                if (Component(seed).Count == n) return group;
+                for (int i = 0; i < group.Count; i++) manager.ChangeNyanko(group[i], manager.dropBallManager.GetDropNekoData(before[i]));
+            }
+        Assert.True(false, "no place for a chain of " + n);
+        return null;
+    }
+
 }

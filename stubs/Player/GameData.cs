@@ -3,6 +3,7 @@
 // plainest working form. The persistent managers of the first scene are built from it.
 using System;
 using UnityEngine;
+using UnityEngine.UI;
 using static Player.Kit;
 
 namespace Player
@@ -79,6 +80,76 @@ namespace Player
             if (skill is SkillTapErase) Set(skill, "tapTime", new[] { 3f, 4f, 5f, 6f, 7f, 8f });
             if (skill is SkillHorizontal || skill is SkillVirticalErase) Set(skill, "line", new[] { 0f }, "param", 0.6f);
             if (skill is SkillRandomErase) Set(skill, "eraseBallNum", counts);
+        }
+
+        // kind, boundary, cumulative, present kind, number, text
+        static readonly object[][][][] missions =
+        {
+            new[]
+            {
+                new[]
+                {
+                    new object[] { MissionData.MissionKind.NEKOERASE, 30, false, PresentData.Kind.FISH, 100, "1回のプレイでにゃんこを30匹消す" },
+                    new object[] { MissionData.MissionKind.SCORE, 3000, false, PresentData.Kind.FISH, 100, "スコア3000点を取る" },
+                    new object[] { MissionData.MissionKind.PLAYCOUNT, 3, true, PresentData.Kind.HEART, 1, "3回あそぶ" },
+                },
+                new[]
+                {
+                    new object[] { MissionData.MissionKind.COMBO, 3, false, PresentData.Kind.GATYA, 1, "3コンボする" },
+                    new object[] { MissionData.MissionKind.CONNECTNUM, 6, false, PresentData.Kind.ITEM, 1, "一度に6匹コネクトする" },
+                    new object[] { MissionData.MissionKind.FISHNUM, 3, false, PresentData.Kind.NEKOCAN, 1, "おさかなを3匹集める" },
+                },
+            },
+            new[]
+            {
+                new[]
+                {
+                    new object[] { MissionData.MissionKind.NEKOERASECATEGORY, 20, true, PresentData.Kind.FISH, 200, "茶色のにゃんこを合計20匹消す" },
+                    new object[] { MissionData.MissionKind.SKILLUSECOUNT, 1, false, PresentData.Kind.NEKOCAN, 2, "スキルを1回使う" },
+                    new object[] { MissionData.MissionKind.BUMBUSECOUNT, 1, false, PresentData.Kind.NEKOCAN, 2, "ボムを1回使う" },
+                },
+            },
+            new[]
+            {
+                new[]
+                {
+                    new object[] { MissionData.MissionKind.SCORE, 30000, false, PresentData.Kind.NEKO, 1, "スコア30000点を取る" },
+                    new object[] { MissionData.MissionKind.NEKOERASE, 500, true, PresentData.Kind.NEKOCAN, 10, "にゃんこを合計500匹消す" },
+                },
+            },
+        };
+
+        /// <summary>MissionDataManager's pages by difficulty, their groups and missions, each mission a button that shows it.</summary>
+        public static void Missions(GameObject manager)
+        {
+            var pages = Obj("MissionPage", manager);
+            int number = 1;
+            for (int p = 0; p < missions.Length; p++)
+            {
+                var page = Obj("Page" + p, pages);
+                var groups = Obj("MissionGroup", page);
+                for (int g = 0; g < missions[p].Length; g++)
+                {
+                    var group = Obj("Group" + g, groups);
+                    for (int m = 0; m < missions[p][g].Length; m++)
+                    {
+                        var d = missions[p][g][m];
+                        var mission = Image(group, "Mission" + number, "mission").gameObject;
+                        Text(mission, "num", number.ToString());
+                        Text(mission, "Text", (string)d[5]);
+                        Image(mission, "clear", "clear_stamp").gameObject.SetActive(false);
+                        var button = mission.AddComponent<Button>();
+                        Wire(button, mission.AddComponent<MissionButton>(), "PushMissionButton");
+                        Add<MissionData>(mission, "kind", d[0], "boundary", d[1], "cumulative", d[2], "presentKind", d[3], "presentNum", d[4],
+                            "missionText", new[] { (string)d[5] }, "saveKey", "Mission" + p + "_" + g + "_" + m, "nekoSkill", NekoCategory.Skill.SKILLMAX,
+                            "bumbKind", Bumb.Kind.ALL, "categoryKind", NekoCategory.CategoryKind.NEKOCOLOR, "nekoColor", NekoCategory.NekoColor.BROUN,
+                            "presentNekoID", NekoData.NekoID.ID_NEKO19);
+                        number++;
+                    }
+                    Add<MissionGroup>(group, "saveKey", "MissionGroup" + p + "_" + g, "presentKind", PresentData.Kind.FISH, "presentNum", 300);
+                }
+                Add<MissionPage>(page, "mode", (MissionPage.MODE)p, "saveKey", "MissionPage" + p, "presentKind", PresentData.Kind.NEKOCAN, "presentNum", 5);
+            }
         }
 
         /// <summary>NekoCategory's groups: one NekoCategoryData child per enum value, listing its cats.</summary>

@@ -141,6 +141,12 @@ namespace Player
             return false;
         }
 
+        static string SpriteName(GameObject go)
+        {
+            var sprite = go.GetComponent<SpriteRenderer>().sprite;
+            return sprite != null ? sprite.name : "";
+        }
+
         static string At(Vector3 p)
         {
             return " (" + p.x.ToString("F1", CultureInfo.InvariantCulture) + ", " + p.y.ToString("F1", CultureInfo.InvariantCulture) + ")";
@@ -154,6 +160,12 @@ namespace Player
             foreach (var go in Engine.All())
             {
                 if (!go.activeInHierarchy || Clipped(go)) continue;
+                if (go.GetComponentInParent<Canvas>() == null)
+                {
+                    // Only a canvas draws UI; world objects show as balls and cats.
+                    if (go.GetComponent<Ball>() != null) sb.Append("  ball ").Append(go.name).Append(": ").Append(SpriteName(go)).Append(At(go.transform.position)).Append('\n');
+                    continue;
+                }
                 var text = go.GetComponent<Text>();
                 if (text != null && text.enabled && text.text != "") sb.Append("  text ").Append(go.name).Append(": ").Append(text.text.Replace("\n", " / ")).Append('\n');
                 var button = go.GetComponent<Button>();
@@ -162,11 +174,6 @@ namespace Player
                 if (image != null && image.enabled && image.sprite != null && image.color.a > 0)
                     sb.Append("  image ").Append(go.name).Append(": ").Append(image.sprite.name)
                       .Append(image.fillAmount < 1f ? " " + (int)Math.Round(image.fillAmount * 100) + "%" : "").Append('\n');
-                if (go.GetComponent<Ball>() != null)
-                {
-                    var sprite = go.GetComponent<SpriteRenderer>().sprite;
-                    sb.Append("  ball ").Append(go.name).Append(": ").Append(sprite != null ? sprite.name : "").Append(At(go.transform.position)).Append('\n');
-                }
                 if (go.GetComponent<MainNekoBall>() != null) sb.Append("  cat ").Append(go.name).Append(At(go.transform.position)).Append('\n');
                 if (go.tag == "Marker") sb.Append("  marker ").Append(go.name).Append(" x=").Append(go.transform.localPosition.x.ToString("F0", CultureInfo.InvariantCulture)).Append('\n');
             }

@@ -58,14 +58,14 @@ namespace Player
                 "fishUpTable", new[] { 1.5f, 2f, 3f });
             DailyMissions(Obj("DailyMissionManager")).AddComponent<DailyMissionManager>();
             var missions = Obj("MissionDataManager");
-            Obj("MissionPage", missions);
+            GameData.Missions(missions);
             missions.AddComponent<MissionDataManager>();
             Obj("MissionOrderManager").AddComponent<MissionOrderManager>();
             Obj("PresentStock").AddComponent<PresentStock>();
             Obj("PresentManager").AddComponent<PresentManager>();
             Obj("PurchasableCurrencyManager").AddComponent<PurchasableCurrencyManager>();
             Obj("StaminaManager").AddComponent<StaminaManager>();
-            Obj("PresentDataTable").AddComponent<PresentDataTable>();
+            OperatorGifts(Obj("PresentDataTable")).AddComponent<PresentDataTable>();
             Obj("ItemPresenter").AddComponent<ItemPresenter>();
         }
 
@@ -85,6 +85,24 @@ namespace Player
                 Add<MissionData>(Obj("Daily" + i, parent), "kind", list[i][0], "boundary", list[i][1], "presentKind", list[i][2],
                     "presentNum", list[i][3], "saveKey", "DailyMission" + i, "cumulative", true);
             return parent;
+        }
+
+        /// <summary>The operator's gifts: each goes into the present box once, if its platform, user IDs and date allow.</summary>
+        static GameObject OperatorGifts(GameObject table)
+        {
+            object[][] gifts =
+            {
+                new object[] { "gift_welcome", PresentData.TARGETPLATFORM.PLATFORM_ALL, PresentData.PresentCondition.NO_LIMIT, 0, PresentData.Kind.NEKOCAN, 10, new uint[0] },
+                new object[] { "gift_android", PresentData.TARGETPLATFORM.PLATFORM_ANDROID, PresentData.PresentCondition.LATEST_APPLICATION_START_UP_TIME, 2099, PresentData.Kind.FISH, 500, new uint[0] },
+                new object[] { "gift_iphone", PresentData.TARGETPLATFORM.PLATFORM_IPHONE, PresentData.PresentCondition.NO_LIMIT, 0, PresentData.Kind.HEART, 3, new uint[0] },
+                new object[] { "gift_expired", PresentData.TARGETPLATFORM.PLATFORM_ALL, PresentData.PresentCondition.LATEST_APPLICATION_START_UP_TIME, 2020, PresentData.Kind.FISH, 100, new uint[0] },
+                new object[] { "gift_one_user", PresentData.TARGETPLATFORM.PLATFORM_ALL, PresentData.PresentCondition.NO_LIMIT, 0, PresentData.Kind.GATYA, 1, new uint[] { 1 } },
+            };
+            foreach (var g in gifts)
+                Add<PresentData>(Obj((string)g[0], table), "presentName", g[0], "platform", g[1], "condition", g[2], "limitYear", g[3],
+                    "limitMonth", 12, "limitDay", 31, "kind", g[4], "presentNum", g[5], "presentUserIDList", g[6],
+                    "reason", PresentData.Reason.REASON_ELSE, "elseReasonText", "運営からのプレゼント");
+            return table;
         }
 
         static GameObject ErrorCanvas()

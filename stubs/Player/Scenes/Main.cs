@@ -47,6 +47,9 @@ namespace Player
             }
             string[] icons = { "btn_system", "btn_nekoselect", "btn_puzzle", "btn_present", "btn_info", "btn_ad", "btn_howtoplay" };
             for (int i = 0; i < icons.Length; i++) menuButton[i].GetComponentInChildren<Image>().sprite = Sprite(icons[i]);
+            var presentIcon = Image(menuButton[3], "PresentIcon", "present_badge").gameObject;
+            Text(presentIcon, "PresentCount").gameObject.AddComponent<PresentCount>();
+            Add<PresentIcon>(menuButton[3], "icon", presentIcon);
             Button(header, "FishShopButton", manager, "PushFishShopButton");
             Button(header, "NekokanShopButton", manager, "PushNekokanShopButton");
             Obj("BoardMaker", canvas).AddComponent<BoardMaker>();
@@ -349,7 +352,52 @@ namespace Player
             {
                 var menu = go.AddComponent<PresentMenu>();
                 var board = SlideBoard(go);
-                Add<PresentMenuBoard>(board, "presentMenu", go, "y", 0f);
+                Text(board, "PresentCount").gameObject.AddComponent<PresentCount>();
+                var mask = Obj("List", board);
+                mask.AddComponent<RectMask2D>();
+                ((RectTransform)mask.transform).sizeDelta = new Vector2(500, 500);
+                var maker = Obj("PresentObjectMaker", Obj("Content", mask), false);
+                maker.transform.localPosition = new Vector3(0, 200, 0);
+                var row = Prefab("PresentObject", r =>
+                {
+                    ((RectTransform)r.transform).sizeDelta = new Vector2(500, 100);
+                    Add<PresentObject>(r, "baseImage", r.AddComponent<Image>(), "itemImage", Image(r, "ItemImage"), "textMain", Text(r, "Num"),
+                        "textExplain", Text(r, "Reason"), "textDate", Text(r, "Date"));
+                    var get = Button(r, "GetButton", null, null);
+                    Wire(get, get.gameObject.AddComponent<GetPresentButton>(), "PushGetButton");
+                });
+                var all = Button(board, "AllGetButton", null, null);
+                Wire(all, all.gameObject.AddComponent<GetPresentButton>(), "AllGetButton");
+                Add<PresentObjectMaker>(maker, "allGetButton", all, "baseObject", row,
+                    "spritePresent", new[] { Sprite("fish"), Sprite("nekokan"), Sprite("heart"), Sprite("ticket") });
+                maker.SetActive(true);
+                var allGet = Prefab("AllGetBoard", b =>
+                {
+                    Text(b, "Text", "すべて受け取りますか？");
+                    var a = b.AddComponent<AllGetBoard>();
+                    Button(b, "YesButton", a, "PushAllGetButton");
+                    Button(b, "NoButton", a, "PushBackButton");
+                });
+                var allInfo = Prefab("AllGetInfoBoard", b =>
+                {
+                    Text(b, "Text", "すべて受け取りました");
+                    Button(b, "OKButton", b.AddComponent<AllGetInfoBoard>(), "PushBackButton");
+                });
+                var oneGet = Prefab("OneGetBoard", b =>
+                {
+                    var o = Add<OneGetBoard>(b, "itemImage", Image(b, "ItemImage"), "numText", Text(b, "Num"));
+                    Text(b, "Text", "受け取りますか？");
+                    Button(b, "YesButton", o, "PushGetButton");
+                    Button(b, "NoButton", o, "PushBackButton");
+                });
+                var oneInfo = Prefab("OneGetInfoBoard", b =>
+                {
+                    var o = Add<OneGetInfoBoard>(b, "itemImage", Image(b, "ItemImage"), "numText", Text(b, "Num"));
+                    Text(b, "Text", "受け取りました");
+                    Button(b, "OKButton", o, "PushBackButton");
+                });
+                Add<PresentMenuBoard>(board, "presentMenu", go, "y", 0f, "allGetBoard", allGet, "allGetInfoBoard", allInfo,
+                    "oneGetBoard", oneGet, "oneGetInfoBoard", oneInfo);
                 Button(board, "BackButton", menu, "PushBackButton");
                 Set(menu, "board", board, "button1Image", Sprite("btn_system"), "button2Image", Sprite("btn_nekoselect"), "button3Image", Sprite("btn_puzzle"));
             });
@@ -364,9 +412,15 @@ namespace Player
                 MissionListIconMaker dots;
                 GameObject content;
                 var maker = PagedList<MissionPageMaker, MissionListIconMaker>(board, 600f, 1, 1, out dots, out content, true);
+                ((RectTransform)maker.transform.parent.parent).sizeDelta = new Vector2(600, 800);
                 Set(dots, "missionPageMaker", maker, "modeImage", Image(board, "ModeImage"), "bg", Sprites("bg_mission", 3), "mode", Sprites("mission_mode", 3));
+                Add<MissionPageNum>(Obj("PageNum", board), "missionListIconMaker", dots, "text", Text(board, "PageNumText"));
                 Add<MissionMenuBoard>(board, "missionMenu", go, "y", 0f, "missionPageMaker", maker, "missionListIconMaker", dots);
                 var select = Obj("MissionSelectBoard", go, false);
+                Add<MissionSelectBoard>(select, "missionNum", Text(select, "MissionNum"),
+                    "missionText", new[] { Text(select, "MissionText0"), Text(select, "MissionText1"), Text(select, "MissionText2") },
+                    "missionPresentText", Text(select, "PresentText"));
+                Button(select, "StartButton", menu, "PushStartButton");
                 Button(select, "BackButton", menu, "PushBackButton");
                 Set(menu, "board", board, "missionSelectBoard", select, "button1Image", Sprite("btn_back"), "button2Image", Sprite("btn_nekoselect"),
                     "heartHusoku", HeartShortageBoard());

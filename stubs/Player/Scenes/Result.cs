@@ -9,6 +9,52 @@ namespace Player
 {
     public static partial class Scenes
     {
+        /// <summary>The mission result: the ordered page with its stamp, the info board with the result and the rewards.</summary>
+        static MissionResultBoard MissionResult(GameObject parent)
+        {
+            var go = Obj("MissionResultBoard", parent);
+            go.transform.localPosition = new Vector3(0, BoardStartY, 0);
+            var pageParent = Obj("MissionPageParent", go);
+            var infoObj = Obj("MissionResultInfoBoard", parent);
+            var success = Image(infoObj, "Success", "mission_success").gameObject;
+            success.AddComponent<MissionResultStamp>();
+            Anim(success, "Success", 0.5f, 0.5f, "End");
+            success.SetActive(false);
+            var failed = Image(infoObj, "Failed", "mission_failed").gameObject;
+            failed.AddComponent<MissionResultStamp>();
+            Anim(failed, "Failed", 0.5f, 0.5f, "End");
+            failed.SetActive(false);
+            var texts = new[] { Text(infoObj, "MissionText0"), Text(infoObj, "MissionText1"), Text(infoObj, "MissionText2") };
+            var present = Text(infoObj, "MissionPresentText");
+            var rewards = Obj("RewardBoard", infoObj);
+            var group = Obj("GroupClear", rewards);
+            var groupText = Text(group, "GroupPresentText");
+            var page = Obj("PageClear", rewards);
+            var pageText = Text(page, "PagePresentText");
+            group.SetActive(false);
+            page.SetActive(false);
+            rewards.SetActive(false);
+            var next = Button(infoObj, "MissionNextButton", null, null);
+            var buttonImage = Image(next.gameObject, "Image", "btn_next");
+            next.gameObject.SetActive(false);
+            var info = Add<MissionResultInfoBoard>(infoObj, "nextImage", Sprite("btn_next"), "backImage", Sprite("btn_back"),
+                "resultImage", success, "resultMissImage", failed, "nextButton", next.gameObject, "buttonImage", buttonImage,
+                "missionText", texts, "missionPresentText", present, "board", rewards, "missionGroup", group, "missionGroupText", groupText,
+                "missionPage", page, "missionPageText", pageText);
+            Wire(next, info, "PushNext");
+            infoObj.SetActive(false);
+            var stamp = Prefab("ClearStamp", st =>
+            {
+                st.AddComponent<Image>().sprite = Sprite("clear_stamp");
+                st.AddComponent<EffectData>();
+                Anim(st, "ClearStamp", 0.5f, 0.5f, "ClearStampEnd");
+            });
+            var board = Add<MissionResultBoard>(go, "y", 0f, "modeImage", Sprites("mission_mode", 3), "missionResultInfoBoard", info,
+                "infoBoard", infoObj, "missionPageParent", pageParent, "clearStamp", stamp);
+            Set(info, "missionResultBoard", board);
+            return board;
+        }
+
         static void Result()
         {
             MainCamera();
@@ -43,7 +89,7 @@ namespace Player
             var star = Image(canvas, "StarKirakira", "kirakira").gameObject;
             star.SetActive(false);
             var missionBoard = Obj("MissionBoard", canvas);
-            var missionResult = Obj("MissionResultBoard", missionBoard).AddComponent<MissionResultBoard>();
+            var missionResult = MissionResult(missionBoard);
             missionBoard.SetActive(false);
             var result = Add<ResultManager>(Obj("ResultManager"), "resultScoreNumber", score, "item", item, "comboMax", combo,
                 "fish", fish, "nekoImage", nekoImage, "backButton", back.gameObject, "expGuage", exp, "nekoLv", nekoLv,
