@@ -13,6 +13,10 @@ public class TutorialBallManager : BallManager
     //trueの間は繋がった玉を消さない
     private bool deleteFlag = true;
 
+    //チュートリアルの盤面(下の段から1段6個、ネコの番号、10以上はボム(10+種類))
+    [SerializeField]
+    private int[] layout;
+
     public void ChangeColorAlpha(GameObject obj, float transparency)
     {
         ChangeColor(obj, transparency);
@@ -24,7 +28,7 @@ public class TutorialBallManager : BallManager
     }
 
     /// <summary>
-    /// 玉を用意して、最初のネコから順番に使う
+    /// 玉を用意して、最初のネコから順番に使い、決まった盤面に並べる
     /// </summary>
     public new void Init()
     {
@@ -36,13 +40,38 @@ public class TutorialBallManager : BallManager
         {
             removableBallNum[dropBallManager.GetDropNekoData(i).id] = 0;
         }
-        Ready();
+        for (int i = 0; i < layout.Length; i++)
+        {
+            GameObject ball = ballManagerList[i];
+            ball.SetActive(true);
+            ball.transform.position = new Vector2(-2.5f + i % 6, -4.5f + i / 6);
+            ball.transform.rotation = Quaternion.identity;
+            if (layout[i] >= 10)
+            {
+                SetBumb(ball, layout[i] - 10);
+            }
+            else
+            {
+                ChangeNyanko(ball, dropBallManager.GetDropNekoData(layout[i]));
+            }
+        }
+        //玉は消えたときだけ落とす
+        coroutine = DropBall(0);
     }
 
+    /// <summary>
+    /// ステップが動かせる玉を決めているときはその玉だけ、決めていないときはどれでも動かせる
+    /// </summary>
     protected override bool CanMove(GameObject obj)
     {
         PuzzleTutorialManager step = FindObjectOfType<PuzzleTutorialManager>();
-        return step == null || step.CheckChangeObject(obj.GetComponent<Ball>().index);
+        if (step == null) return true;
+        bool limited = false;
+        for (int i = 0; i < ballManagerList.Count; i++)
+        {
+            if (step.CheckChangeObject(i)) { limited = true; break; }
+        }
+        return !limited || step.CheckChangeObject(obj.GetComponent<Ball>().index);
     }
 
     protected override void OnSwap()

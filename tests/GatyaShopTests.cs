@@ -110,12 +110,10 @@ public class GatyaShopTests
             game.Quit();
 
             game.ToInitRoute();
-            game.Until(() => game.Screen().Contains("button StartButton\n"));
-            game.Press("StartButton");
-            game.UntilScene("Main");
+            Assert.Equal("Main", game.Scene);
             game.Until(() => !FadeManager.instance.isFading);
             game.Open("MenuButton2");
-            while (!game.Screen().Contains("image NekoImage: " + cat.image + "\n")) game.Open("NextArrow", 0.5f);
+            for (int i = 0; i < 4 && !game.Screen().Contains("image NekoImage: " + cat.image + "\n"); i++) game.Open("NextArrow", 0.5f);
             game.Press(cat.image);
             Assert.Contains("text Name: " + cat.nekoName, game.Screen());
         }

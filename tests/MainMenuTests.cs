@@ -88,9 +88,7 @@ public class MainMenuTests
             game.Quit();
 
             game.ToInitRoute();
-            game.Until(() => game.Screen().Contains("button StartButton\n"));
-            game.Press("StartButton");
-            game.UntilScene("Main");
+            Assert.Equal("Main", game.Scene);
             game.Wait(0.5f);
             Assert.Contains("text LeaderName: ニヤトロン", game.Screen());
             Assert.Contains("image LeaderImage: neko4", game.Screen());

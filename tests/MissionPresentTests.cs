@@ -111,9 +111,7 @@ public class MissionPresentTests
             game.Quit();
 
             game.ToInitRoute();
-            game.Until(() => game.Screen().Contains("button StartButton\n"));
-            game.Press("StartButton");
-            game.UntilScene("Main");
+            Assert.Equal("Main", game.Scene);
             game.Until(() => !FadeManager.instance.isFading);
             OpenMissions(game);
             Assert.Contains("button Mission5 [locked]", game.Screen());
@@ -220,9 +218,7 @@ public class MissionPresentTests
             game.Quit();
 
             game.ToInitRoute();
-            game.Until(() => game.Screen().Contains("button StartButton\n"));
-            game.Press("StartButton");
-            game.UntilScene("Main");
+            Assert.Equal("Main", game.Scene);
             game.Until(() => !FadeManager.instance.isFading);
             var kept = PresentStock.instance.GetPresentList().Where(p => p.reason == PresentData.Reason.REASON_APOLOGY).Select(p => p.kind).ToArray();
             Assert.Equal(new[] { PresentData.Kind.HEART, PresentData.Kind.GATYA, PresentData.Kind.NEKOCAN }, kept);

@@ -13,9 +13,7 @@ public class StartUpTests
     {
         game.ToInitRoute();
         Assert.Equal("Tutorial1_1", game.Scene);
-        game.Press("NextButton");
-        game.UntilScene("Main");
-        game.Wait(0.5f);
+        game.PlayTutorial();
         game.Quit();
     }
 
@@ -122,7 +120,8 @@ public class StartUpTests
         using (var game = new TestGame())
         {
             FirstRun(game);
-            Assert.Equal(new[] { "Caution", "Title", "Init", "Tutorial1_1", "Main" }, Engine.loadedScenes.ToArray());
+            Assert.Equal(new[] { "Caution", "Title", "Init", "Tutorial1_1", "Tutorial2_1", "Tutorial2_2", "Tutorial2_3", "Tutorial3_1", "Main" },
+                Engine.loadedScenes.ToArray());
 
             game.ToInitRoute();
             Assert.Equal("Login Bonus", game.Scene);

@@ -77,12 +77,61 @@ public class TestGame : IDisposable
         player.Frame();
     }
 
-    /// <summary>A fresh save through the first run's tutorial to the main screen.</summary>
+    /// <summary>
+    /// A fresh save to the main screen: the first start makes the user ID at the title, and the game
+    /// counts the tutorial as done on a start that finds one, so the next start goes through the
+    /// login bonus to the main screen.
+    /// </summary>
     public void ToMain()
     {
+        ToTitle();
+        Quit();
         ToInitRoute();
-        Assert.Equal("Tutorial1_1", Scene);
+        Assert.Equal("Login Bonus", Scene);
+        Until(() => Screen().Contains("button StartButton\n"));
+        Press("StartButton");
+        UntilScene("Main");
+        Until(() => !FadeManager.instance.isFading);
+    }
+
+    /// <summary>Swaps two balls of the board by dragging one onto the other.</summary>
+    public void Swap(int a, int b)
+    {
+        var list = BallManager.instance.ballManagerList;
+        Vector3 p = list[a].transform.position, q = list[b].transform.position;
+        player.Drag(p.x, p.y, q.x, q.y);
+    }
+
+    /// <summary>Plays the whole tutorial from its first scene to the main screen.</summary>
+    public void PlayTutorial()
+    {
         Press("NextButton");
+        Press("NextButton");
+        Press("StartButton");
+        UntilScene("Tutorial2_1");
+        Press("StartButton");
+        for (int i = 0; i < 3; i++) { Swap(0, 1); Wait(0.3f); }
+        Until(() => Screen().Contains("button NextButton"));
+        Press("NextButton");
+        UntilScene("Tutorial2_2");
+        Press("StartButton");
+        Swap(0, 1);
+        Until(() => Screen().Contains("button OKButton"));
+        Press("OKButton");
+        Swap(8, 14);
+        Until(() => Screen().Contains("button NextButton"));
+        Press("NextButton");
+        UntilScene("Tutorial2_3");
+        Press("StartButton");
+        Swap(0, 1);
+        Wait(1f);
+        Swap(2, 3);
+        Until(() => Screen().Contains("button NextButton"));
+        Press("NextButton");
+        UntilScene("Tutorial3_1");
+        Press("SkipButton");
+        Until(() => Screen().Contains("button EndButton"));
+        Press("EndButton");
         UntilScene("Main");
         Until(() => !FadeManager.instance.isFading);
     }

@@ -69,8 +69,6 @@ namespace Player
             Obj("ItemPresenter").AddComponent<ItemPresenter>();
         }
 
-        static readonly string[] TutorialScenes = { "Tutorial1_1" };
-
         /// <summary>The daily missions that DailyMissionManager picks from.</summary>
         static GameObject DailyMissions(GameObject parent)
         {

@@ -21,6 +21,51 @@ namespace Player
             return digits;
         }
 
+        static GameObject BallPrefab()
+        {
+            return Prefab("Neko", go =>
+            {
+                go.AddComponent<SpriteRenderer>();
+                go.AddComponent<CircleCollider2D>().radius = 0.5f;
+                go.AddComponent<Rigidbody2D>().gravityScale = 2f;
+                go.AddComponent<Ball>();
+                go.AddComponent<Bumb>();
+                go.AddComponent<Pause>();
+                go.AddComponent<BoundAnim>();
+            });
+        }
+
+        /// <summary>The leader's button with its image, skill gauge and ready sign.</summary>
+        static Button LeaderButton(GameObject canvas)
+        {
+            var leaderButton = Button(canvas, "LeaderNekoButton", null, null);
+            leaderButton.interactable = false;
+            var gauge = Image(leaderButton.gameObject, "SkillGauge", "gauge_charge");
+            Add<SpecialGuage>(gauge.gameObject, "image", new[] { Sprite("gauge_charge"), Sprite("gauge_full") });
+            var effect = Image(leaderButton.gameObject, "SkillReady", "skill_ready").gameObject;
+            effect.SetActive(false);
+            Wire(leaderButton, Add<LeaderNekoButton>(leaderButton.gameObject, "nekoImage", Image(leaderButton.gameObject, "LeaderImage").gameObject,
+                "guage", gauge.gameObject, "effect", effect), "PushLeaderNekoButton");
+            return leaderButton;
+        }
+
+        static void SkillPieces(GameObject canvas, out GameObject curtain, out GameObject skillLimit, out GameObject effectTime)
+        {
+            curtain = Image(canvas, "LeaderSkillCurtain", "curtain").gameObject;
+            curtain.SetActive(false);
+            skillLimit = Text(canvas, "SkillLimit", "スキル中").gameObject;
+            skillLimit.SetActive(false);
+            effectTime = Image(canvas, "EffectTime", "skill_time").gameObject;
+            effectTime.SetActive(false);
+        }
+
+        static void Box()
+        {
+            Wall("Floor", 0, -5.5f, 8f, 1f);
+            Wall("WallLeft", -3.2f, 0, 0.4f, 30f);
+            Wall("WallRight", 3.2f, 0, 0.4f, 30f);
+        }
+
         static void Wall(string name, float x, float y, float w, float h)
         {
             var go = Obj(name);
@@ -31,9 +76,7 @@ namespace Player
         static void GameMain()
         {
             MainCamera();
-            Wall("Floor", 0, -5.5f, 8f, 1f);
-            Wall("WallLeft", -3.2f, 0, 0.4f, 30f);
-            Wall("WallRight", 3.2f, 0, 0.4f, 30f);
+            Box();
             Obj("PuzzleDataManager").AddComponent<PuzzleDataManager>();
             Obj("EffectMaker").AddComponent<EffectMaker>();
             var touch = Prefab("TouchEffect", go => { go.AddComponent<EffectTouch>(); Anim(go, "Touch", 0.3f, 0.3f, "OnAnimarionFinish"); });
@@ -67,14 +110,7 @@ namespace Player
                 "digitNum", new[] { 1, 10, 1 }, "digitKind", new[] { NumberImage.KIND.MINUTE, NumberImage.KIND.SECOND, NumberImage.KIND.SECOND },
                 "countDown", countDown, "se", "05_カウントダウン");
 
-            var leaderButton = Button(canvas, "LeaderNekoButton", null, null);
-            leaderButton.interactable = false;
-            var gauge = Image(leaderButton.gameObject, "SkillGauge", "gauge_charge");
-            Add<SpecialGuage>(gauge.gameObject, "image", new[] { Sprite("gauge_charge"), Sprite("gauge_full") });
-            var effect = Image(leaderButton.gameObject, "SkillReady", "skill_ready").gameObject;
-            effect.SetActive(false);
-            Wire(leaderButton, Add<LeaderNekoButton>(leaderButton.gameObject, "nekoImage", Image(leaderButton.gameObject, "LeaderImage").gameObject,
-                "guage", gauge.gameObject, "effect", effect), "PushLeaderNekoButton");
+            var leaderButton = LeaderButton(canvas);
 
             var stop = Button(canvas, "PauseButton", null, null);
             var pauseBoard = Obj("PauseBoard", canvas);
@@ -88,12 +124,8 @@ namespace Player
             finish.AddComponent<FinishAnim>();
             Anim(finish, "Finish", 1.5f, 1.5f, "OnAnimarionFinish");
             finish.SetActive(false);
-            var curtain = Image(canvas, "LeaderSkillCurtain", "curtain").gameObject;
-            curtain.SetActive(false);
-            var skillLimit = Text(canvas, "SkillLimit", "スキル中").gameObject;
-            skillLimit.SetActive(false);
-            var effectTime = Image(canvas, "EffectTime", "skill_time").gameObject;
-            effectTime.SetActive(false);
+            GameObject curtain, skillLimit, effectTime;
+            SkillPieces(canvas, out curtain, out skillLimit, out effectTime);
             var fishMakerParent = Obj("FishMakerParent", canvas);
             var fishPrefab = Prefab("FishObj", go => { go.AddComponent<Fish>(); });
             Add<FishManager>(Obj("FishManager", canvas), "fishObj", fishPrefab);
@@ -101,16 +133,7 @@ namespace Player
             Add<MissionNormaBoard>(missionBoard, "norma", Text(missionBoard, "Norma"));
 
             Add<LeaderSkillManager>(Obj("LeaderSkillManager"), "effectTime", effectTime);
-            var ballPrefab = Prefab("Neko", go =>
-            {
-                go.AddComponent<SpriteRenderer>();
-                go.AddComponent<CircleCollider2D>().radius = 0.5f;
-                go.AddComponent<Rigidbody2D>().gravityScale = 2f;
-                go.AddComponent<Ball>();
-                go.AddComponent<Bumb>();
-                go.AddComponent<Pause>();
-                go.AddComponent<BoundAnim>();
-            });
+            var ballPrefab = BallPrefab();
             var fishMaker = Prefab("FishMaker", go => Add<FishMaker>(go, "x", fishObj.transform.position.x, "y", fishObj.transform.position.y));
             var tapBall = Obj("TapBall");
             tapBall.AddComponent<SpriteRenderer>();

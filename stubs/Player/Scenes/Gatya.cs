@@ -72,7 +72,10 @@ namespace Player
             Obj("BoardMaker", canvas).AddComponent<BoardMaker>();
         }
 
-        static void GatyaOpen()
+        static void GatyaOpen() { GatyaOpen(false); }
+
+        /// <summary>The reveal; in the tutorial the skip grants the first cat and the end button ends the tutorial.</summary>
+        static void GatyaOpen(bool tutorial)
         {
             MainCamera();
             Obj("EffectMaker").AddComponent<EffectMaker>();
@@ -87,7 +90,7 @@ namespace Player
             Add<SearchSwipe>(toy.gameObject, "rejectDistance", 20f, "move", 30f, "toLeftStart", 200f, "toLeftStartRotarion", 0f,
                 "toLeftEnd", -200f, "toLeftEndRotarion", 30f, "toRightStart", -200f, "toRightStartRotarion", 0f, "toRightEnd", 200f,
                 "toRightEndRotarion", -30f, "toLeft", Sprite("jarashi_left"), "toRight", Sprite("jarashi_right"), "searchNeko", searchNeko.gameObject);
-            Button(canvas, "SkipButton", manager, "SkipButton");
+            Button(canvas, "SkipButton", manager, tutorial ? "SkipButtonTutorial" : "SkipButton");
 
             var parent = Obj("SearchBoardParent", canvas);
             var board = Obj("SearchBoard", parent);
@@ -105,7 +108,8 @@ namespace Player
             nekoAnim.AddComponent<GatyaNewAnim>();
             Anim(nekoAnim, "GatyaNew", 0.5f, 0.5f, "End");
             nekoAnim.SetActive(false);
-            var back = Button(canvas, "BackButton", manager, "BackMainButton").gameObject;
+            var back = tutorial ? Button(canvas, "EndButton", null, null).gameObject : Button(canvas, "BackButton", manager, "BackMainButton").gameObject;
+            if (tutorial) Wire(back.GetComponent<Button>(), back.AddComponent<TutorialStepUp>(), "TutorialEnd");
             back.SetActive(false);
             Add<SearchBoard>(board, "searchBoard", searchBoard, "selectNekoImage", nekoImage, "result", resultBoard, "newImage", newImage,
                 "skillUpImage", skillUp, "selectNekoName", Text(board, "Name"), "selectNekoSkillLv", Text(board, "SkillLv"),

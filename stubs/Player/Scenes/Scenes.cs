@@ -16,7 +16,7 @@ namespace Player
             Engine.RegisterScene("Init", Init);
             Engine.RegisterScene("Login Bonus", LoginBonus);
             Engine.RegisterScene("Main", MainScene);
-            Engine.RegisterScene("Tutorial1_1", Tutorial1_1);
+            RegisterTutorial();
             Engine.RegisterScene("GameMain", GameMain);
             Engine.RegisterScene("Result", Result);
             Engine.RegisterScene("Gatya", Gatya);
