@@ -24,6 +24,7 @@ namespace Player
         /// <summary>Starts the player as a new launch would: nothing in memory, the saved prefs read again.</summary>
         public void Start()
         {
+            quitted = false;
             Engine.Reset();
             PlayerPrefs.Reload();
             Scenes.Register();
@@ -120,9 +121,12 @@ namespace Player
             foreach (var s in UnityEngine.Object.FindObjectsOfType<SwipeManager>()) Engine.SendToObject(s.gameObject, message);
         }
 
-        /// <summary>Sends OnApplicationQuit, so the managers save, and writes the prefs file.</summary>
+        bool quitted;
+        /// <summary>Sends OnApplicationQuit, so the managers save, and writes the prefs file; also after the game's Application.Quit.</summary>
         public void Quit()
         {
+            if (quitted) return;
+            quitted = true;
             Engine.Broadcast("OnApplicationQuit");
             PlayerPrefs.Save();
             Engine.quitRequested = true;

@@ -19,7 +19,7 @@ namespace Player
             {
                 Console.Out.Write(player.Run(line));
                 Console.Out.Flush();
-                if (UnityEngine.Engine.quitRequested) return 0;
+                if (UnityEngine.Engine.quitRequested) break;
             }
             player.Quit();
             return 0;
