@@ -42,7 +42,8 @@ public class DailyMissionManager : MonoBehaviour
     {
         missionList = GetComponentsInChildren<MissionData>(true);
         string today = DateTime.Today.ToString("yyyy/MM/dd");
-        if (SaveData.instance.LoadString(DAY_KEY, string.Empty) != today)
+        //復号した文字列は0で埋められているので落とす
+        if (SaveData.instance.LoadString(DAY_KEY, string.Empty).TrimEnd('\0') != today)
         {
             SaveData.instance.Set(DAY_KEY, today);
             count = 1;

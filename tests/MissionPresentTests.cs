@@ -180,6 +180,12 @@ public class MissionPresentTests
             Assert.Equal(presents + 1, PresentStock.instance.hasPresentNum);
             Assert.Equal(PresentData.Reason.REASON_DAILY_BONUS, PresentStock.instance.GetPresentList()[0].reason);
             Assert.Contains("image Count: daily1", game.Screen());
+            var next = daily.GetDailyMissionData().saveKey;
+            game.Quit();
+
+            game.ToInitRoute();
+            Assert.Equal(2, DailyMissionManager.instance.GetDailyMissionCount());
+            Assert.Equal(next, DailyMissionManager.instance.GetDailyMissionData().saveKey);
             game.Quit();
 
             game.Start();
