@@ -51,7 +51,6 @@ namespace UnityEngine
         void OnEnable() { if (defaultClip != "") Play(defaultClip); }
 
         public void Play(string stateName) { Play(stateName, -1, 0f); }
-        public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
         public void Play(string stateName, int layer, float normalizedTime)
         {
             current = clips.FirstOrDefault(c => c.name == stateName);
@@ -61,14 +60,6 @@ namespace UnityEngine
         {
             string clip;
             if (triggers.TryGetValue(name, out clip)) Play(clip);
-        }
-        public void ResetTrigger(string name) { }
-        public void SetBool(string name, bool value) { }
-        public void SetInteger(string name, int value) { }
-        public void SetFloat(string name, float value) { }
-        public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layer)
-        {
-            return current == null ? new AnimatorClipInfo[0] : new[] { new AnimatorClipInfo { clip = current, weight = 1 } };
         }
 
         internal void Advance(float dt)

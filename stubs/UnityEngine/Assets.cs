@@ -16,26 +16,18 @@ namespace UnityEngine
     {
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
         public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
-        public void SetPixel(int x, int y, Color c) { }
-        public void Apply() { }
     }
     /// <summary>A blank placeholder: only its name is known.</summary>
     public class Sprite : Object
     {
-        public Texture2D texture;
-        public Rect rect;
         public static Sprite Create(string name) { return new Sprite { name = name }; }
     }
-    public class Shader : Object { }
     public class Material : Object
     {
         public Color color = Color.white;
-        public Material() { }
-        public Material(Material source) { name = source.name; color = source.color; }
     }
     public class AudioClip : Object
     {
-        public float length = 1f;
         public static AudioClip Create(string name) { return new AudioClip { name = name }; }
     }
 
@@ -43,15 +35,11 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public Material material;
-        public Material sharedMaterial { get { return material; } set { material = value; } }
-        public int sortingOrder;
-        public string sortingLayerName = "Default";
     }
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
     }
 
     /// <summary>No sound: it keeps its state, so that what plays can be seen.</summary>
@@ -59,22 +47,18 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
-        public float pitch = 1f;
-        public bool loop, mute, playOnAwake;
+        public bool loop;
         public bool isPlaying { get; private set; }
         bool paused;
         public void Play() { isPlaying = true; paused = false; }
-        public void PlayOneShot(AudioClip c) { }
         public void Stop() { isPlaying = false; paused = false; }
         public void Pause() { if (isPlaying) { isPlaying = false; paused = true; } }
         public void UnPause() { if (paused) { isPlaying = true; paused = false; } }
     }
-    public class AudioListener : Behaviour { }
 
     public static class GUI
     {
         public static Color color = Color.white;
-        public static int depth;
         public static void DrawTexture(Rect position, Texture image) { }
     }
 
@@ -134,9 +118,7 @@ namespace UnityEngine
         static string Key(string url, Hash128 hash) { return Path.Combine(Dir, Uri.EscapeDataString(url) + "." + hash); }
         internal static string Find(string url, Hash128 hash) { string p = Key(url, hash); return File.Exists(p) ? p : null; }
         internal static void Store(string url, Hash128 hash, byte[] data) { Directory.CreateDirectory(Dir); File.WriteAllBytes(Key(url, hash), data); }
-        public static bool IsVersionCached(string url, Hash128 hash) { return Find(url, hash) != null; }
         public static bool CleanCache() { if (Directory.Exists(Dir)) Directory.Delete(Dir, true); return true; }
-        internal static void Reset() { }
     }
 
     /// <summary>
@@ -170,10 +152,7 @@ namespace UnityEngine
             return b;
         }
 
-        public bool Contains(string assetName) { return assets.Contains(assetName) || (assetName == "AssetBundleManifest" && manifest != null); }
-        public string[] GetAllAssetNames() { return assets.ToArray(); }
         public Object LoadAsset(string assetName) { return LoadAsset(assetName, typeof(Object)); }
-        public T LoadAsset<T>(string assetName) where T : Object { return LoadAsset(assetName, typeof(T)) as T; }
         public Object LoadAsset(string assetName, Type type)
         {
             if (unloaded) return null;
@@ -187,7 +166,6 @@ namespace UnityEngine
             return o;
         }
         public AssetBundleRequest LoadAssetAsync(string assetName, Type type) { return new AssetBundleRequest(LoadAsset(assetName, type)); }
-        public AssetBundleRequest LoadAssetAsync<T>(string assetName) where T : Object { return LoadAssetAsync(assetName, typeof(T)); }
         public void Unload(bool unloadAllLoadedObjects) { unloaded = true; }
     }
 
@@ -209,7 +187,6 @@ namespace UnityEngine
             Hash128 h;
             return hashes.TryGetValue(assetBundleName, out h) ? h : default(Hash128);
         }
-        public string[] GetAllAssetBundles() { return hashes.Keys.ToArray(); }
         public string[] GetAllDependencies(string assetBundleName)
         {
             var all = new List<string>();

@@ -13,9 +13,8 @@ namespace UnityEngine
     {
         static readonly List<GameObject> roots = new List<GameObject>();
         static readonly List<KeyValuePair<Object, float>> toDestroy = new List<KeyValuePair<Object, float>>();
-        static readonly List<Tuple<MonoBehaviour, string, float>> invokes = new List<Tuple<MonoBehaviour, string, float>>();
         static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
-        static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<Type, Dictionary<string, MethodInfo>> methods = new Dictionary<Type, Dictionary<string, MethodInfo>>();
         internal static bool building, makingPrefab;
         static string pendingScene;
         public static string sceneName = "";
@@ -41,9 +40,9 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (var r in roots.ToArray()) DestroyNow(r, false);
-            roots.Clear(); toDestroy.Clear(); invokes.Clear(); errors.Clear(); loadedScenes.Clear();
+            roots.Clear(); toDestroy.Clear(); errors.Clear(); loadedScenes.Clear();
             pendingScene = null; sceneName = ""; quitRequested = false;
-            Time.Reset(); Input.Reset(); Resources.Clear(); Caching.Reset();
+            Time.Reset(); Input.Reset(); Resources.Clear();
         }
 
         internal static void AddRoot(GameObject go) { if (!roots.Contains(go)) roots.Add(go); }
@@ -79,13 +78,14 @@ namespace UnityEngine
         // ---- messages ----
         static MethodInfo Method(Type t, string name)
         {
-            string key = t.FullName + ":" + name;
+            Dictionary<string, MethodInfo> byName;
+            if (!methods.TryGetValue(t, out byName)) methods[t] = byName = new Dictionary<string, MethodInfo>();
             MethodInfo m;
-            if (methods.TryGetValue(key, out m)) return m;
+            if (byName.TryGetValue(name, out m)) return m;
             for (Type s = t; s != null && m == null; s = s.BaseType)
                 m = s.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
                     .FirstOrDefault(x => x.Name == name && x.GetParameters().Length <= 1);
-            methods[key] = m;
+            byName[name] = m;
             return m;
         }
         internal static void Send(Component c, string message, params object[] args)
@@ -122,12 +122,6 @@ namespace UnityEngine
             Send(c, "Awake");
             if (b.enabled && !c.destroyed && c.gameObject.activeInHierarchy) Send(c, "OnEnable");
         }
-        static void WakeTree(GameObject go)
-        {
-            if (!go.activeInHierarchy) return;
-            foreach (var c in go.components.ToArray()) Wake(c);
-            foreach (var t in go.transform.children.ToArray()) WakeTree(t.gameObject);
-        }
         internal static void ActiveChanged(GameObject go, bool nowActive)
         {
             if (nowActive) { WakeAndEnable(go); return; }
@@ -140,9 +134,10 @@ namespace UnityEngine
                     if (b is MonoBehaviour) ((MonoBehaviour)b).StopAllCoroutines();
                 }
         }
+        /// <summary>Awake and OnEnable for components not yet awake in an active tree, OnEnable for the others.</summary>
         static void WakeAndEnable(GameObject go)
         {
-            if (!go.activeSelf) return;
+            if (!go.activeInHierarchy) return;
             foreach (var c in go.components.ToArray())
             {
                 var b = c as Behaviour;
@@ -164,33 +159,29 @@ namespace UnityEngine
             {
                 var c = (Component)obj;
                 if (c is Transform) { DestroyNow(c.gameObject, messages); return; }
-                var b = c as Behaviour;
-                if (messages && b != null && b.awoken)
-                {
-                    if (b.enabled && c.gameObject.activeInHierarchy) Send(c, "OnDisable");
-                    Send(c, "OnDestroy");
-                }
-                if (b is MonoBehaviour) ((MonoBehaviour)b).StopAllCoroutines();
-                c.destroyed = true;
+                Teardown(c, messages);
                 c.gameObject.components.Remove(c);
                 return;
             }
             foreach (var t in go.transform.children.ToArray()) DestroyNow(t.gameObject, messages);
-            foreach (var c in go.components.ToArray())
-            {
-                var b = c as Behaviour;
-                if (messages && b != null && b.awoken && !go.isPrefab)
-                {
-                    if (b.enabled && go.activeInHierarchy) Send(c, "OnDisable");
-                    Send(c, "OnDestroy");
-                }
-                if (b is MonoBehaviour) ((MonoBehaviour)b).StopAllCoroutines();
-                c.destroyed = true;
-            }
+            foreach (var c in go.components.ToArray()) Teardown(c, messages);
             go.destroyed = true;
             var p = go.transform.parentT;
             if (p != null) p.children.Remove(go.transform);
             roots.Remove(go);
+        }
+
+        /// <summary>OnDisable and OnDestroy for an awake component (prefabs never wake), and its coroutines stop.</summary>
+        static void Teardown(Component c, bool messages)
+        {
+            var b = c as Behaviour;
+            if (messages && b != null && b.awoken)
+            {
+                if (b.enabled && c.gameObject.activeInHierarchy) Send(c, "OnDisable");
+                Send(c, "OnDestroy");
+            }
+            if (b is MonoBehaviour) ((MonoBehaviour)b).StopAllCoroutines();
+            c.destroyed = true;
         }
 
         // ---- clone ----
@@ -210,14 +201,13 @@ namespace UnityEngine
                 if (!intoPrefab) AddRoot(copy);
                 foreach (var pair in map.ToArray())
                     if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map);
-                var src = srcGo.transform; var dst = copy.transform;
-                dst.localPosition = src.localPosition; dst.localRotation = src.localRotation; dst.localScale = src.localScale;
+                var dst = copy.transform;
                 copy.name = srcGo.name + "(Clone)";
                 if (parent != null) dst.SetParent(parent, false);
                 if (placed) { dst.position = position; dst.rotation = rotation; }
             }
             finally { building = wasBuilding; }
-            if (!building && copy.InScene) WakeTree(copy);
+            if (!building && copy.InScene) WakeAndEnable(copy);
             return map[original];
         }
         static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map, bool prefab)
@@ -228,7 +218,7 @@ namespace UnityEngine
             makingPrefab = was;
             go.isPrefab = prefab;
             go.active = src.active;
-            go.tag = src.tag; go.layer = src.layer;
+            go.tag = src.tag;
             map[src] = go;
             var srcT = src.transform; var dstT = go.transform;
             map[srcT] = dstT;
@@ -269,9 +259,9 @@ namespace UnityEngine
         }
         static void CopyFields(Object src, Object dst, Dictionary<Object, Object> map)
         {
-            foreach (var f in CopiedFields(src.GetType())) f.SetValue(dst, CopyValue(f.GetValue(src), map, f.DeclaringType.Namespace));
+            foreach (var f in CopiedFields(src.GetType())) f.SetValue(dst, CopyValue(f.GetValue(src), map));
         }
-        static object CopyValue(object v, Dictionary<Object, Object> map, string ns)
+        static object CopyValue(object v, Dictionary<Object, Object> map)
         {
             if (v == null) return null;
             var o = v as Object;
@@ -281,14 +271,14 @@ namespace UnityEngine
             {
                 var a = (Array)v;
                 var n = Array.CreateInstance(t.GetElementType(), a.Length);
-                for (int i = 0; i < a.Length; i++) n.SetValue(CopyValue(a.GetValue(i), map, ns), i);
+                for (int i = 0; i < a.Length; i++) n.SetValue(CopyValue(a.GetValue(i), map), i);
                 return n;
             }
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
             {
                 var l = (IList)v;
                 var n = (IList)Activator.CreateInstance(t);
-                foreach (var e in l) n.Add(CopyValue(e, map, ns));
+                foreach (var e in l) n.Add(CopyValue(e, map));
                 return n;
             }
             if (t.IsClass && t != typeof(string) && t.IsSerializable && !(v is Delegate) && t.GetConstructor(Type.EmptyTypes) != null)
@@ -296,7 +286,7 @@ namespace UnityEngine
                 var n = Activator.CreateInstance(t);
                 for (Type s = t; s != null && s != typeof(object); s = s.BaseType)
                     foreach (var f in s.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if (!f.IsInitOnly) f.SetValue(n, CopyValue(f.GetValue(v), map, ns));
+                        if (!f.IsInitOnly) f.SetValue(n, CopyValue(f.GetValue(v), map));
                 return n;
             }
             if (v is Delegate && ((Delegate)v).Target is Object)
@@ -326,7 +316,7 @@ namespace UnityEngine
             building = true;
             try { builders[name](); }
             finally { building = false; }
-            foreach (var r in roots.ToArray()) if (!before.Contains(r)) WakeTree(r);
+            foreach (var r in roots.ToArray()) if (!before.Contains(r)) WakeAndEnable(r);
             foreach (var r in before) if (!r.destroyed)
                 foreach (var c in r.GetComponentsInChildren<MonoBehaviour>()) Send(c, "OnLevelWasLoaded", 0);
             DestroyDue();
@@ -343,8 +333,6 @@ namespace UnityEngine
                 if (b != null && b.awoken && !b.started && b.enabled && !c.destroyed && c.gameObject.activeInHierarchy) { b.started = true; Send(c, "Start"); }
             }
             Each("Update");
-            foreach (var inv in invokes.ToArray())
-                if (inv.Item3 <= Time.time) { invokes.Remove(inv); if (!inv.Item1.destroyed) Send(inv.Item1, inv.Item2); }
             foreach (var c in ActiveComponents().OfType<MonoBehaviour>().ToArray())
                 foreach (var co in c.coroutines.ToArray()) Resume(co);
             foreach (var a in ActiveComponents().OfType<Animator>().ToArray()) a.Advance(Time.deltaTime);
@@ -372,8 +360,6 @@ namespace UnityEngine
         {
             foreach (var c in ActiveComponents().ToArray()) Send(c, message, args);
         }
-
-        internal static void Invoke(MonoBehaviour b, string method, float t) { invokes.Add(Tuple.Create(b, method, Time.time + t)); }
 
         // ---- coroutines ----
         static bool Ready(Coroutine co)

@@ -11,7 +11,6 @@ namespace UnityEngine
     {
         public Vector2 offset;
         public bool isTrigger;
-        public Rigidbody2D attachedRigidbody { get { return GetComponent<Rigidbody2D>(); } }
         internal Vector2 Center { get { return (Vector2)transform.position + offset; } }
         public virtual bool OverlapPoint(Vector2 p) { return false; }
     }
@@ -39,15 +38,10 @@ namespace UnityEngine
         public Vector2 velocity;
         public float angularVelocity;
         public float gravityScale = 1f;
-        public float mass = 1f;
         public RigidbodyType2D bodyType = RigidbodyType2D.Dynamic;
-        public bool isKinematic { get { return bodyType == RigidbodyType2D.Kinematic; } set { bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; } }
         internal bool sleeping;
         public void Sleep() { sleeping = true; }
         public void WakeUp() { sleeping = false; }
-        public bool IsSleeping() { return sleeping; }
-        public bool IsAwake() { return !sleeping; }
-        public void AddForce(Vector2 force) { velocity += force / mass; sleeping = false; }
         internal bool Moves { get { return bodyType == RigidbodyType2D.Dynamic && !sleeping; } }
     }
 
@@ -78,7 +72,6 @@ namespace UnityEngine
                 if (d >= distance || dir == Vector2.zero) return new RaycastHit2D();
             }
         }
-        public static Collider2D OverlapPoint(Vector2 p) { return Colliders().FirstOrDefault(c => c.OverlapPoint(p)); }
 
         internal static void Simulate(float dt)
         {

@@ -14,13 +14,11 @@ namespace UnityEngine.Purchasing
     public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown }
 
     public static class GooglePlay { public const string Name = "GooglePlay"; }
-    public static class AppleAppStore { public const string Name = "AppleAppStore"; }
 
     public class IDs : IEnumerable<KeyValuePair<string, string>>
     {
         readonly Dictionary<string, string> ids = new Dictionary<string, string>();
         public void Add(string id, string store) { ids[store] = id; }
-        public void Add(string id, params string[] stores) { foreach (var s in stores) ids[s] = id; }
         public IEnumerator<KeyValuePair<string, string>> GetEnumerator() { return ids.GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
@@ -37,17 +35,10 @@ namespace UnityEngine.Purchasing
         public string storeSpecificId;
         public ProductType type;
     }
-    public class ProductMetadata
-    {
-        public string localizedPriceString = "";
-        public string localizedTitle = "";
-    }
     public class Product
     {
         public ProductDefinition definition;
-        public ProductMetadata metadata = new ProductMetadata();
         public bool availableToPurchase = true;
-        public string transactionID;
     }
     public class ProductCollection
     {
@@ -67,7 +58,6 @@ namespace UnityEngine.Purchasing
             products.Add(new ProductDefinition { id = id, storeSpecificId = sid, type = type });
             return this;
         }
-        public ConfigurationBuilder AddProduct(string id, ProductType type) { return AddProduct(id, type, new IDs()); }
     }
 
     public class PurchaseEventArgs
@@ -81,8 +71,6 @@ namespace UnityEngine.Purchasing
     {
         ProductCollection products { get; }
         void InitiatePurchase(Product product);
-        void InitiatePurchase(string productId);
-        void ConfirmPendingPurchase(Product product);
     }
     public interface IStoreListener
     {
@@ -106,13 +94,11 @@ namespace UnityEngine.Purchasing
             foreach (var d in builder.products) collection.list.Add(new Product { definition = d });
         }
         public ProductCollection products { get { return collection; } }
-        public void InitiatePurchase(string productId) { InitiatePurchase(collection.WithID(productId)); }
         public void InitiatePurchase(Product product)
         {
             if (payNext) { payNext = false; listener.ProcessPurchase(new PurchaseEventArgs(product)); }
             else listener.OnPurchaseFailed(product, PurchaseFailureReason.PurchasingUnavailable);
         }
-        public void ConfirmPendingPurchase(Product product) { }
     }
 
     public static class UnityPurchasing

@@ -12,32 +12,27 @@ namespace UnityEngine
         /// <summary>The fixed step of one frame.</summary>
         public const float step = 1f / 30f;
         public static float time { get; private set; }
-        public static float deltaTime { get { return step * timeScale; } }
-        public static float unscaledDeltaTime { get { return step; } }
+        public static float deltaTime { get { return step; } }
         public static float realtimeSinceStartup { get; private set; }
-        public static float timeScale = 1f;
         public static int frameCount { get; private set; }
         internal static void Advance() { time += deltaTime; realtimeSinceStartup += step; frameCount++; }
-        internal static void Reset() { time = 0; realtimeSinceStartup = 0; frameCount = 0; timeScale = 1f; }
+        internal static void Reset() { time = 0; realtimeSinceStartup = 0; frameCount = 0; }
     }
 
     public static class Input
     {
         public static Vector3 mousePosition;
-        internal static bool down, up, held;
+        internal static bool down, up;
         public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
-        public static bool GetMouseButton(int button) { return button == 0 && held; }
-        public static int touchCount { get { return 0; } }
         /// <summary>The host presses (true) or releases (false) the mouse at a screen point; it lasts one frame.</summary>
         public static void SetMouse(Vector3 screenPoint, bool? press)
         {
             mousePosition = screenPoint;
             down = press == true; up = press == false;
-            if (press.HasValue) held = press.Value;
         }
         internal static void EndFrame() { down = false; up = false; }
-        internal static void Reset() { mousePosition = Vector3.zero; down = up = held = false; }
+        internal static void Reset() { mousePosition = Vector3.zero; down = up = false; }
     }
 
     public static class Screen
@@ -54,10 +49,8 @@ namespace UnityEngine
         /// <summary>The app's version, from the setting UNITY_APP_VERSION.</summary>
         public static string version { get { return Environment.GetEnvironmentVariable("UNITY_APP_VERSION") ?? "1.0.0"; } }
         public static string loadedLevelName { get { return Engine.sceneName; } }
-        public static string persistentDataPath { get { return PlayerPrefs.Folder; } }
         public static string temporaryCachePath { get { return Path.Combine(PlayerPrefs.Folder, "Cache"); } }
         public static string streamingAssetsPath { get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "StreamingAssets"); } }
-        public static int targetFrameRate = 30;
         public static readonly List<string> openedURLs = new List<string>();
         public static void OpenURL(string url) { openedURLs.Add(url); Debug.Log("[OpenURL] " + url); }
         public static void Quit() { Engine.quitRequested = true; }
@@ -69,7 +62,6 @@ namespace UnityEngine
         public static void Log(object message) { output.WriteLine(message); }
         public static void LogWarning(object message) { output.WriteLine("Warning: " + message); }
         public static void LogError(object message) { output.WriteLine("Error: " + message); }
-        public static void Assert(bool condition) { if (!condition) LogError("Assertion failed"); }
     }
 
     /// <summary>Saved in a file: UNITY_PREFS_DIR names its folder, so that tests and runs don't share it.</summary>
@@ -119,15 +111,7 @@ namespace UnityEngine
             string v;
             return Values.TryGetValue(key, out v) && v[0] == 'i' ? int.Parse(v.Substring(1)) : defaultValue;
         }
-        public static void SetFloat(string key, float value) { Values[key] = "f" + value.ToString(System.Globalization.CultureInfo.InvariantCulture); }
-        public static float GetFloat(string key, float defaultValue = 0)
-        {
-            string v;
-            return Values.TryGetValue(key, out v) && v[0] == 'f' ? float.Parse(v.Substring(1), System.Globalization.CultureInfo.InvariantCulture) : defaultValue;
-        }
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void DeleteKey(string key) { Values.Remove(key); }
-        public static void DeleteAll() { Values.Clear(); }
         public static void Save()
         {
             File.WriteAllLines(FilePath, Values.Select(p => Escape(p.Key) + "\t" + Escape(p.Value)).ToArray());
@@ -158,16 +142,11 @@ namespace UnityEngine
         public float progress { get { return isDone ? 1f : 0f; } }
     }
 
-    public enum CameraClearFlags { Skybox, SolidColor, Depth, Nothing }
-
     public class Camera : Behaviour
     {
         public float orthographicSize = 6.4f;
-        public bool orthographic = true;
         public Rect rect = new Rect(0, 0, 1, 1);
-        public Color backgroundColor;
-        public float aspect { get { return (float)Screen.width / Screen.height; } }
-        public static Camera main { get { return Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.tag == "MainCamera"); } }
+        public static Camera main { get { return Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.gameObject.tag == "MainCamera"); } }
         float PixelsPerUnit { get { return Screen.height / (2 * orthographicSize); } }
         public Vector3 ScreenToWorldPoint(Vector3 p)
         {
@@ -184,15 +163,10 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name;
-    }
 
     public static class SceneManager
     {
         public static void LoadScene(string sceneName) { Engine.LoadScene(sceneName); }
-        public static Scene GetActiveScene() { return new Scene { name = Engine.sceneName }; }
     }
 }
 

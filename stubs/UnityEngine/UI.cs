@@ -49,34 +49,22 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.UI
 {
-    public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
-
     public class Graphic : Behaviour
     {
         public Color color = Color.white;
-        public bool raycastTarget = true;
-        public RectTransform rectTransform { get { return (RectTransform)transform; } }
     }
     public class MaskableGraphic : Graphic { }
 
     public class Text : MaskableGraphic
     {
         public string text = "";
-        public int fontSize = 14;
     }
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
         public Sprite sprite;
-        public Type type;
-        public FillMethod fillMethod;
         public float fillAmount = 1f;
-        public bool preserveAspect;
-        public Material material;
     }
-
-    public class RawImage : MaskableGraphic { public Texture texture; }
 
     public class Selectable : Behaviour
     {
@@ -92,8 +80,5 @@ namespace UnityEngine.UI
     }
 
     public class RectMask2D : Behaviour { }
-    public class Mask : Behaviour { }
     public class Canvas : Behaviour { public int sortingOrder; }
-    public class CanvasScaler : Behaviour { }
-    public class GraphicRaycaster : Behaviour { }
 }
