@@ -57,7 +57,9 @@ namespace UnityEngine.UI
 
     public class Text : MaskableGraphic
     {
-        public string text = "";
+        string shown = "";
+        /// <summary>As in Unity, a null text is kept as an empty one.</summary>
+        public string text { get { return shown; } set { shown = value ?? ""; } }
     }
 
     public class Image : MaskableGraphic
