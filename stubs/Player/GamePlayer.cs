@@ -62,10 +62,10 @@ namespace Player
             for (int i = 0; i < frames && !Engine.quitRequested; i++) Engine.Frame();
         }
 
-        /// <summary>Clicks the active, interactable button with that object name.</summary>
+        /// <summary>Clicks the active, interactable button with that object name, among those that Screen shows.</summary>
         public bool Press(string name)
         {
-            var buttons = Engine.All().Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Button>())
+            var buttons = Engine.All().Where(Shown).Select(g => g.GetComponent<Button>())
                 .Where(b => b != null && b.enabled && b.interactable).ToList();
             // By object name, else by the picture on the button, as a person picks a cat by its image;
             // the last in hierarchy order is drawn on top, so it takes the tap.
@@ -143,6 +143,12 @@ namespace Player
                 if (Math.Abs(local.x) > size.x / 2 + 0.01f || Math.Abs(local.y) > size.y / 2 + 0.01f) return true;
             }
             return false;
+        }
+
+        /// <summary>Active, not clipped and under a canvas: the UI that Screen prints, and so what a tap reaches.</summary>
+        static bool Shown(GameObject go)
+        {
+            return go.activeInHierarchy && !Clipped(go) && go.GetComponentInParent<Canvas>() != null;
         }
 
         static string SpriteName(GameObject go)
