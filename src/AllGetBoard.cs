@@ -6,6 +6,7 @@ public class AllGetBoard: MonoBehaviour
     {
         // Claims everything before the board closes itself.
         PresentStock.instance.AllGetPresent();
+        FindObjectOfType<PresentMenuBoard>().CreateAllGetInfoBoard();
         Destroy(this.gameObject);
     }
 
