@@ -116,6 +116,7 @@ public class TutorialBallManager : BallManager
 
     /// <summary>
     /// 消えた猫の数を数えてから消す
+    /// プレイ中はBallManagerと同じく、消えたリーダーのネコ1匹ごとにスキルを1増やす
     /// </summary>
     void EraseUpdate()
     {
@@ -123,7 +124,14 @@ public class TutorialBallManager : BallManager
         DestroyBallReady();
         foreach (RemovableBall removableBall in before)
         {
-            if (!removableBall.flag || removableBall.listKind != RemovableBall.KIND.NEKO) continue;
+            if (!removableBall.flag) continue;
+            foreach (int index in removableBall.removableList)
+            {
+                Ball ball = ballManagerList[index].GetComponent<Ball>();
+                if (ball.ballKind == Ball.KIND.NEKO && dropBallManager.GetDropNekoData(ball.ballID) == leader &&
+                    TutorialPuzzleManager.instance.state == PuzzleManager.STATE.PLAY) skill++;
+            }
+            if (removableBall.listKind != RemovableBall.KIND.NEKO) continue;
             NekoData.NekoID id = dropBallManager.GetDropNekoData(removableBall.ballID).id;
             int num;
             removableBallNum.TryGetValue(id, out num);

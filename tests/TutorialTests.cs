@@ -93,6 +93,7 @@ public class TutorialTests
             Assert.True(BallManager.instance.ballManagerList[14].GetComponent<Ball>().removableFlag);
             Assert.Equal(0, PuzzleDataManager.instance.GetRemovableBallTotal());
             game.Until(() => game.Screen().Contains("text ClearText"), 5f);
+            Assert.Contains("image SkillGauge: gauge_charge 70%", game.Screen());
             Assert.True(PuzzleDataManager.instance.GetRemovableBallTotal() >= 6);
         }
     }
