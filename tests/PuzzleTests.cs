@@ -306,6 +306,7 @@ public class PuzzleTests
             Assert.True(leader.exp > 0 || leader.lv > 1 || PuzzleDataManager.instance.GetRemovableBall()[leader.id] == 0);
             for (int i = 0; i < 10 && !game.Screen().Contains("HighScoreOKButton"); i++) { game.player.Tap(0, 0); game.Wait(0.5f); }
             Assert.Contains("text HighScoreText", game.Screen());
+            Assert.Matches(@"text NekoLv: Lv\.\d+/50\n", game.Screen());
             game.Wait(1.5f);
             game.Press("HighScoreOKButton");
             game.Until(() => game.Screen().Contains("button BackButton"));

@@ -59,7 +59,7 @@ namespace Player
                 SetSkillTables(skill, go);
                 Add<NekoData>(go, "id", (NekoData.NekoID)i, "nekoName", CatName(i), "wSoundFile", Voice(i),
                     "assetBundleName", Bundle(i), "image", "neko" + (i + 1), "imageNone", "neko" + (i + 1) + "_none",
-                    "saveKey", "Neko" + (i + 1), "maxLv", 30, "point", 100 + i * 10, "pointUp", 10,
+                    "saveKey", "Neko" + (i + 1), "maxLv", 50, "point", 100 + i * 10, "pointUp", 10,
                     "color", cats[i][1], "ornaments", new NekoCategory.Ornaments[0], "appearance", new NekoCategory.Appearance[0],
                     "skillCategory", cats[i][3], "skillMemo", CatName(i) + "のスキル");
                 if (skill is SkillChangeNyanko) Set(skill, "nekoData", go.GetComponent<NekoData>());
