@@ -61,7 +61,6 @@ public class FadeManager : MonoBehaviour
 
     void SetAlpha(float alpha)
     {
-        if (curtain == null) { return; }
         curtain.color = new Color(0f, 0f, 0f, Mathf.Clamp01(alpha));
         curtain.gameObject.SetActive(alpha > 0f);
     }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using System;
 
 /// <summary>
@@ -104,13 +103,6 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void LoadScene(string scene, float fadeTime)
     {
-        if (FadeManager.instance != null)
-        {
-            FadeManager.instance.Fade(scene, fadeTime);
-        }
-        else
-        {
-            SceneManager.LoadScene(scene);
-        }
+        FadeManager.instance.Fade(scene, fadeTime);
     }
 }

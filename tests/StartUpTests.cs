@@ -155,6 +155,7 @@ public class StartUpTests
             Assert.Contains("button StartButton [locked]", game.Screen());
             game.Until(() => game.Screen().Contains("button StartButton\n"));
             game.Press("StartButton");
+            Assert.Contains("image Curtain: curtain", game.Screen());
             game.UntilScene("Main");
             game.NoErrors();
         }

@@ -31,7 +31,11 @@ namespace Player
             save.AddComponent<SaveData>();
             save.AddComponent<Rijndael>();
             Obj("GameManager").AddComponent<GameManager>();
-            Obj("FadeManager").AddComponent<FadeManager>();
+            // The fade's curtain: a full-screen image on a canvas of its own, kept across scenes with FadeManager.
+            var fade = Canvas("FadeManager");
+            var curtain = Image(fade, "Curtain", "curtain");
+            ((RectTransform)curtain.transform).sizeDelta = new Vector2(Screen.width, Screen.height);
+            Add<FadeManager>(fade, "curtain", curtain);
             Obj("ManagerList").AddComponent<ManagerList>();
             Obj("AssetBundleManager").AddComponent<AssetBundleManager>();
             Obj("AdfurikunManager").AddComponent<AdfurikunManager>();
