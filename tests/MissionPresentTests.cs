@@ -115,6 +115,7 @@ public class MissionPresentTests
             game.Until(() => !FadeManager.instance.isFading);
             OpenMissions(game);
             Assert.Contains("button Mission5 [locked]", game.Screen());
+            Assert.False(game.player.Press("Mission5"));
             Assert.Contains("image clear: clear_stamp", game.Screen());
         }
     }
@@ -232,6 +233,7 @@ public class MissionPresentTests
             game.Open("MenuButton4");
             game.Press("AllGetButton");
             game.Press("YesButton");
+            game.Press("OKButton");
             Assert.Equal(0, PresentStock.instance.hasPresentNum);
             Assert.Equal(3, PurchasableCurrencyManager.instance.currencyCount);
             Assert.Equal(1, PlayerDataManager.instance.gatyaTicketNum);
