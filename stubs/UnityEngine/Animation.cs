@@ -29,11 +29,7 @@ namespace UnityEngine
         }
     }
 
-    public struct AnimatorClipInfo
-    {
-        public AnimationClip clip;
-        public float weight;
-    }
+    public struct AnimatorClipInfo { }
 
     public class Animator : Behaviour
     {
@@ -45,8 +41,6 @@ namespace UnityEngine
         public float speed = 1f;
         AnimationClip current;
         float time;
-
-        public string currentClip { get { return current != null ? current.name : ""; } }
 
         void OnEnable() { if (defaultClip != "") Play(defaultClip); }
 

@@ -96,7 +96,6 @@ namespace UnityEngine
         public bool isDone { get { Load(); return loaded; } }
         public float progress { get { return isDone ? 1f : 0f; } }
         public string error { get { Load(); return err; } }
-        public byte[] bytes { get { Load(); return data; } }
         public string text { get { Load(); return data == null ? "" : System.Text.Encoding.UTF8.GetString(data); } }
         public AssetBundle assetBundle
         {

@@ -127,7 +127,6 @@ namespace UnityEngine
         public static void Register(string path, Object asset) { registry[path] = asset; }
         internal static void Clear() { registry.Clear(); }
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static Object Load(string path, Type type)
         {
             Object o;

@@ -20,9 +20,6 @@ namespace UnityEngine.Events
     public class UnityEvent
     {
         public List<PersistentCall> calls = new List<PersistentCall>();
-        [NonSerialized] List<Action> listeners = new List<Action>();
-        public void AddListener(Action a) { if (listeners == null) listeners = new List<Action>(); listeners.Add(a); }
-        public void RemoveAllListeners() { if (listeners != null) listeners.Clear(); }
         /// <summary>Adds a persistent call, as wiring it in the Inspector does.</summary>
         public void AddPersistent(Object target, string method) { calls.Add(new PersistentCall { target = target, method = method }); }
         public void AddPersistent(Object target, string method, object argument) { calls.Add(new PersistentCall { target = target, method = method, argument = argument, hasArgument = true }); }
@@ -42,7 +39,6 @@ namespace UnityEngine.Events
                 try { m.Invoke(target, c.hasArgument ? new[] { c.argument } : null); }
                 catch (TargetInvocationException e) { Engine.LogError(e.InnerException); }
             }
-            if (listeners != null) foreach (var l in listeners.ToArray()) l();
         }
     }
 }
@@ -82,5 +78,5 @@ namespace UnityEngine.UI
     }
 
     public class RectMask2D : Behaviour { }
-    public class Canvas : Behaviour { public int sortingOrder; }
+    public class Canvas : Behaviour { }
 }
