@@ -31,7 +31,7 @@ public class CautionScene : MonoBehaviour
     {
         if (isDone) { return; }
         timer += Time.deltaTime;
-        // 確認が終わるまで待つ(通信エラーのときはエラー画面から再起動する)
+        // 確認が終わるまで待つ(通信エラーのときはエラー画面を出したまま待つ)
         if (timer < waitTime || !VersionCheck.isLoading) { return; }
         isDone = true;
         if (VersionCheck.isLatestVersion)

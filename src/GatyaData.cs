@@ -168,10 +168,10 @@ public class GatyaData : MonoBehaviour {
         return flg;
     }
 
-    //ガチャから引いたねこを返す
     //最後の抽選がアップテーブルからだったか
     public bool isUpSelect { get; private set; }
 
+    //ガチャから引いたねこを返す
     public NekoData.NekoID GatyaSelect() {
         //%で取り出す
         isUpSelect = ProbabilityCalclator.DetectFromPercent(up) && up != 0;

@@ -84,8 +84,8 @@ public class GatyaManager : MonoBehaviour {
         //課金分支払い
         PaymentCurrency(price, kind);
 
-        // Levelling up before UpdatePersonalGatyaTable lets a cat that just hit its limit have its
-        // count zeroed there.
+        // Levelling up before UpdatePersonalGatyaTable or UpdatePersonalUpGatyaTable lets a cat
+        // that just hit its limit have its count zeroed there.
         NekoDataManager.instance.NekoSkillLvUp(id, 1);
         //選ばれたねこを引いたガチャ配列から減らす
         if (cap.isUpSelect) cap.UpdatePersonalUpGatyaTable(id);

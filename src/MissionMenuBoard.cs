@@ -56,8 +56,8 @@ public class MissionMenuBoard : Board {
 				pos.y = y;
 				boardOn = true;
 				ChangeMode(Board.MODE.NORMAL);
-				// Built on arrival rather than in Awake. Each time the board slides in again it
-				// runs SetUp again.
+				// Built on arrival rather than in Awake. Each time the board slides in again the
+				// pages and their dots are built again.
 				missionPageMaker.SetUp();
 				missionListIconMaker.Initialize();
 			}
