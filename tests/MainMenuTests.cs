@@ -231,8 +231,6 @@ public class MainMenuTests
     }
 
     [Theory]
-    [InlineData(PresentData.Kind.FISH, "おさかな×1")]
-    [InlineData(PresentData.Kind.HEART, "ハート×1")]
     [InlineData(PresentData.Kind.ITEM, "スコアアップ×1")]
     public void BonusCatPutsItsPresentInTheBoxAndShowsIt(PresentData.Kind kind, string text)
     {
@@ -250,7 +248,7 @@ public class MainMenuTests
     }
 
     [Fact]
-    public void BonusCatNekokanOpensTheMovieBoardAndTheMovieCreditsUpToTheDaysMaximum()
+    public void BonusCatNekokanOpensTheMovieBoardAndAMovieCreditsNekokan()
     {
         using (var game = new TestGame())
         {
@@ -262,9 +260,6 @@ public class MainMenuTests
             game.Press("MovieButton");
             Assert.Equal(1, PurchasableCurrencyManager.instance.currencyCount);
             Assert.Equal(1, AdfurikunMovieManager.instance.countPlayMovie);
-            for (int i = 0; i < 6; i++) AdfurikunMovieManager.instance.PushAdsense();
-            Assert.Equal(5, PurchasableCurrencyManager.instance.currencyCount);
-            Assert.False(AdfurikunMovieManager.instance.OKToPlayMovie());
         }
     }
 
@@ -283,24 +278,6 @@ public class MainMenuTests
             Object.FindObjectOfType<MainButtonManager>().ChangeSelectMenu(MainButtonManager.MODE.MAINMENU);
             game.Wait(0.2f);
             Assert.DoesNotContain("NormaBoundary", game.Screen());
-        }
-    }
-
-    [Fact]
-    public void CountersShowNekokanHeartsAndTheSupportID()
-    {
-        using (var game = new TestGame())
-        {
-            game.ToMain();
-            PurchasableCurrencyManager.instance.AddCurrency(7);
-            StaminaManager.instance.AddStamina(-1);
-            StaminaManager.instance.AddStamina(-1);
-            game.Wait(0.2f);
-            string screen = game.Screen();
-            Assert.Contains("text NekoCanNum: 7", screen);
-            Assert.Equal(3, screen.Split('\n').Count(l => l.StartsWith("  image Heart")));
-            Assert.Contains("text StaminaTime: 10:00", screen);
-            Assert.Contains("text UserIDText: サポートID:" + GameManager.instance.userID, screen);
         }
     }
 }

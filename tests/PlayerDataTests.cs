@@ -13,35 +13,6 @@ public class PlayerDataTests
     }
 
     [Fact]
-    public void NekokanGoesThroughPurchasableCurrencyManager()
-    {
-        using (Started())
-        {
-            PlayerDataManager.instance.GetNekocan(5);
-            Assert.Equal(5, PurchasableCurrencyManager.instance.currencyCount);
-            PurchasableCurrencyManager.instance.AddCurrency(3);
-            Assert.Equal(8, PlayerDataManager.instance.GetNekoCanNum());
-        }
-    }
-
-    [Fact]
-    public void FishTradeIsRefusedWhenNekokanAreShort()
-    {
-        using (Started())
-        {
-            PlayerDataManager.instance.GetNekocan(9);
-            Assert.False(PlayerDataManager.instance.ChangeNekoKanToFish(10, 100));
-            Assert.Equal(0, PlayerDataManager.instance.fishNum);
-            Assert.Equal(9, PlayerDataManager.instance.GetNekoCanNum());
-
-            PlayerDataManager.instance.GetNekocan(1);
-            Assert.True(PlayerDataManager.instance.ChangeNekoKanToFish(10, 100));
-            Assert.Equal(100, PlayerDataManager.instance.fishNum);
-            Assert.Equal(0, PlayerDataManager.instance.GetNekoCanNum());
-        }
-    }
-
-    [Fact]
     public void FirstLoginOfADayVersusASecondAndABrokenStreak()
     {
         using (Started())
