@@ -779,18 +779,9 @@ public class BallManager : MonoBehaviour
             }
             else ScoreManager.instance.AddScore(removableStandbyBallList[i].removableList.Count, false, null);
             // 主人公ボーナスの追加
-            num = 0;
             // For every erased cat that matches the leader, the skill gauge goes up by one. This
             // happens only in PLAY, so bonus clears never fill it.
-            for (int j = 0; j < removableStandbyBallList[i].removableList.Count; j++)
-            {
-                Ball ball = ballManagerList[removableStandbyBallList[i].removableList[j]].GetComponent<Ball>();
-                if (ball.ballKind == Ball.KIND.NEKO)
-                {
-                    NekoData nekoData = dropBallManager.GetDropNekoData(ball.ballID);
-                    if (nekoData == leader) num++;
-                }
-            }
+            num = LeaderNekoNum(removableStandbyBallList[i]);
             if (PuzzleManager.instance.state == PuzzleManager.STATE.PLAY)
             {
                 skill += num;
@@ -798,6 +789,22 @@ public class BallManager : MonoBehaviour
         }
         removableBallList.Clear();
         removableBallList = new List<RemovableBall>(stackRemovableStandbyBallList);
+    }
+
+    // 消えた玉のうちリーダーと同じネコの数
+    protected int LeaderNekoNum(RemovableBall removableBall)
+    {
+        int num = 0;
+        for (int j = 0; j < removableBall.removableList.Count; j++)
+        {
+            Ball ball = ballManagerList[removableBall.removableList[j]].GetComponent<Ball>();
+            if (ball.ballKind == Ball.KIND.NEKO)
+            {
+                NekoData nekoData = dropBallManager.GetDropNekoData(ball.ballID);
+                if (nekoData == leader) num++;
+            }
+        }
+        return num;
     }
 
     // リストに削除した玉の各数を格納する処理

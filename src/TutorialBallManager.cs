@@ -125,12 +125,7 @@ public class TutorialBallManager : BallManager
         foreach (RemovableBall removableBall in before)
         {
             if (!removableBall.flag) continue;
-            foreach (int index in removableBall.removableList)
-            {
-                Ball ball = ballManagerList[index].GetComponent<Ball>();
-                if (ball.ballKind == Ball.KIND.NEKO && dropBallManager.GetDropNekoData(ball.ballID) == leader &&
-                    TutorialPuzzleManager.instance.state == PuzzleManager.STATE.PLAY) skill++;
-            }
+            if (TutorialPuzzleManager.instance.state == PuzzleManager.STATE.PLAY) skill += LeaderNekoNum(removableBall);
             if (removableBall.listKind != RemovableBall.KIND.NEKO) continue;
             NekoData.NekoID id = dropBallManager.GetDropNekoData(removableBall.ballID).id;
             int num;
