@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 
 /// <summary>
-/// Reads and records launch dates in PlayerPrefs when it is constructed.
+/// Reads and records launch dates in PlayerPrefs when it wakes.
 /// </summary>
 public class ApplicationData : MonoBehaviour {
     /// <summary>
@@ -11,9 +11,9 @@ public class ApplicationData : MonoBehaviour {
     private const string FIRST_START_UP_KEY = "FirstStartUp"; // 初回起動キー
     private const string PREV_START_UP_KEY = "PrevStartUpKey";    // 前回起動キー
     /// <summary>
-    /// 	コンストラクタ
+    /// 	起動時 (PlayerPrefsはコンストラクタから呼べない)
     /// </summary>
-    public ApplicationData()
+    void Awake()
     {
         // データをロードする
         LoadDate();
@@ -99,6 +99,7 @@ public class ApplicationData : MonoBehaviour {
         else
         {
             // 前回起動日を保存しておく
+            prevStartUpDate = DateTime.Parse(prevStartUpDateString);
             PlayerPrefs.SetString(PREV_START_UP_KEY, DateTime.Now.ToString());
         }
         // Always the time of the current launch.

@@ -91,10 +91,12 @@ public class AssetBundleDownloader : MonoBehaviour {
             AssetBundleManager.instance.DownloadAssetBundle(urlToServer,name);
         }
 
-        // Polls each frame until the manager has no download in flight. The per-bundle flag makes
-        // sure each bundle is counted once.
-        while(!AssetBundleManager.instance.isCompletedDownloadAssetBundle)
+        // Polls each frame until the manager has no download in flight, then counts once more for
+        // the last ones. The per-bundle flag makes sure each bundle is counted once.
+        bool isLastCount = false;
+        while(!isLastCount)
         {
+            isLastCount = AssetBundleManager.instance.isCompletedDownloadAssetBundle;
             for(int i = 0; i < isDownLoadedAssetBundle.Length;i++)
             {
                 if (!isDownLoadedAssetBundle[i])

@@ -65,6 +65,9 @@ public class AssetBundleManager : MonoBehaviour {
 
     private Dictionary<string, WWW> downloadingWWWDic;
 
+    // ダウンロード中に呼ばれた回数 (終わったら参照カウントになる)
+    private Dictionary<string, int> downloadingRefCountDic;
+
     private Dictionary<string, string> downloadingErrorDic;
 
     private Dictionary<string, string[]> dependencies;
@@ -84,6 +87,7 @@ public class AssetBundleManager : MonoBehaviour {
 
             downloadedAssetBundleDic = new Dictionary<string, DownloadedAssetBundle>();
             downloadingWWWDic = new Dictionary<string, WWW>();
+            downloadingRefCountDic = new Dictionary<string, int>();
             downloadingErrorDic = new Dictionary<string, string>();
 
             dependencies = new Dictionary<string, string[]>();
@@ -210,8 +214,9 @@ public class AssetBundleManager : MonoBehaviour {
         // DLしているかチェックするべ
         if (downloadingWWWDic.ContainsKey(assetBundleName))
         {
-            // Already in flight: returning true stops the caller from queueing the dependencies a
-            // second time.
+            // Already in flight: counted, and returning true stops the caller from queueing the
+            // dependencies a second time.
+            downloadingRefCountDic[assetBundleName]++;
             return true;
         }
 
@@ -250,6 +255,7 @@ public class AssetBundleManager : MonoBehaviour {
         }
 
         downloadingWWWDic.Add(assetBundleName, download);
+        downloadingRefCountDic[assetBundleName] = 1;
 
         // False means a new download was started.
         return false;
@@ -288,7 +294,7 @@ public class AssetBundleManager : MonoBehaviour {
         }
 
         //　ディクショナリに依存関係ファイルを追加
-        dependencies.Add(assetBundleName, downloadningAssetBundles);
+        dependencies[assetBundleName] = downloadningAssetBundles;
         // Recorded so that unloading this bundle later also releases its dependencies.
         foreach (string downloadAssetBundleName in downloadningAssetBundles)
         {
@@ -357,7 +363,8 @@ public class AssetBundleManager : MonoBehaviour {
     public void UnloadAssetBundleAndDependence(string assetBundleName)
     {
         UnloadAssetBundle(assetBundleName);
-        UnloadDependencies(assetBundleName);
+        //本体がまだ使われているなら依存ファイルは残す
+        if (!downloadedAssetBundleDic.ContainsKey(assetBundleName)) { UnloadDependencies(assetBundleName); }
     }
 
     // 依存ファイルをアンロードして登録から外す
@@ -401,7 +408,7 @@ public class AssetBundleManager : MonoBehaviour {
                 Instantiate(Resources.Load<GameObject>("ErrorCanvas"));
 
                 // ダウンロードに失敗した場合
-                downloadingErrorDic.Add(pair.Key, download.error);
+                downloadingErrorDic[pair.Key] = download.error;
                 finishedDownloadingBundles.Add(pair.Key);
                 continue;
             }
@@ -411,6 +418,7 @@ public class AssetBundleManager : MonoBehaviour {
                 Debug.Log(download.url + "のダウンロードに成功しました");
                 // ダウンロードに成功した場合、アセットバンドルを作成し、辞書に登録する
                 DownloadedAssetBundle downloadedAssetBundle = new DownloadedAssetBundle(download.assetBundle);
+                downloadedAssetBundle.refCount = downloadingRefCountDic[pair.Key];
 
                 downloadedAssetBundleDic.Add(pair.Key, downloadedAssetBundle);
 
@@ -423,6 +431,7 @@ public class AssetBundleManager : MonoBehaviour {
         {
             WWW download = downloadingWWWDic[assetBundleName];
             downloadingWWWDic.Remove(assetBundleName);
+            downloadingRefCountDic.Remove(assetBundleName);
             // The WWW is disposed only after its bundle or its error has been taken.
             download.Dispose();
         }

@@ -42,8 +42,7 @@ public class DailyMissionManager : MonoBehaviour
     {
         missionList = GetComponentsInChildren<MissionData>(true);
         string today = DateTime.Today.ToString("yyyy/MM/dd");
-        //復号した文字列は0で埋められているので落とす
-        if (SaveData.instance.LoadString(DAY_KEY, string.Empty).TrimEnd('\0') != today)
+        if (SaveData.instance.LoadString(DAY_KEY, string.Empty) != today)
         {
             SaveData.instance.Set(DAY_KEY, today);
             count = 1;

@@ -143,7 +143,7 @@ public class NekoDataManager : MonoBehaviour
     {
 		for(int i = 0;i < nekoDataObj.Length;i++)
 		{
-			data[releaseNeko[i]].SaveNekoData();
+			nekoDataObj[i].GetComponent<NekoData>().SaveNekoData();
 		}
     }
 
@@ -151,7 +151,7 @@ public class NekoDataManager : MonoBehaviour
     {
 		for(int i = 0;i < nekoDataObj.Length;i++)
 		{
-			data[releaseNeko[i]].SaveNekoData();
+			nekoDataObj[i].GetComponent<NekoData>().SaveNekoData();
 		}
     }
 

@@ -26,17 +26,18 @@ public class Rijndael : MonoBehaviour
         decryptKey          = Encoding.UTF8.GetBytes(sKey);
         decryptIV           = Encoding.UTF8.GetBytes(sIv);
 
-        System.Security.Cryptography.ICryptoTransform encrypter = myRijndael.CreateEncryptor(decryptKey, decryptIV);
-        MemoryStream memStream = new MemoryStream();
-        CryptoStream stream = new CryptoStream(memStream, encrypter, CryptoStreamMode.Write);
+        using (System.Security.Cryptography.ICryptoTransform encrypter = myRijndael.CreateEncryptor(decryptKey, decryptIV))
+        using (MemoryStream memStream = new MemoryStream())
+        using (CryptoStream stream = new CryptoStream(memStream, encrypter, CryptoStreamMode.Write))
+        {
+            byte[] textBytes = Encoding.UTF8.GetBytes(encrypt);
 
-        byte[] textBytes = Encoding.UTF8.GetBytes(encrypt);
+            stream.Write(textBytes, 0, textBytes.Length);
+            stream.FlushFinalBlock();
+            byte[] resultBytes = memStream.ToArray();
 
-        stream.Write(textBytes, 0, textBytes.Length);
-        stream.FlushFinalBlock();
-        byte[] resultBytes = memStream.ToArray();
-
-        return Convert.ToBase64String(resultBytes);
+            return Convert.ToBase64String(resultBytes);
+        }
     }
 
     public string Decrypt(string sKey, string sIv, string text)
@@ -48,15 +49,18 @@ public class Rijndael : MonoBehaviour
         decryptKey = Encoding.UTF8.GetBytes(sKey);
         decryptIV = Encoding.UTF8.GetBytes(sIv);
 
-        System.Security.Cryptography.ICryptoTransform decrypter = myRijndael.CreateDecryptor(decryptKey, decryptIV);
         byte[] base64Bytes = Convert.FromBase64String(decrypt);
         
         byte[] resultBytes = new byte[base64Bytes.Length];
 
-        MemoryStream msDecrypt = new MemoryStream(base64Bytes);
-        CryptoStream csDecrypt = new CryptoStream(msDecrypt, decrypter, CryptoStreamMode.Read);
-        csDecrypt.Read(resultBytes, 0, resultBytes.Length);
+        using (System.Security.Cryptography.ICryptoTransform decrypter = myRijndael.CreateDecryptor(decryptKey, decryptIV))
+        using (MemoryStream msDecrypt = new MemoryStream(base64Bytes))
+        using (CryptoStream csDecrypt = new CryptoStream(msDecrypt, decrypter, CryptoStreamMode.Read))
+        {
+            csDecrypt.Read(resultBytes, 0, resultBytes.Length);
+        }
 
-        return Encoding.UTF8.GetString(resultBytes);
+        //ゼロ埋めのパディングを取り除く
+        return Encoding.UTF8.GetString(resultBytes).TrimEnd('\0');
     }
 }

@@ -107,7 +107,7 @@ public class StaminaManager : MonoBehaviour
 
     private void Save()
     {
-        PlayerPrefs.GetInt( STAMINA_KEY , staminaCount );
+        PlayerPrefs.SetInt( STAMINA_KEY , staminaCount );
         PlayerPrefs.Save();
     }
 }

@@ -16,7 +16,7 @@ public class UserIDManager : MonoBehaviour
 
     private const string USER_ID_KEY = "UserIDKey";
 
-    public UserIDManager()
+    void Awake()
     {
         idFactory = new IDFactory();
         string tmp = SaveData.instance.LoadString(USER_ID_KEY, "0");

@@ -80,7 +80,8 @@ public class VersionCheck: MonoBehaviour
                     yield break;
                 }
                 Debug.Log(Mathf.CeilToInt(www.progress * 100f));
-                yield return www;
+                // wwwをyieldすると完了まで待ってしまうので1フレームずつ待つ
+                yield return null;
             }
 
             // An error leaves _isLoading false and shows the error canvas; Restart resets the flag
@@ -136,9 +137,9 @@ public class VersionCheck: MonoBehaviour
         {
             int _index = latestVersionparts.Length - 1 - i;
             latestVersionNum += int.Parse(latestVersionparts[i]) * (int)Mathf.Pow(100f, (float)_index);         //掛け算で位が繰り上がるの防止
-            // The loop is bounded by the server's part count, so the installed version needs at
-            // least as many parts or indexing throws.
-            currentVersionNum += int.Parse(currentVersionparts[i]) * (int)Mathf.Pow(100f, (float)_index);       //掛け算で位が繰り上がるの防止
+            // The loop is bounded by the server's part count; a part the installed version lacks
+            // counts as 0.
+            if (i < currentVersionparts.Length) { currentVersionNum += int.Parse(currentVersionparts[i]) * (int)Mathf.Pow(100f, (float)_index); }       //掛け算で位が繰り上がるの防止
         }
         // Equal or lower server versions count as latest.
         if (latestVersionNum > currentVersionNum) { return false; }         //最新バージョンの方が大きい(更新が必要)

@@ -16,7 +16,7 @@ public class SaveDataTests
 
             game.Start();
             Assert.Equal(42, SaveData.instance.LoadInt("TestKey"));
-            Assert.Equal("ねこ", SaveData.instance.LoadString("TestText").TrimEnd('\0'));
+            Assert.Equal("ねこ", SaveData.instance.LoadString("TestText"));
             Assert.Equal(7, SaveData.instance.LoadInt("MissingKey", 7));
             Assert.Equal("none", SaveData.instance.LoadString("MissingKey", "none"));
         }

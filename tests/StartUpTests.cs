@@ -22,6 +22,7 @@ public class StartUpTests
     [InlineData("1.0.1", "Version:1.0.0", true)]
     [InlineData("1.0.0", "Version:1.0.1", false)]
     [InlineData("1.9.0", "Version:2.0.0\nBuild:3", false)]
+    [InlineData("1.0", "Version:1.0.0", true)]
     public void VersionCheckPassesAnEqualOrOlderServerVersion(string installed, string server, bool title)
     {
         using (var game = new TestGame(installed))
@@ -58,6 +59,37 @@ public class StartUpTests
             game.Wait(3f);
             Assert.Equal("Caution", game.Scene);
             Assert.Equal(1, Count(game.Screen(), "text ErrorText"));
+        }
+    }
+
+    [Fact]
+    public void ABundleAskedForTwiceKeepsItsDependencyUntilBothReleaseAndAFailedOneCanBeAskedAgain()
+    {
+        using (var game = new TestGame())
+        {
+            string android = Path.Combine(game.serverDir, "Android");
+            File.AppendAllText(Path.Combine(android, "Android"), "\nbundle pack 00000000000000000000000000000001 part\n"
+                + "bundle part 00000000000000000000000000000002\nbundle lost 00000000000000000000000000000003 part\n");
+            File.WriteAllText(Path.Combine(android, "pack"), "asset PackAsset\n");
+            File.WriteAllText(Path.Combine(android, "part"), "asset PartAsset\n");
+            game.ToTitle();
+            var manager = AssetBundleManager.instance;
+            string url = Player.GamePlayer.ServerUrl + "Android/";
+            manager.DownloadAssetBundle(url, "pack");
+            manager.DownloadAssetBundle(url, "pack");
+            game.Until(() => manager.isCompletedDownloadAssetBundle);
+            manager.UnloadAssetBundleAndDependence("pack");
+            Assert.True(manager.IsDownloaded("pack") && manager.IsDownloaded("part"));
+            manager.UnloadAssetBundleAndDependence("pack");
+            Assert.False(manager.IsDownloaded("pack") || manager.IsDownloaded("part"));
+
+            for (int i = 0; i < 2; i++)
+            {
+                manager.DownloadAssetBundle(url, "lost");
+                game.Until(() => manager.isCompletedDownloadAssetBundle);
+            }
+            Assert.True(manager.isDownloadError);
+            game.NoErrors();
         }
     }
 

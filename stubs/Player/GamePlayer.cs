@@ -177,7 +177,7 @@ namespace Player
                     continue;
                 }
                 var text = go.GetComponent<Text>();
-                if (text != null && text.enabled && text.text != "") sb.Append("  text ").Append(go.name).Append(": ").Append(text.text.Replace("\n", " / ").Replace("\0", "")).Append('\n');
+                if (text != null && text.enabled && text.text != "") sb.Append("  text ").Append(go.name).Append(": ").Append(text.text.Replace("\n", " / ")).Append('\n');
                 var button = go.GetComponent<Button>();
                 if (button != null && button.enabled) sb.Append("  button ").Append(go.name).Append(button.interactable ? "" : " [locked]").Append('\n');
                 var image = go.GetComponent<Image>();

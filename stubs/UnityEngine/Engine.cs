@@ -15,7 +15,7 @@ namespace UnityEngine
         static readonly List<KeyValuePair<Object, float>> toDestroy = new List<KeyValuePair<Object, float>>();
         static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
         static readonly Dictionary<Type, Dictionary<string, MethodInfo>> methods = new Dictionary<Type, Dictionary<string, MethodInfo>>();
-        internal static bool building, makingPrefab;
+        internal static bool building, makingPrefab, constructing;
         static string pendingScene;
         public static string sceneName = "";
         public static bool quitRequested;
@@ -23,6 +23,14 @@ namespace UnityEngine
         public static readonly List<Exception> errors = new List<Exception>();
         /// <summary>The scene names loaded so far, in order.</summary>
         public static readonly List<string> loadedScenes = new List<string>();
+
+        /// <summary>Makes a component; as in Unity, its constructor may not use PlayerPrefs.</summary>
+        internal static Component Construct(Type type)
+        {
+            constructing = true;
+            try { return (Component)Activator.CreateInstance(type); }
+            finally { constructing = false; }
+        }
 
         /// <summary>Registers the builder that makes the objects of a scene.</summary>
         public static void RegisterScene(string name, Action builder) { builders[name] = builder; }
@@ -228,7 +236,7 @@ namespace UnityEngine
             foreach (var c in src.components)
             {
                 if (c is Transform) continue;
-                var n = (Component)Activator.CreateInstance(c.GetType());
+                var n = Construct(c.GetType());
                 n.go = go;
                 go.components.Add(n);
                 map[c] = n;

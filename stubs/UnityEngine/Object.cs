@@ -90,7 +90,7 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type type)
         {
-            var c = (Component)Activator.CreateInstance(type);
+            var c = Engine.Construct(type);
             c.go = this;
             c.name = name;
             components.Add(c);

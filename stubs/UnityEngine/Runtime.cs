@@ -83,6 +83,7 @@ namespace UnityEngine
         {
             get
             {
+                if (Engine.constructing) throw new InvalidOperationException("PlayerPrefs may not be called from a MonoBehaviour constructor");
                 if (values != null) return values;
                 values = new Dictionary<string, string>();
                 if (File.Exists(FilePath))
