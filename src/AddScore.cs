@@ -13,8 +13,9 @@ public class AddScore : MonoBehaviour {
 
     public void SetUp(int addScore)
     {
-        // Resets the fade timer to full. addScore is not used here.
+        // Resets the fade timer to full and shows addScore.
         time = intervalTime;
+        SetAddScoreNum(addScore);
     }
 
     private void SetAddScoreNum(int addScore)

@@ -35,6 +35,7 @@ public class Ball : MonoBehaviour
         if (kind == KIND.NEKO) removableKind = RemovableBall.KIND.NEKO;
         else removableKind = RemovableBall.KIND.BUMB;
         ballID = ID;
+        SetActFlag(actFlag);
         SetCheckFlag(false);
         SetRemovableFlag(false);
         // Restarts the blink cycle for a reused ball.

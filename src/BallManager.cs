@@ -639,6 +639,8 @@ public class BallManager : MonoBehaviour
         // idが調査した対象のため+1して、最後まで繰り返し
         for (int i = id + 1; i < removableBallList.Count; i++)
         {
+            // 結合済みなら次へ
+            if (removableBallList[i].checkFlag) continue;
             // 繋がっていなければ次へ
             if (!removableBallList[id].CheckChain(removableBallList[i], instance)) continue;
             // 減りが早い方に合わせる

@@ -63,9 +63,9 @@ public class LeaderEffect : MonoBehaviour {
     private void StartUpdate()
     {
         //デルタ時間からパーセントを割り出す
-        scale += ( 3.0f - start ) / time * deltaTime;
-        // Scale shrinks from 4.5 toward 3 at a rate of (3 - 4.5) / 0.5 = -3, multiplied by the
-        // elapsed time. It snaps to 3 and then starts the pulse.
+        scale += ( 3.0f - start ) / time * Time.deltaTime;
+        // Scale shrinks from 4.5 toward 3 at a rate of (3 - 4.5) / 0.5 = -3 a second, multiplied by
+        // the frame time. It snaps to 3 and then starts the pulse.
         if( scale <= 3.0f )
         {
             scale = 3.0f;
@@ -110,7 +110,7 @@ public class LeaderEffect : MonoBehaviour {
         SpriteRenderer spriteRenderer = gameObject.GetComponent<SpriteRenderer>();
         // Grows back toward 4.5 while alpha fades from 1 to 0 over 0.3 seconds, then the object is
         // destroyed.
-        scale += (4.5f - start) / time * deltaTime;
+        scale += (4.5f - start) / time * Time.deltaTime;
         if (deltaTime >= time)
         {
             Destroy(gameObject);

@@ -80,9 +80,7 @@ public class LeaderSkillManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Called every frame in STOP. Note that SetUp never sets effectFrame, so unless SetEffect has
-    /// run, the count starts at whatever value was left over. A value of zero fires on the first
-    /// call.
+    /// Called every frame in STOP. SetUp sets effectFrame through SetEffect.
     /// </summary>
     public void SkillEffectWaitUpdate()
     {
@@ -100,14 +98,15 @@ public class LeaderSkillManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Arms both flags and stores the leader. The effect plays only later, from
-    /// SkillEffectWaitUpdate, so PuzzleManager must be in STOP for it to advance.
+    /// Arms both flags, stores the leader and sets its frame count. The effect plays only later,
+    /// from SkillEffectWaitUpdate, so PuzzleManager must be in STOP for it to advance.
     /// </summary>
     public void SetUp(NekoData neko)
     {
         flag = true;
         effectFlag = true;
         leader = neko;
+        SetEffect();
     }
 
     /// <summary>

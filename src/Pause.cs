@@ -20,10 +20,10 @@ public class Pause : MonoBehaviour
     public void ReleasePause()
     {
         Rigidbody2D rigidbody = this.gameObject.GetComponent<Rigidbody2D>();
-        // ポーズを解除
+        // ポーズを解除 (Staticのままでは速度が入らないので先に戻す)
+        rigidbody.bodyType = RigidbodyType2D.Dynamic;
         rigidbody.velocity = bodyVels;
         rigidbody.angularVelocity = bodyAVels;
-        rigidbody.bodyType = RigidbodyType2D.Dynamic;
         rigidbody.WakeUp();
     }
 }

@@ -75,7 +75,7 @@ public class PuzzleStartMenu : MainButton
     }
     public override void PushButton3()
     {
-        // Not set true in this class, so the guard stops nothing unless another class sets it.
+        // Set once the scene load is asked for, so a second press does nothing.
         if (start) return;
 
         // With the debug flag set, the round starts without checking or spending stamina.
@@ -86,6 +86,7 @@ public class PuzzleStartMenu : MainButton
             BuyItem();
 
             PlayerDataManager.instance.PlayCountUp();
+            start = true;
             GameManager.instance.LoadScene("GameMain", 0.3f);
         }
         else
@@ -100,6 +101,7 @@ public class PuzzleStartMenu : MainButton
 
                 PlayerDataManager.instance.PlayCountUp();
 
+                start = true;
                 GameManager.instance.LoadScene("GameMain", 0.3f);
             }
             else

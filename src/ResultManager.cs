@@ -238,9 +238,7 @@ public class ResultManager : MonoBehaviour
 
         for (int i = 0; i < fish.Length; i++)
         {
-            // Digits are drawn through the NumberImage on resultScoreNumber[i], onto fish[i]. This
-            // needs at least as many resultScoreNumber entries as fish entries.
-            resultScoreNumber[i].GetComponent<NumberImage>().NumberImageUpdate(currentFishNum, digit, fish[i]);
+            fish[i].GetComponent<NumberImage>().NumberImageUpdate(currentFishNum, digit, fish[i]);
             digit *= 10;
         }
 
@@ -251,7 +249,7 @@ public class ResultManager : MonoBehaviour
             digit = 1;
             for (int i = 0; i < fish.Length; i++)
             {
-                resultScoreNumber[i].GetComponent<NumberImage>().NumberImageUpdate(currentFishNum, digit, fish[i]);
+                fish[i].GetComponent<NumberImage>().NumberImageUpdate(currentFishNum, digit, fish[i]);
                 digit *= 10;
             }
 
@@ -265,20 +263,20 @@ public class ResultManager : MonoBehaviour
 
     private void NekoExpNumUpdate()
     {
-        // A leader already at max level moves on at once. The code below still runs for the rest
-        // of this frame.
+        // A leader already at max level moves on at once.
         if(neko.lv == neko.maxLv)
         {
             NextStep();
+            return;
         }
         if(Input.GetMouseButtonDown(0))
         {
-            // A tap sets exp straight to the final value, and the level-up check below runs once
-            // per frame until the level catches up.
+            // A tap sets exp straight to the final value, and the level-up below catches up with
+            // every level it spans, up to max.
             neko.exp = nekoExpNum;
         }
 
-        if (neko.exp >= neko.GetNekoNextExpMax())
+        while (neko.exp >= neko.GetNekoNextExpMax() && neko.lv < neko.maxLv)
         {
             //レベルアップ処理
             //レベルアップエフェクト(「(現在のレベル数＋1)」)

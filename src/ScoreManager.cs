@@ -198,7 +198,7 @@ public class ScoreManager : MonoBehaviour
         int a = 1;
         for (int i = 0; i < fishNumber.Length; i++)
         {
-            this.scoreNumber[i].GetComponent<NumberImage>().NumberImageUpdate(fish, a, this.fishNumber[i], true);
+            this.fishNumber[i].GetComponent<NumberImage>().NumberImageUpdate(fish, a, this.fishNumber[i], true);
 
             a = a * 10;
         }

@@ -40,8 +40,7 @@ public class SkillChangeNyanko : NekoSkill
         }
         int level = GetLevelClass();
         int createNekoNum = createNum[level];
-        // If there are no more candidates than the tier count, every candidate is converted. This
-        // path returns before SetSkillTimer runs.
+        // If there are no more candidates than the tier count, every candidate is converted.
         if (createNekoNum >= removable.Count)
         {
             for (int i=0;i < removable.Count; i++)
@@ -50,6 +49,7 @@ public class SkillChangeNyanko : NekoSkill
                 //エフェクトを出す
                 GameObject.FindObjectOfType<EffectMaker>().AddEffect(EffectManager.EffectID.NEKOTOBUMB, manager.ballManagerList[removable[i]].transform.position);
             }
+            LeaderSkillManager.instance.SetSkillTimer(0f);
             return;
         }
         else

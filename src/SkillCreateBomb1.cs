@@ -35,8 +35,7 @@ public class SkillCreateBomb1 : NekoSkill
         }
         int level = GetLevelClass();
         int bomb = createNum[level];
-        // All candidates become bombs when there are too few. That path returns without resetting
-        // the skill timer.
+        // All candidates become bombs when there are too few.
         if (bomb >= removable.Count)
         {
             for(int i=0;i < removable.Count; i++)
@@ -45,6 +44,7 @@ public class SkillCreateBomb1 : NekoSkill
                 //エフェクトを出す
                 GameObject.FindObjectOfType<EffectMaker>().AddEffect(EffectManager.EffectID.NEKOTOBUMB, manager.ballManagerList[removable[i]].transform.position);
             }
+            LeaderSkillManager.instance.SetSkillTimer(0f);
             return;
         }
         else

@@ -36,8 +36,7 @@ public class SkillCreateBumb : NekoSkill
         }
         int level = GetLevelClass();
         int bomb = CreateBumbNum(level);
-        // When the rolled count covers every candidate, all of them are converted and the skill
-        // timer is not reset.
+        // When the rolled count covers every candidate, all of them are converted.
         if (bomb >= removable.Count)
         {
             for(int i=0;i < removable.Count; i++)
@@ -45,6 +44,7 @@ public class SkillCreateBumb : NekoSkill
                 manager.SetBumb(manager.ballManagerList[removable[i]], SetBumbKind());
                 GameObject.FindObjectOfType<EffectMaker>().AddEffect(EffectManager.EffectID.NEKOTOBUMB, manager.ballManagerList[removable[i]].transform.position);
             }
+            LeaderSkillManager.instance.SetSkillTimer(0f);
             return;
         }
         else

@@ -37,15 +37,17 @@ public class SkillRandomErase : NekoSkill
         }
         int level = GetLevelClass();
         int eraseBall = eraseBallNum[level];
-        // When every candidate is taken, the balls are not flagged with SetRemovable, and the
-        // group is queued even if empty. This path also skips the timer reset.
+        // When every candidate is taken, all are flagged and queued, even as an empty group.
         if (eraseBallNum[level] >= removableNum.Count)
         {
             for(int i=0;i < removableNum.Count; i++)
             {
                 removable.removableList.Add(removableNum[i]);
+                //消えたことを知らせる
+                manager.ballManagerList[removableNum[i]].GetComponent<Ball>().SetRemovable();
             }
             manager.removableBallList.Add(removable);
+            LeaderSkillManager.instance.SetSkillTimer(0f);
             return;
         }
         else

@@ -36,6 +36,7 @@ public class PuzzleTests
             Assert.Equal(50, PlayerDataManager.instance.fishNum);
 
             game.Press("MenuButton3");
+            Assert.True(game.player.Press("MenuButton3"));
             Assert.Equal(4, StaminaManager.instance.staminaCount);
             Assert.Equal(1, PlayerDataManager.instance.playCount);
             game.UntilScene("GameMain");
@@ -222,10 +223,32 @@ public class PuzzleTests
             game.Press("LeaderNekoButton");
             Assert.Equal(PuzzleManager.STATE.STOP, PuzzleManager.instance.state);
             Assert.Equal(1, PuzzleDataManager.instance.GetSkillCount());
+            // The leader's cut-in shrinks from 4.5 to 3 in half a second, then grows back as it fades.
+            var cutIn = UnityEngine.Object.FindObjectOfType<LeaderEffect>();
+            game.Wait(0.2f);
+            Assert.InRange(cutIn.transform.localScale.x, 3.5f, 4.2f);
+            float most = 0;
+            game.Until(() => { if (cutIn == null) return true; most = System.Math.Max(most, cutIn.transform.localScale.x); return false; }, 3f);
+            Assert.InRange(most, 3f, 5f);
+            // The skill's own effect waits 30 frames after the start effect has set it up.
+            Assert.Null(UnityEngine.Object.FindObjectOfType<LeaderSkillEnd>());
             game.Until(() => PuzzleManager.instance.state == PuzzleManager.STATE.PLAY, 5f);
             Assert.True(BallManager.instance.removableBallList.Any(r => r.listKind == RemovableBall.KIND.SKILL));
             game.Wait(1f);
             Assert.True(ScoreManager.instance.score > 0);
+        }
+    }
+
+    [Fact]
+    public void ARandomEraseWithNoMoreBallsThanItsCountMarksThemAll()
+    {
+        using (var game = new TestGame())
+        {
+            game.ToRound();
+            var balls = Balls();
+            foreach (var b in balls.Skip(2)) b.GetComponent<Ball>().SetRemovableFlag(true);
+            NekoDataManager.instance.GetNekoData(NekoData.NekoID.ID_NEKO2).GetComponent<SkillRandomErase>().Use();
+            Assert.True(balls.Take(2).All(b => b.GetComponent<Ball>().removableFlag));
         }
     }
 
@@ -263,6 +286,8 @@ public class PuzzleTests
         {
             game.ToRound();
             Start(game);
+            var body = Balls()[0].GetComponent<Rigidbody2D>();
+            body.velocity = new Vector2(0, -3);
             game.Press("PauseButton");
             Assert.Equal(PuzzleManager.STATE.STOP, PuzzleManager.instance.state);
             var positions = Balls().Select(b => b.transform.position).ToList();
@@ -272,6 +297,7 @@ public class PuzzleTests
             Assert.Equal(timer, game.Screen().Split('\n').Where(l => l.Contains("Second")).ToList());
             game.Press("ResumeButton");
             Assert.Equal(PuzzleManager.STATE.PLAY, PuzzleManager.instance.state);
+            Assert.True(body.velocity.y <= -3f, "resumed at " + body.velocity);
             game.Press("PauseButton");
             game.Press("RetireButton");
             game.UntilScene("Main");
@@ -292,6 +318,7 @@ public class PuzzleTests
             Assert.True(ScoreManager.instance.score > 0);
             game.Until(() => PuzzleManager.instance.state == PuzzleManager.STATE.FINISH, 70f);
             Assert.Contains("image Finish: finish", game.Screen());
+            BallManager.instance.removableBallNum[NekoData.NekoID.ID_NEKO1] = 1000;
             game.UntilScene("Result", 30f);
             int score = ScoreManager.instance.score;
             int fish = ScoreManager.instance.fish;
@@ -303,10 +330,10 @@ public class PuzzleTests
             Assert.True(PlayerDataManager.instance.vestConnect >= 6);
             Assert.Equal(1, PlayerDataManager.instance.playCount);
             var leader = NekoDataManager.instance.GetNekoData(NekoData.NekoID.ID_NEKO1);
-            Assert.True(leader.exp > 0 || leader.lv > 1 || PuzzleDataManager.instance.GetRemovableBall()[leader.id] == 0);
+            Assert.Equal(5, leader.lv);
             for (int i = 0; i < 10 && !game.Screen().Contains("HighScoreOKButton"); i++) { game.player.Tap(0, 0); game.Wait(0.5f); }
             Assert.Contains("text HighScoreText", game.Screen());
-            Assert.Matches(@"text NekoLv: Lv\.\d+/50\n", game.Screen());
+            Assert.Contains("text NekoLv: Lv.5/50\n", game.Screen());
             game.Wait(1.5f);
             game.Press("HighScoreOKButton");
             game.Until(() => game.Screen().Contains("button BackButton"));

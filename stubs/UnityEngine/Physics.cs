@@ -35,10 +35,13 @@ namespace UnityEngine
 
     public class Rigidbody2D : Component
     {
-        public Vector2 velocity;
+        Vector2 v;
+        RigidbodyType2D type = RigidbodyType2D.Dynamic;
+        /// <summary>As in Unity, a static body has no velocity: it is dropped when a body turns static and not taken then.</summary>
+        public Vector2 velocity { get { return v; } set { if (type != RigidbodyType2D.Static) v = value; } }
         public float angularVelocity;
         public float gravityScale = 1f;
-        public RigidbodyType2D bodyType = RigidbodyType2D.Dynamic;
+        public RigidbodyType2D bodyType { get { return type; } set { type = value; if (value == RigidbodyType2D.Static) v = Vector2.zero; } }
         internal bool sleeping;
         public void Sleep() { sleeping = true; }
         public void WakeUp() { sleeping = false; }
