@@ -168,6 +168,14 @@ public class GatyaData : MonoBehaviour {
         return flg;
     }
 
+    //すべてのねこのスキルが最大か(引けるねこがいない)
+    public bool CheckFullGatya() {
+        foreach (GatyaNekoData neko in GetComponentsInChildren<GatyaNekoData>(true)) {
+            if (!NekoDataManager.instance.GetNekoData(neko.nekoID).skill.CheckLevelMax()) { return false; }
+        }
+        return true;
+    }
+
     //最後の抽選がアップテーブルからだったか
     public bool isUpSelect { get; private set; }
 
@@ -197,6 +205,11 @@ public class GatyaData : MonoBehaviour {
         //配列数が0以下なら配列を初期化する(ガチャの確率が減っていくのでそのままプログラムで、初期化してもらうようにしました)
        if (totalProbability <= 0 || IsResetTable()) {
             InitializePersonalGatyaTable();
+        }
+        //通常リストのねこがすべてスキル最大ならアップリストから引く
+        if (gatyaNekoList.Count == 0) {
+            isUpSelect = true;
+            return GatyaUpNekoSelect();
         }
 
         //初期化後、もう一度ボール数を数える
@@ -252,6 +265,11 @@ public class GatyaData : MonoBehaviour {
 
         if (totalProbability <= 0 ||IsResetTable()) {
             InitializePersonalGatyaTable();
+        }
+        //アップリストのねこがすべてスキル最大なら通常リストから引く
+        if (gatyaUpNekoList.Count == 0) {
+            isUpSelect = false;
+            return GatyaNekoSelect();
         }
 
         //初期化後、もう一度ボール数を数える

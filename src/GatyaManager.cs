@@ -68,6 +68,9 @@ public class GatyaManager : MonoBehaviour {
         GatyaData cap = GatyaList[index].GetComponent<GatyaData>();
         int price = gatyaPrice[index];
 
+        //すべてのねこのスキルが最大なら引き直しが終わらないので引かない
+        isFullGatya = cap.CheckFullGatya();
+        if (isFullGatya) return;
         if (!CheckCurrency(price, kind)) return;
 
         //抽選を行う

@@ -28,6 +28,8 @@ public class ItemPresenter : MonoBehaviour
     {
 	    // Gifts are handed out only once the tutorial is over, then the table and presenter are
 	    // destroyed, so this runs a single time per launch.
+	    //消える前のフレーム(テーブルがない、二つ目のとき)は何もしない
+	    if(presentDataTable == null) { return; }
 	    if(GameManager.instance.tutorialState == GameManager.TUTORIAL_STATE.TUTORIAL_END)
         {
             // Waits frame by frame until the currency manager exists and reports a count of zero
@@ -152,13 +154,14 @@ public class ItemPresenter : MonoBehaviour
                 return true;
         }
         Debug.Log("期限日は" + presentData.limitYear + "年" + presentData.limitMonth + "月" + presentData.limitDay + "日です");
-        // Any limit part of zero or less rejects the gift instead of building an invalid date.
-        if(presentData.limitYear <= 0 || presentData.limitMonth <= 0 || presentData.limitDay <= 0)
+        // Any limit part of zero or less, or past the month's end, rejects the gift instead of
+        // building an invalid date.
+        if(presentData.limitYear <= 0 || presentData.limitMonth <= 0 || presentData.limitDay <= 0
+            || presentData.limitMonth > 12 || presentData.limitDay > DateTime.DaysInMonth(presentData.limitYear, presentData.limitMonth))
         {
             Debug.Log("データが正しくありません");
             return false;
         }
-        // Month or day out of range, such as 13 or 31 in a 30-day month, throws here.
         DateTime limitTime = new DateTime(presentData.limitYear, presentData.limitMonth, presentData.limitDay);
         Debug.Log(limitTime);
         //比較

@@ -41,11 +41,11 @@ public class LoginBonus : MonoBehaviour
     void Update()
     {
 
-        // timer is not reset after the stamp is pressed, so the start button enables on the next
-        // frame past the wait, not a second wait later.
+        // timer is reset when the stamp is pressed, so the start button enables StartWaitTime
+        // later.
         if (checker.isPushLoginStamp)
         {
-            if (timer <= StampWaitTime)
+            if (timer <= StartWaitTime)
             {
                 timer += Time.deltaTime;
             }
@@ -69,6 +69,7 @@ public class LoginBonus : MonoBehaviour
                 StampButton startStamp = FindObjectOfType<StampButton>();
                 startStamp.PushStamp();
                 checker.isPushLoginStamp = true;
+                timer = 0.0f;
             }
         }
     }

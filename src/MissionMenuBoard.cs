@@ -51,7 +51,8 @@ public class MissionMenuBoard : Board {
 			time += Time.deltaTime;
 			RectTransform rect = this.gameObject.GetComponent<RectTransform>();
 			Vector3 pos = rect.localPosition;
-			pos.y += (y - start) / 0.5f * time;
+			//0.5秒でstartからyまで動かす
+			pos.y = start + (y - start) / 0.5f * time;
 			if (pos.y <= y) {
 				pos.y = y;
 				boardOn = true;
@@ -88,6 +89,7 @@ public class MissionMenuBoard : Board {
 	{
 		this.gameObject.SetActive (true);
 		this.mode = MODE.START;
+		time = 0;
 	}
 
 	public void OffPuzzleStartMenuBoard()

@@ -124,7 +124,7 @@ public class MissionPage : MonoBehaviour
             text = "アイテム「" + itemData.itemName + "」を" + presentNum + "個ゲット";
             break;
 		case PresentData.Kind.GATYA:
-			text = "にゃんチケ" + presentNum + "匹ゲット";
+			text = "にゃんチケ" + presentNum + "枚ゲット";
 			break;
 		}
         return text;

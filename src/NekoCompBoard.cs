@@ -9,5 +9,9 @@ public class NekoCompBoard : MonoBehaviour {
         {
             gameObject.SetActive(true);
         }
+        else
+        {
+            gameObject.SetActive(false);
+        }
     }
 }

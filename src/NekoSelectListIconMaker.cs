@@ -8,7 +8,8 @@ public class NekoSelectListIconMaker : ListIconMaker
     {
         createdGameObject.Clear ();
         NekoData.NekoID[] neko = NekoDataManager.instance.GetReleaseNeko();
-        // Always adds one extra page; 6 cats in groups of 6 gives 2 dots.
+        // One slot more than the cats, for the grid's coming-soon button; 6 cats in groups of 6
+        // gives 2 dots.
         imageNum = (neko.Length / _drawNumGroup)+ 1;
 
         offsetX = (imageNum - 1) / 2.0f;

@@ -30,8 +30,8 @@ public class PresentData : MonoBehaviour
         NONE = NOKIND,
 	}
     /// <summary>
-    /// Indexed by Kind; FISH to GATYA map to their names, and ITEM and NEKO take the other paths in
-    /// GetPresentCategoryText.
+    /// Indexed by Kind; FISH to GATYA map to their names, and ITEM, NEKO and NOKIND take the other
+    /// paths in GetPresentCategoryText.
     /// </summary>
     string[] kindText = { "おさかな", "ねこ缶", "ハート", "がちゃチケット", "「」", "「」" };
 
@@ -127,7 +127,8 @@ public class PresentData : MonoBehaviour
             if(GetItemName() != null) { return GetItemName() + "×" + presentNum; }
             else { return string.Empty; }
         }
-        // NOKIND falls through here and its value lies past the end of kindText.
+        //何もないプレゼントは名前がない
+        else if(_kind == Kind.NOKIND) { return string.Empty; }
         return kindText[(int)_kind] + "×" + presentNum;
     }
     /// <summary>

@@ -36,7 +36,7 @@ public class PresentManager : MonoBehaviour
             case PresentData.Kind.NEKO:
                 for (int i = 0; i < num; i++)
                 {
-                    NekoDataManager.instance.GetNeko((NekoData.NekoID)itemOrNeko, num);
+                    NekoDataManager.instance.GetNeko((NekoData.NekoID)itemOrNeko, 1);
                 }
                 break;
             case PresentData.Kind.ITEM:

@@ -215,12 +215,17 @@ public class PresentStock : MonoBehaviour
 				//理由がその他であり、理由があるならば、セーブ
 				if( content.reason == PresentData.Reason.REASON_ELSE )
 				{
-					// A REASON_ELSE gift with empty text writes no reason key, so on load that
+					// A REASON_ELSE gift with empty text has its reason key removed, so on load that
 					// slot falls back to REASON_ELSE with empty text and is skipped.
 					if( content.elseReasonText != String.Empty )
 					{
 						SaveData.instance.Set("Present[" + index + "]:reason", (int) (content.reason));
 						SaveData.instance.Set("Present[" + index + "]:reasonElse", content.elseReasonText);
+					}
+					else
+					{
+						SaveData.instance.DeleteKey("Present[" + index + "]:reason");
+						SaveData.instance.DeleteKey("Present[" + index + "]:reasonElse");
 					}
 				} else
 				{

@@ -11,7 +11,9 @@ public static class ProbabilityCalclator
 	public static bool DetectFromPercent(float percent)
 	{
 		int decimalPartLength = 0 ;
-		if(percent.ToString().IndexOf(".") > 0){ decimalPartLength = percent.ToString().Split('.')[1].Length ; }
+		//小数点がカンマの地域でも桁数がわかるように書式を固定する
+		string text = percent.ToString(System.Globalization.CultureInfo.InvariantCulture);
+		if(text.IndexOf(".") > 0){ decimalPartLength = text.Split('.')[1].Length ; }
 		int figure = ( int )Mathf.Pow(10.0f , ( float )decimalPartLength ) ;
 		int bound = 100 * figure ;
 		int border = ( int )( figure * percent ) ;

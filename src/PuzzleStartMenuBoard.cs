@@ -48,7 +48,8 @@ public class PuzzleStartMenuBoard : Board {
 			time += Time.deltaTime;
 			RectTransform rect = this.gameObject.GetComponent<RectTransform>();
 			Vector3 pos = rect.localPosition;
-			pos.y += (y - start) / 0.5f * time;
+			//0.5秒でstartからyまで動かす
+			pos.y = start + (y - start) / 0.5f * time;
 			if (pos.y <= y) {
 				pos.y = y;
 				boardOn = true;
@@ -84,6 +85,7 @@ public class PuzzleStartMenuBoard : Board {
 	{
 		this.gameObject.SetActive (true);
 		this.mode = MODE.START;
+		time = 0;
 	}
 
 	public void OffPuzzleStartMenuBoard()

@@ -61,7 +61,7 @@ public class SearchSwipe : SwipeManager
     }
 
     /// <summary>
-    /// virtualPos accumulates the offset from the drag start and is clamped between toLeftEnd and
+    /// virtualPos accumulates each frame's movement and is clamped between toLeftEnd and
     /// toLeftStart, so this assumes toLeftEnd &lt;= toLeftStart.
     /// </summary>
     protected override void GetDirection()
@@ -69,7 +69,7 @@ public class SearchSwipe : SwipeManager
         float vectorX = touchEndPos.x - dragPos.x;
         float diff = touchEndPos.x - touchStartPos.x;
         float vectorY = touchEndPos.y - dragPos.y;
-        virtualPos.x += diff;
+        virtualPos.x += vectorX;
 
 
 

@@ -72,7 +72,8 @@ public class SwipeManager : MonoBehaviour
         float distanceY = touchEndPos.y - touchStartPos.y;
 
         // The larger axis decides the direction. On a tie between axes, or a dominant distance
-        // within ±move, direction is left unchanged.
+        // within ±move, it is NO_FLICK, not the previous flick's.
+        direction = DIRECTION.NO_FLICK;
         if (Mathf.Abs(distanceY) < Mathf.Abs(distanceX))        //横移動がちゃんと行われていた場合
         {
             if (move < distanceX)     //横移動に入る値が行われていた場合

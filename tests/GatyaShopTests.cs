@@ -85,6 +85,46 @@ public class GatyaShopTests
         }
     }
 
+    static void MaxSkill(int from, int to)
+    {
+        for (int i = from; i <= to; i++) { var skill = NekoDataManager.instance.GetNekoData((NekoData.NekoID)i).skill; skill.level = skill.limitLevel; }
+    }
+
+    [Fact]
+    public void APoolWhoseCatsAreAllMaxedDrawsFromTheOtherAndAFullGatyaDrawsNothing()
+    {
+        using (var game = new TestGame())
+        {
+            ToGatya(game, 30);
+            MaxSkill(0, 17);
+            Assert.Equal(NekoData.NekoID.ID_NEKO19, Gatya().GatyaNekoSelect());
+            Assert.True(Gatya().isUpSelect);
+        }
+        using (var game = new TestGame())
+        {
+            ToGatya(game, 30);
+            MaxSkill(18, 18);
+            Assert.NotEqual(NekoData.NekoID.ID_NEKO19, Gatya().GatyaUpNekoSelect());
+            Assert.False(Gatya().isUpSelect);
+            MaxSkill(0, 17);
+            game.Press("GatyaButton");
+            game.Press("YesButton");
+            game.Wait(0.5f);
+            Assert.Equal("Gatya", game.Scene);
+            Assert.Equal(30, PurchasableCurrencyManager.instance.currencyCount);
+            game.NoErrors();
+        }
+    }
+
+    [Fact]
+    public void AFractionalPercentStillDrawsUnderACommaLocale()
+    {
+        var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+        System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try { Assert.Contains(true, Enumerable.Range(0, 5000).Select(i => ProbabilityCalclator.DetectFromPercent(0.5f))); }
+        finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
+    }
+
     [Fact]
     public void TheRevealShowsTheNewCatAndTheCatIsInTheLeaderGridAfterARestart()
     {

@@ -261,6 +261,22 @@ public class MissionPresentTests
     }
 
     [Fact]
+    public void AGiftWhoseLimitDayIsNotInItsMonthIsSkippedAndTheRestGoIn()
+    {
+        using (var game = new TestGame())
+        {
+            game.ToTitle();
+            var welcome = PresentDataTable.instance.presentDataTable.First(p => p.presentName == "gift_welcome");
+            Player.Kit.Set(welcome, "condition", PresentData.PresentCondition.LATEST_APPLICATION_START_UP_TIME, "limitYear", 2099, "limitMonth", 2, "limitDay", 30);
+            GameManager.instance.SetTutorialState(GameManager.TUTORIAL_STATE.TUTORIAL_END);
+            game.Wait(0.5f);
+            Assert.Equal(-1, SaveData.instance.LoadInt("gift_welcome", -1));
+            Assert.NotEqual(-1, SaveData.instance.LoadInt("gift_android", -1));
+            game.NoErrors();
+        }
+    }
+
+    [Fact]
     public void OperatorGiftsGoInOnceWhenPlatformUserAndDateAllow()
     {
         using (var game = new TestGame())

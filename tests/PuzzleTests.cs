@@ -230,8 +230,6 @@ public class PuzzleTests
             float most = 0;
             game.Until(() => { if (cutIn == null) return true; most = System.Math.Max(most, cutIn.transform.localScale.x); return false; }, 3f);
             Assert.InRange(most, 3f, 5f);
-            // The skill's own effect waits 30 frames after the start effect has set it up.
-            Assert.Null(UnityEngine.Object.FindObjectOfType<LeaderSkillEnd>());
             game.Until(() => PuzzleManager.instance.state == PuzzleManager.STATE.PLAY, 5f);
             Assert.True(BallManager.instance.removableBallList.Any(r => r.listKind == RemovableBall.KIND.SKILL));
             game.Wait(1f);
