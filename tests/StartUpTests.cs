@@ -255,6 +255,7 @@ public class StartUpTests
             Assert.Equal(NekoData.NekoID.ID_NEKO5, PlayerDataManager.instance.leader);
             Assert.Contains("text LeaderName: シャチねこ", game.Screen());
             Assert.Equal(30, PlayerDataManager.instance.fishNum);
+            Assert.NotEqual(DateTime.MinValue, GameManager.instance.GetComponent<ApplicationData>().prevStartUpDate);
         }
     }
 
