@@ -26,10 +26,10 @@ public class ItemPresenter : MonoBehaviour
     //チュートリアル終了以降
 	void Update ()
     {
-	    // Gifts are handed out only once the tutorial is over, then the table and presenter are
-	    // destroyed, so this runs a single time per launch.
 	    //消える前のフレーム(テーブルがない、二つ目のとき)は何もしない
 	    if(presentDataTable == null) { return; }
+	    // Gifts are handed out only once the tutorial is over, then the table and presenter are
+	    // destroyed, so this runs a single time per launch.
 	    if(GameManager.instance.tutorialState == GameManager.TUTORIAL_STATE.TUTORIAL_END)
         {
             // Waits frame by frame until the currency manager exists and reports a count of zero
