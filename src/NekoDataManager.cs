@@ -141,17 +141,19 @@ public class NekoDataManager : MonoBehaviour
 
     private void OnApplicationQuit()
     {
-		for(int i = 0;i < nekoDataObj.Length;i++)
+		// 読み込んだねこだけを保存する(SetUp前はまだ何もない)
+		foreach(NekoData neko in data.Values)
 		{
-			nekoDataObj[i].GetComponent<NekoData>().SaveNekoData();
+			neko.SaveNekoData();
 		}
     }
 
     private void OnApplicationPause(bool pauseStatus)
     {
-		for(int i = 0;i < nekoDataObj.Length;i++)
+		// 読み込んだねこだけを保存する(SetUp前はまだ何もない)
+		foreach(NekoData neko in data.Values)
 		{
-			nekoDataObj[i].GetComponent<NekoData>().SaveNekoData();
+			neko.SaveNekoData();
 		}
     }
 

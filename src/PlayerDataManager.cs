@@ -35,6 +35,9 @@ public class PlayerDataManager : MonoBehaviour
     public int vestFish { get; private set; }
     public int isTweet { get; private set; }
 
+    //Initで読み込むまでは保存しない(0で上書きしてしまうので)
+    private bool isInit = false;
+
     void Awake()
     {
         if (_instance == null)
@@ -65,6 +68,7 @@ public class PlayerDataManager : MonoBehaviour
         vestCombo = save.LoadInt(SaveData.VEST_COMBO_KEY, 0);
         vestFish = save.LoadInt(SaveData.VEST_FISH_KEY, 0);
         isTweet = save.LoadInt(TWEET_KEY, 0);
+        isInit = true;
     }
 
     /// <summary>
@@ -112,12 +116,12 @@ public class PlayerDataManager : MonoBehaviour
     //アプリが止まる前におさかなを保存する
     void OnApplicationPause(bool pauseStatus)
     {
-        if (pauseStatus) { SaveFish(); }
+        if (pauseStatus && isInit) { SaveFish(); }
     }
 
     void OnApplicationQuit()
     {
-        SaveFish();
+        if (isInit) { SaveFish(); }
     }
 
     public void AddGatyaTicket(int num)

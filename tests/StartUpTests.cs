@@ -245,9 +245,13 @@ public class StartUpTests
             MainManagerLeader(game, NekoData.NekoID.ID_NEKO5);
             PlayerDataManager.instance.GetFish(30);
             PlayerDataManager.instance.SaveFish();
+            NekoDataManager.instance.GetNekoData(NekoData.NekoID.ID_NEKO5).AddExp(1000);
+            game.Quit();
+            game.ToTitle();
             game.Quit();
 
             game.ToInitRoute();
+            Assert.Equal(5, NekoDataManager.instance.GetNekoData(NekoData.NekoID.ID_NEKO5).lv);
             Assert.Equal(id, GameManager.instance.userID);
             Assert.Equal(GameManager.TUTORIAL_STATE.TUTORIAL_END, GameManager.instance.tutorialState);
             Assert.Equal("Main", game.Scene);
