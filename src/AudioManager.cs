@@ -79,11 +79,9 @@ public class AudioManager : MonoBehaviour {
         }
 
         //ボリュームは記録取ってくるよ（テキトー）
-        string key = "BGMVolumeKey";
         // Stored volumes default to 2 of volumeMax 4, which is half volume.
-        _BGMVolume = PlayerPrefs.GetInt(key,2);
-        key = "SEVolumeKey";
-        _SEVolume = PlayerPrefs.GetInt(key, 2);
+        _BGMVolume = PlayerPrefs.GetInt(SaveData.BGM_BOLUME_KEY,2);
+        _SEVolume = PlayerPrefs.GetInt(SaveData.SE_BOLUME_KEY, 2);
     }
 
     //BGM流し始めるお＾＾ｖ
@@ -156,8 +154,7 @@ public class AudioManager : MonoBehaviour {
 		if( playingBGM != null )
 		audioDiscBGM[playingBGM].volume = (float)_BGMVolume / (float)volumeMax;
 
-        string key = "BGMVolumeKey";
-        PlayerPrefs.SetInt(key, vol);
+        PlayerPrefs.SetInt(SaveData.BGM_BOLUME_KEY, vol);
     }
     public void SetSEVolume(int vol)
     {
@@ -165,8 +162,7 @@ public class AudioManager : MonoBehaviour {
         if (vol > volumeMax) vol = volumeMax;
         _SEVolume = vol;
 
-        string key = "SEVolumeKey";
-        PlayerPrefs.SetInt(key, vol);
+        PlayerPrefs.SetInt(SaveData.SE_BOLUME_KEY, vol);
     }
 
     //SE展開されてたら強制終了するで＾＾

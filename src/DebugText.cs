@@ -21,10 +21,9 @@ public class DebugText : MonoBehaviour {
 	public void FrameRate()
 	{
 		count ++;
-		float fps = 0.0f;
 		// Uses only the last frame's time. A frame of 0.016 seconds shows 62.
 		frameTime = Time.deltaTime;
-		fps = 1.0f/frameTime;
+		float fps = 1.0f/frameTime;
 		// The text is only rewritten on every 10th call, so the number stays readable.
 		if (count % 10 == 0) {
 			gameObject.GetComponent<Text>().text = string.Empty +(int)fps;
@@ -33,9 +32,7 @@ public class DebugText : MonoBehaviour {
 
 	public void DebugHighScore()
 	{
-		// Must match the key the high score is saved under.
-		string key = "HighScoreKey";
-		int score = SaveData.instance.LoadInt(key);
+		int score = SaveData.instance.LoadInt(SaveData.HIGH_SCORE_KEY);
 		gameObject.GetComponent<Text>().text = string.Empty + score;
 	}
 }

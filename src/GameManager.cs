@@ -11,7 +11,7 @@ public class GameManager : MonoBehaviour
     public static GameManager instance { get { return _instance; } }
 
     /// <summary>
-    /// チュートリアルの状態 "TutorialState" にintで保存する(UserIDManagerは1を終了済みとして読む)
+    /// チュートリアルの状態 "TutorialState" にintで保存する
     /// </summary>
     public enum TUTORIAL_STATE
     {
@@ -20,7 +20,7 @@ public class GameManager : MonoBehaviour
         OPENING,            //オープニングからやり直し
     }
 
-    private const string TUTORIAL_STATE_KEY = "TutorialState";
+    public const string TUTORIAL_STATE_KEY = "TutorialState";
 
     public TUTORIAL_STATE tutorialState { get; private set; }
 

@@ -19,8 +19,7 @@ public class UserIDManager : MonoBehaviour
     void Awake()
     {
         idFactory = new IDFactory();
-        string tmp = SaveData.instance.LoadString(USER_ID_KEY, "0");
-        userID = uint.Parse(tmp);
+        userID = uint.Parse(SaveData.instance.LoadString(USER_ID_KEY, "0"));
         Debug.Log("ユーザーIDは" + userID + "です");
     }
 
@@ -30,7 +29,7 @@ public class UserIDManager : MonoBehaviour
         if (userID != 0)
         {
             Debug.Log("ユーザーIDはすでに作成されています");
-            if (SaveData.instance.LoadInt("TutorialState", -1) != 1) {
+            if (SaveData.instance.LoadInt(GameManager.TUTORIAL_STATE_KEY, -1) != (int)GameManager.TUTORIAL_STATE.TUTORIAL_END) {
                 GameManager.instance.SetTutorialState(GameManager.TUTORIAL_STATE.OPENING);
             }
             GameManager.instance.SetTutorialState(GameManager.TUTORIAL_STATE.TUTORIAL_END);
