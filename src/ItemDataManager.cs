@@ -166,11 +166,8 @@ public class ItemDataManager : MonoBehaviour {
 
     public float FishUpRandom()
     {
-        float val = 1.0f;
-
         int key = ProbabilityCalclator.DetermineFromDict(fishUp);
-        val = fishUp[key];
-        return val;
+        return fishUp[key];
     }
 
     public void ClearItem()

@@ -365,9 +365,7 @@ public class NekoData : MonoBehaviour
     {
         if(assetBundleName != string.Empty && _image != string.Empty)
         {
-            Sprite sprite;
-            sprite = (Sprite)AssetBundleManager.instance.LoadAsset(assetBundleName, _image);
-            return sprite;
+            return (Sprite)AssetBundleManager.instance.LoadAsset(assetBundleName, _image);
         }
         return null;
     }
@@ -377,9 +375,7 @@ public class NekoData : MonoBehaviour
         // Checks _image but loads _imageNone.
         if (assetBundleName != string.Empty && _image != string.Empty)
         {
-            Sprite sprite;
-            sprite = (Sprite)AssetBundleManager.instance.LoadAsset(assetBundleName, _imageNone);
-            return sprite;
+            return (Sprite)AssetBundleManager.instance.LoadAsset(assetBundleName, _imageNone);
         }
         return null;
     }

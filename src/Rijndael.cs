@@ -19,18 +19,14 @@ public class Rijndael : MonoBehaviour
 
     public string Encrypt(string sKey, string sIv, string text)
     {
-        string encrypt = text;
+        byte[] key = Encoding.UTF8.GetBytes(sKey);
+        byte[] iv = Encoding.UTF8.GetBytes(sIv);
 
-        byte[] decryptKey   = new byte[] { };
-        byte[] decryptIV    = new byte[] { };
-        decryptKey          = Encoding.UTF8.GetBytes(sKey);
-        decryptIV           = Encoding.UTF8.GetBytes(sIv);
-
-        using (System.Security.Cryptography.ICryptoTransform encrypter = myRijndael.CreateEncryptor(decryptKey, decryptIV))
+        using (ICryptoTransform encrypter = myRijndael.CreateEncryptor(key, iv))
         using (MemoryStream memStream = new MemoryStream())
         using (CryptoStream stream = new CryptoStream(memStream, encrypter, CryptoStreamMode.Write))
         {
-            byte[] textBytes = Encoding.UTF8.GetBytes(encrypt);
+            byte[] textBytes = Encoding.UTF8.GetBytes(text);
 
             stream.Write(textBytes, 0, textBytes.Length);
             stream.FlushFinalBlock();
@@ -42,18 +38,14 @@ public class Rijndael : MonoBehaviour
 
     public string Decrypt(string sKey, string sIv, string text)
     {
-        string decrypt = text;
+        byte[] key = Encoding.UTF8.GetBytes(sKey);
+        byte[] iv = Encoding.UTF8.GetBytes(sIv);
 
-        byte[] decryptKey = new byte[] { };
-        byte[] decryptIV = new byte[] { };
-        decryptKey = Encoding.UTF8.GetBytes(sKey);
-        decryptIV = Encoding.UTF8.GetBytes(sIv);
-
-        byte[] base64Bytes = Convert.FromBase64String(decrypt);
+        byte[] base64Bytes = Convert.FromBase64String(text);
         
         byte[] resultBytes = new byte[base64Bytes.Length];
 
-        using (System.Security.Cryptography.ICryptoTransform decrypter = myRijndael.CreateDecryptor(decryptKey, decryptIV))
+        using (ICryptoTransform decrypter = myRijndael.CreateDecryptor(key, iv))
         using (MemoryStream msDecrypt = new MemoryStream(base64Bytes))
         using (CryptoStream csDecrypt = new CryptoStream(msDecrypt, decrypter, CryptoStreamMode.Read))
         {

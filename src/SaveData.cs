@@ -124,21 +124,21 @@ public class SaveData : MonoBehaviour {
         return decrypt;
     }
 
-    private void EncryptLogPrint(string key,string date,string encrypt)
+    private void EncryptLogPrint(string key,string data,string encrypt)
     {
-        string test = string.Empty;
-        test += "キー　 = " + key + "\n";
-        test += "データ = " + date + "\n";
-        test += "暗号化 = " + encrypt + "\n";
-        Debug.Log(test);
+        string log = string.Empty;
+        log += "キー　 = " + key + "\n";
+        log += "データ = " + data + "\n";
+        log += "暗号化 = " + encrypt + "\n";
+        Debug.Log(log);
     }
 
-    private void DecryptLogPrint(string key,string date,string decrypt)
+    private void DecryptLogPrint(string key,string data,string decrypt)
     {
-        string test = string.Empty;
-        test += "キー　 = " + key + "\n";
-        test += "復号化 = " + date + "\n";
-        test += "データ = " + decrypt + "\n";
-        Debug.Log(test);
+        string log = string.Empty;
+        log += "キー　 = " + key + "\n";
+        log += "復号化 = " + data + "\n";
+        log += "データ = " + decrypt + "\n";
+        Debug.Log(log);
     }
 }

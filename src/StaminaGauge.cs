@@ -16,8 +16,7 @@ public class StaminaGauge : MonoBehaviour
     void Update()
     {
         if(StaminaManager.instance.staminaCount < StaminaManager.MAX_STAMINA_COUNT){
-            float s = 0 ;
-            s = ( float ) ( StaminaManager.instance.recoverTime - DateTime.Now ).TotalSeconds + 1 ;
+            float s = ( float ) ( StaminaManager.instance.recoverTime - DateTime.Now ).TotalSeconds + 1 ;
         
             text.text = Utility.FloatToTimeText( s ) ;
         }else if(StaminaManager.instance.staminaCount > StaminaManager.MAX_STAMINA_COUNT){
@@ -38,7 +37,7 @@ public class StaminaGauge : MonoBehaviour
         Transform tf = transform;
         for(int i = 0;i < StaminaManager.MAX_STAMINA_COUNT;i++){
             //スタミナの数分チェックを行う
-            bool b = i < StaminaManager.instance.staminaCount ? true : false ;
+            bool b = i < StaminaManager.instance.staminaCount ;
 
             tf.GetChild( i ).gameObject.SetActive( b ) ;
         }

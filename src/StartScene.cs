@@ -129,8 +129,8 @@ public class StartScene : MonoBehaviour
 	private void ProcessDownLoadedAssetBundleMusicManager( ref GameObject aManager, ref GameObject scManager )
 	{
 		//audioとsoundManagerは同じオブジェクト内に入っているので、同時に処理する
-		string restOfUrl = string.Empty;
-		DownloadedAssetBundle pAudioBundle = AssetBundleManager.instance.GetDownloadedAssetBundle( strMusicAssetBundleName, out restOfUrl );
+		string error;
+		DownloadedAssetBundle pAudioBundle = AssetBundleManager.instance.GetDownloadedAssetBundle( strMusicAssetBundleName, out error );
 		if( pAudioBundle != null )
 		{
 			if( aManager == null )

@@ -17,13 +17,9 @@ public class UpdateInfo : MonoBehaviour
 
 	public void OpenStore()
 	{
-		string url = string.Empty;
-
-		url = this.urlToGooglePlay;
-
         cautionMain.Restart();
         versionCheck = FindObjectOfType<VersionCheck>();
         versionCheck.Restart();
-		Application.OpenURL(url);
+		Application.OpenURL(urlToGooglePlay);
 	}
 }

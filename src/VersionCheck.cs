@@ -115,7 +115,6 @@ public class VersionCheck: MonoBehaviour
     /// <returns>最新バージョンならtrue</returns>
     bool IsLatestVersion(string latestVersionText)
     {
-        string latestString = "1.0.0";
         //versionという値があれば、Android, iPhoneのバージョン名(1.0.xx)
         //なければバージョンコード(setで設定した3桁の数値)
         string searchText = Application.version.Contains(".") ? "Version:" : "Build:";
@@ -123,7 +122,7 @@ public class VersionCheck: MonoBehaviour
         // If the key is missing, IndexOf returns -1 and the substring starts just past that offset
         // in the text.
         int index = latestVersionText.IndexOf(searchText);
-        latestString = latestVersionText.Substring(index + searchText.Length);     //バージョンだけを抜き出す
+        string latestString = latestVersionText.Substring(index + searchText.Length);     //バージョンだけを抜き出す
         if(latestString.IndexOf("\n") != -1) { latestString = latestString.Remove(latestString.IndexOf("\n")); }        //改行を取り除く
         Debug.Log(latestString);
         char[] delimitter = { '.' };        //ドットで区切って数値化する
@@ -136,10 +135,10 @@ public class VersionCheck: MonoBehaviour
         for (int i = 0; i < latestVersionparts.Length; i++)
         {
             int _index = latestVersionparts.Length - 1 - i;
-            latestVersionNum += int.Parse(latestVersionparts[i]) * (int)Mathf.Pow(100f, (float)_index);         //掛け算で位が繰り上がるの防止
+            latestVersionNum += int.Parse(latestVersionparts[i]) * (int)Mathf.Pow(100f, _index);         //掛け算で位が繰り上がるの防止
             // The loop is bounded by the server's part count; a part the installed version lacks
             // counts as 0.
-            if (i < currentVersionparts.Length) { currentVersionNum += int.Parse(currentVersionparts[i]) * (int)Mathf.Pow(100f, (float)_index); }       //掛け算で位が繰り上がるの防止
+            if (i < currentVersionparts.Length) { currentVersionNum += int.Parse(currentVersionparts[i]) * (int)Mathf.Pow(100f, _index); }       //掛け算で位が繰り上がるの防止
         }
         // Equal or lower server versions count as latest.
         if (latestVersionNum > currentVersionNum) { return false; }         //最新バージョンの方が大きい(更新が必要)
