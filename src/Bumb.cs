@@ -91,7 +91,7 @@ public class Bumb : MonoBehaviour
         // Outside the tutorial the bomb only counts as used once the puzzle is past FOCUS. In the
         // tutorial it always counts.
         if ( GameManager.instance.tutorialState == GameManager.TUTORIAL_STATE.TUTORIAL_END ) {
-            if ( (int) PuzzleManager.instance.state > (int) PuzzleManager.STATE.FOCUS) {
+            if ( PuzzleManager.instance.state > PuzzleManager.STATE.FOCUS) {
                 PuzzleDataManager.instance.AddUseBumbNum((Bumb.Kind) ball.ballID);
             }
         } else {
@@ -105,114 +105,114 @@ public class Bumb : MonoBehaviour
     /// </summary>
     private void IgnitionBumb0()
     {
-        BallManager tmp = BallManager.instance;
+        BallManager manager = BallManager.instance;
 
         RemovableBall bList = new RemovableBall();
         bList.Init(null, 0.2f, ball.ballID, RemovableBall.KIND.BUMB);
 
-        tmp.ChangeColor( this.gameObject, 0.5f );
+        manager.ChangeColor( this.gameObject, 0.5f );
 
-        for( int i=0; i<tmp.ballManagerList.Count; i++ )
+        for( int i=0; i<manager.ballManagerList.Count; i++ )
         {
             // The bomb is added before the filters so it is always in its own group, even if
             // already marked removable.
-            if( this.gameObject == tmp.ballManagerList[i].gameObject )
+            if( this.gameObject == manager.ballManagerList[i].gameObject )
             {
                 ball.removableFlag = true;
                 bList.removableList.Add( i );
                 continue;
             }
 
-            if( !tmp.ballManagerList[i].activeSelf ) continue;
+            if( !manager.ballManagerList[i].activeSelf ) continue;
             // Balls already claimed by another group are skipped, so no index lands in two groups.
-            if( tmp.ballManagerList[i].GetComponent<Ball>().removableFlag == true ) continue;
+            if( manager.ballManagerList[i].GetComponent<Ball>().removableFlag == true ) continue;
             // Other bombs are never caught in the blast, so bombs do not chain through this
             // search.
-            if( tmp.ballManagerList[i].gameObject.GetComponent<Ball>().ballKind == Ball.KIND.BUMB ) continue;
+            if( manager.ballManagerList[i].gameObject.GetComponent<Ball>().ballKind == Ball.KIND.BUMB ) continue;
 
-            float dist = Vector2.Distance( this.transform.position, tmp.ballManagerList[i].transform.position );
+            float dist = Vector2.Distance( this.transform.position, manager.ballManagerList[i].transform.position );
             if( dist < 1.2 )
             {
-                tmp.ballManagerList[i].GetComponent<Ball>().removableFlag = true;
-                tmp.ChangeColor( tmp.ballManagerList[i], 0.5f );
+                manager.ballManagerList[i].GetComponent<Ball>().removableFlag = true;
+                manager.ChangeColor( manager.ballManagerList[i], 0.5f );
                 bList.removableList.Add( i );
             }
         }
 
-        tmp.removableBallList.Add( bList );
+        manager.removableBallList.Add( bList );
     }
 
     private void IgnitionBumb1()
     {
-        BallManager tmp = BallManager.instance;
+        BallManager manager = BallManager.instance;
 
         RemovableBall bList = new RemovableBall();
         bList.Init(null, 0.2f, ball.ballID, RemovableBall.KIND.BUMB);
 
-        tmp.ChangeColor( this.gameObject, 0.5f );
+        manager.ChangeColor( this.gameObject, 0.5f );
 
-        for( int i=0; i<tmp.ballManagerList.Count; i++ )
+        for( int i=0; i<manager.ballManagerList.Count; i++ )
         {
-            if( this.gameObject == tmp.ballManagerList[i].gameObject )
+            if( this.gameObject == manager.ballManagerList[i].gameObject )
             {
                 ball.removableFlag = true;
                 bList.removableList.Add( i );
                 continue;
             }
 
-            if( !tmp.ballManagerList[i].activeSelf ) continue;
-            if( tmp.ballManagerList[i].GetComponent<Ball>().removableFlag == true ) continue;
-            if( tmp.ballManagerList[i].gameObject.GetComponent<Ball>().ballKind == Ball.KIND.BUMB ) continue;
+            if( !manager.ballManagerList[i].activeSelf ) continue;
+            if( manager.ballManagerList[i].GetComponent<Ball>().removableFlag == true ) continue;
+            if( manager.ballManagerList[i].gameObject.GetComponent<Ball>().ballKind == Ball.KIND.BUMB ) continue;
 
             // Row test: any ball whose y lies within one diameter of the bomb, e.g. radius 0.5
             // gives a band of ±1.0.
-            float dy = this.gameObject.transform.position.y - tmp.ballManagerList[i].gameObject.transform.position.y;
+            float dy = this.gameObject.transform.position.y - manager.ballManagerList[i].gameObject.transform.position.y;
             float size = this.gameObject.GetComponent<CircleCollider2D>().radius * 2.0f;
             if( dy*dy < (size*size) )
             {
-                tmp.ballManagerList[i].GetComponent<Ball>().removableFlag = true;
-                tmp.ChangeColor( tmp.ballManagerList[i], 0.5f );
+                manager.ballManagerList[i].GetComponent<Ball>().removableFlag = true;
+                manager.ChangeColor( manager.ballManagerList[i], 0.5f );
                 bList.removableList.Add( i );
             }
         }
 
-        tmp.removableBallList.Add( bList );
+        manager.removableBallList.Add( bList );
     }
 
     private void IgnitionBumb2()
     {
-        BallManager tmp = BallManager.instance;
+        BallManager manager = BallManager.instance;
 
         RemovableBall bList = new RemovableBall();
         bList.Init(null, 0.2f, ball.ballID, RemovableBall.KIND.BUMB);
 
-        tmp.ChangeColor( this.gameObject, 0.5f );
+        manager.ChangeColor( this.gameObject, 0.5f );
 
-        for( int i=0; i<tmp.ballManagerList.Count; i++ )
+        for( int i=0; i<manager.ballManagerList.Count; i++ )
         {
-            if( this.gameObject == tmp.ballManagerList[i].gameObject )
+            if( this.gameObject == manager.ballManagerList[i].gameObject )
             {
                 ball.removableFlag = true;
                 bList.removableList.Add( i );
                 continue;
             }
 
-            if( !tmp.ballManagerList[i].activeSelf ) continue;
-            if( tmp.ballManagerList[i].GetComponent<Ball>().removableFlag == true ) continue;
-            if( tmp.ballManagerList[i].gameObject.GetComponent<Ball>().ballKind == Ball.KIND.BUMB ) continue;
+            if( !manager.ballManagerList[i].activeSelf ) continue;
+            if( manager.ballManagerList[i].GetComponent<Ball>().removableFlag == true ) continue;
+            if( manager.ballManagerList[i].gameObject.GetComponent<Ball>().ballKind == Ball.KIND.BUMB ) continue;
 
             // Column test on x with the same one-diameter band as the row bomb.
-            float dy = this.gameObject.transform.position.x - tmp.ballManagerList[i].gameObject.transform.position.x;
+            float dx = this.gameObject.transform.position.x - manager.ballManagerList[i].gameObject.transform.position.x;
             float size = this.gameObject.GetComponent<CircleCollider2D>().radius * 2.0f;
-            if( dy*dy < (size*size) )
+            if( dx*dx < (size*size) )
             {
-                tmp.ballManagerList[i].GetComponent<Ball>().removableFlag = true;
-                tmp.ChangeColor( tmp.ballManagerList[i], 0.5f );
+                manager.ballManagerList[i].GetComponent<Ball>().removableFlag = true;
+                manager.ChangeColor( manager.ballManagerList[i], 0.5f );
                 bList.removableList.Add( i );
             }
         }
 
-        tmp.removableBallList.Add( bList );
+        manager.removableBallList.Add( bList );
     }
 
     /// <summary>
@@ -220,36 +220,36 @@ public class Bumb : MonoBehaviour
     /// </summary>
     private void IgnitionBumb3()
     {
-        BallManager tmp = BallManager.instance;
+        BallManager manager = BallManager.instance;
 
         RemovableBall bList = new RemovableBall();
         bList.Init(null, 0.2f, ball.ballID, RemovableBall.KIND.BUMB);
 
-        tmp.ChangeColor( this.gameObject, 0.5f );
+        manager.ChangeColor( this.gameObject, 0.5f );
 
-        for( int i=0; i<tmp.ballManagerList.Count; i++ )
+        for( int i=0; i<manager.ballManagerList.Count; i++ )
         {
-            if( this.gameObject == tmp.ballManagerList[i].gameObject )
+            if( this.gameObject == manager.ballManagerList[i].gameObject )
             {
                 ball.removableFlag = true;
                 bList.removableList.Add( i );
                 continue;
             }
 
-            if( !tmp.ballManagerList[i].activeSelf ) continue;
-            if( tmp.ballManagerList[i].GetComponent<Ball>().removableFlag == true ) continue;
-            if( tmp.ballManagerList[i].gameObject.GetComponent<Ball>().ballKind == Ball.KIND.BUMB ) continue;
+            if( !manager.ballManagerList[i].activeSelf ) continue;
+            if( manager.ballManagerList[i].GetComponent<Ball>().removableFlag == true ) continue;
+            if( manager.ballManagerList[i].gameObject.GetComponent<Ball>().ballKind == Ball.KIND.BUMB ) continue;
 
-            float dist = Vector2.Distance( this.transform.position, tmp.ballManagerList[i].transform.position );
+            float dist = Vector2.Distance( this.transform.position, manager.ballManagerList[i].transform.position );
             if( dist < 1.2 )
             {
-                tmp.ballManagerList[i].GetComponent<Ball>().removableFlag = true;
-                tmp.ChangeColor( tmp.ballManagerList[i], 0.5f );
+                manager.ballManagerList[i].GetComponent<Ball>().removableFlag = true;
+                manager.ChangeColor( manager.ballManagerList[i], 0.5f );
                 bList.removableList.Add( i );
             }
         }
 
-        tmp.removableBallList.Add( bList );
+        manager.removableBallList.Add( bList );
 
         TimerCount.instance.SetStop();
     }
@@ -260,36 +260,36 @@ public class Bumb : MonoBehaviour
     /// </summary>
     private void IgnitionBumb4()
     {
-        BallManager tmp = BallManager.instance;
+        BallManager manager = BallManager.instance;
 
         RemovableBall bList = new RemovableBall();
         bList.Init(null, 0.2f, ball.ballID, RemovableBall.KIND.BUMB);
 
-        tmp.ChangeColor(this.gameObject, 0.5f);
+        manager.ChangeColor(this.gameObject, 0.5f);
 
-        for (int i = 0; i < tmp.ballManagerList.Count; i++)
+        for (int i = 0; i < manager.ballManagerList.Count; i++)
         {
-            if (this.gameObject == tmp.ballManagerList[i].gameObject)
+            if (this.gameObject == manager.ballManagerList[i].gameObject)
             {
                 ball.removableFlag = true;
                 bList.removableList.Add(i);
                 continue;
             }
 
-            if (!tmp.ballManagerList[i].activeSelf) continue;
-            if (tmp.ballManagerList[i].GetComponent<Ball>().removableFlag == true) continue;
-            if (tmp.ballManagerList[i].gameObject.GetComponent<Ball>().ballKind == Ball.KIND.BUMB) continue;
+            if (!manager.ballManagerList[i].activeSelf) continue;
+            if (manager.ballManagerList[i].GetComponent<Ball>().removableFlag == true) continue;
+            if (manager.ballManagerList[i].gameObject.GetComponent<Ball>().ballKind == Ball.KIND.BUMB) continue;
 
             // Matches on object name, so every ball of the target kind must share the exact same
             // name.
-            if ( tradeBallName == tmp.ballManagerList[i].name ) {
-                tmp.ballManagerList[i].GetComponent<Ball>().removableFlag = true;
-                tmp.ChangeColor(tmp.ballManagerList[i], 0.5f);
+            if ( tradeBallName == manager.ballManagerList[i].name ) {
+                manager.ballManagerList[i].GetComponent<Ball>().removableFlag = true;
+                manager.ChangeColor(manager.ballManagerList[i], 0.5f);
                 bList.removableList.Add(i);
             }
         }
 
-        tmp.removableBallList.Add(bList);
+        manager.removableBallList.Add(bList);
     }
 
     ////////////////////
@@ -297,104 +297,104 @@ public class Bumb : MonoBehaviour
     ////////////////////
     private void IgnitionBumb0Tutorial()
     {
-        TutorialBallManager tmp = TutorialBallManager.instance;
+        TutorialBallManager manager = TutorialBallManager.instance;
 
         RemovableBall bList = new RemovableBall();
         bList.Init(null, 0.2f, ball.ballID, RemovableBall.KIND.BUMB);
 
-        tmp.ChangeColorAlpha( this.gameObject, 0.5f );
+        manager.ChangeColorAlpha( this.gameObject, 0.5f );
 
-        for( int i=0; i<tmp.ballManagerList.Count; i++ )
+        for( int i=0; i<manager.ballManagerList.Count; i++ )
         {
-            if( this.gameObject == tmp.ballManagerList[i].gameObject )
+            if( this.gameObject == manager.ballManagerList[i].gameObject )
             {
                 ball.removableFlag = true;
                 bList.removableList.Add( i );
                 continue;
             }
 
-            if( !tmp.ballManagerList[i].activeSelf ) continue;
-            if( tmp.ballManagerList[i].GetComponent<Ball>().removableFlag == true ) continue;
-            if( tmp.ballManagerList[i].gameObject.GetComponent<Ball>().ballKind == Ball.KIND.BUMB ) continue;
+            if( !manager.ballManagerList[i].activeSelf ) continue;
+            if( manager.ballManagerList[i].GetComponent<Ball>().removableFlag == true ) continue;
+            if( manager.ballManagerList[i].gameObject.GetComponent<Ball>().ballKind == Ball.KIND.BUMB ) continue;
 
-            float dist = Vector2.Distance( this.transform.position, tmp.ballManagerList[i].transform.position );
+            float dist = Vector2.Distance( this.transform.position, manager.ballManagerList[i].transform.position );
             if( dist < 1.2 )
             {
-                tmp.ballManagerList[i].GetComponent<Ball>().removableFlag = true;
-                tmp.ChangeColorAlpha( tmp.ballManagerList[i], 0.5f );
+                manager.ballManagerList[i].GetComponent<Ball>().removableFlag = true;
+                manager.ChangeColorAlpha( manager.ballManagerList[i], 0.5f );
                 bList.removableList.Add( i );
             }
         }
 
-        tmp.removableBallList.Add( bList );
+        manager.removableBallList.Add( bList );
     }
     private void IgnitionBumb1Tutorial()
     {
-        TutorialBallManager tmp = TutorialBallManager.instance;
+        TutorialBallManager manager = TutorialBallManager.instance;
 
         RemovableBall bList = new RemovableBall();
         bList.Init(null, 0.2f, ball.ballID, RemovableBall.KIND.BUMB);
 
-        tmp.ChangeColorAlpha( this.gameObject, 0.5f );
+        manager.ChangeColorAlpha( this.gameObject, 0.5f );
 
-        for( int i=0; i<tmp.ballManagerList.Count; i++ )
+        for( int i=0; i<manager.ballManagerList.Count; i++ )
         {
-            if( this.gameObject == tmp.ballManagerList[i].gameObject )
+            if( this.gameObject == manager.ballManagerList[i].gameObject )
             {
                 ball.removableFlag = true;
                 bList.removableList.Add( i );
                 continue;
             }
 
-            if( !tmp.ballManagerList[i].activeSelf ) continue;
-            if( tmp.ballManagerList[i].GetComponent<Ball>().removableFlag == true ) continue;
-            if( tmp.ballManagerList[i].gameObject.GetComponent<Ball>().ballKind == Ball.KIND.BUMB ) continue;
+            if( !manager.ballManagerList[i].activeSelf ) continue;
+            if( manager.ballManagerList[i].GetComponent<Ball>().removableFlag == true ) continue;
+            if( manager.ballManagerList[i].gameObject.GetComponent<Ball>().ballKind == Ball.KIND.BUMB ) continue;
 
-            float dy = this.gameObject.transform.position.y - tmp.ballManagerList[i].gameObject.transform.position.y;
+            float dy = this.gameObject.transform.position.y - manager.ballManagerList[i].gameObject.transform.position.y;
             float size = this.gameObject.GetComponent<CircleCollider2D>().radius * 2.0f;
             if( dy*dy < (size*size) )
             {
-                tmp.ballManagerList[i].GetComponent<Ball>().removableFlag = true;
-                tmp.ChangeColorAlpha( tmp.ballManagerList[i], 0.5f );
+                manager.ballManagerList[i].GetComponent<Ball>().removableFlag = true;
+                manager.ChangeColorAlpha( manager.ballManagerList[i], 0.5f );
                 bList.removableList.Add( i );
             }
         }
 
-        tmp.removableBallList.Add( bList );
+        manager.removableBallList.Add( bList );
     }
     private void IgnitionBumb2Tutorial()
     {
-        TutorialBallManager tmp = TutorialBallManager.instance;
+        TutorialBallManager manager = TutorialBallManager.instance;
 
         RemovableBall bList = new RemovableBall();
         bList.Init(null, 0.2f, ball.ballID, RemovableBall.KIND.BUMB);
 
-        tmp.ChangeColorAlpha( this.gameObject, 0.5f );
+        manager.ChangeColorAlpha( this.gameObject, 0.5f );
 
-        for( int i=0; i<tmp.ballManagerList.Count; i++ )
+        for( int i=0; i<manager.ballManagerList.Count; i++ )
         {
-            if( this.gameObject == tmp.ballManagerList[i].gameObject )
+            if( this.gameObject == manager.ballManagerList[i].gameObject )
             {
                 ball.removableFlag = true;
                 bList.removableList.Add( i );
                 continue;
             }
 
-            if( !tmp.ballManagerList[i].activeSelf ) continue;
-            if( tmp.ballManagerList[i].GetComponent<Ball>().removableFlag == true ) continue;
-            if( tmp.ballManagerList[i].gameObject.GetComponent<Ball>().ballKind == Ball.KIND.BUMB ) continue;
+            if( !manager.ballManagerList[i].activeSelf ) continue;
+            if( manager.ballManagerList[i].GetComponent<Ball>().removableFlag == true ) continue;
+            if( manager.ballManagerList[i].gameObject.GetComponent<Ball>().ballKind == Ball.KIND.BUMB ) continue;
 
-            float dy = this.gameObject.transform.position.x - tmp.ballManagerList[i].gameObject.transform.position.x;
+            float dx = this.gameObject.transform.position.x - manager.ballManagerList[i].gameObject.transform.position.x;
             float size = this.gameObject.GetComponent<CircleCollider2D>().radius * 2.0f;
-            if( dy*dy < (size*size) )
+            if( dx*dx < (size*size) )
             {
-                tmp.ballManagerList[i].GetComponent<Ball>().removableFlag = true;
-                tmp.ChangeColorAlpha( tmp.ballManagerList[i], 0.5f );
+                manager.ballManagerList[i].GetComponent<Ball>().removableFlag = true;
+                manager.ChangeColorAlpha( manager.ballManagerList[i], 0.5f );
                 bList.removableList.Add( i );
             }
         }
 
-        tmp.removableBallList.Add( bList );
+        manager.removableBallList.Add( bList );
     }
     /// <summary>
     /// The tutorial time bomb only removes itself, stopping the timer before anything is queued.
@@ -402,16 +402,16 @@ public class Bumb : MonoBehaviour
     private void IgnitionBumb3Tutorial()
     {
         TimerCount.instance.SetStop();
-        TutorialBallManager tmp = TutorialBallManager.instance;
+        TutorialBallManager manager = TutorialBallManager.instance;
 
         RemovableBall bList = new RemovableBall();
         bList.Init(null, 0.2f, ball.ballID, RemovableBall.KIND.BUMB);
 
-        tmp.ChangeColorAlpha( this.gameObject, 0.5f );
+        manager.ChangeColorAlpha( this.gameObject, 0.5f );
 
-        for( int i=0; i<tmp.ballManagerList.Count; i++ )
+        for( int i=0; i<manager.ballManagerList.Count; i++ )
         {
-            if( this.gameObject == tmp.ballManagerList[i].gameObject )
+            if( this.gameObject == manager.ballManagerList[i].gameObject )
             {
                 ball.removableFlag = true;
                 bList.removableList.Add( i );
@@ -419,39 +419,39 @@ public class Bumb : MonoBehaviour
                 break;
             }
         }
-        tmp.removableBallList.Add( bList );
+        manager.removableBallList.Add( bList );
 
     }
     private void IgnitionBumb4Tutorial()
     {
-        TutorialBallManager tmp = TutorialBallManager.instance;
+        TutorialBallManager manager = TutorialBallManager.instance;
 
         RemovableBall bList = new RemovableBall();
         bList.Init(null, 0.2f, ball.ballID, RemovableBall.KIND.BUMB);
 
-        tmp.ChangeColorAlpha(this.gameObject, 0.5f);
+        manager.ChangeColorAlpha(this.gameObject, 0.5f);
 
-        for (int i = 0; i < tmp.ballManagerList.Count; i++)
+        for (int i = 0; i < manager.ballManagerList.Count; i++)
         {
-            if (this.gameObject == tmp.ballManagerList[i].gameObject)
+            if (this.gameObject == manager.ballManagerList[i].gameObject)
             {
                 ball.removableFlag = true;
                 bList.removableList.Add(i);
                 continue;
             }
 
-            if (!tmp.ballManagerList[i].activeSelf) continue;
-            if (tmp.ballManagerList[i].GetComponent<Ball>().removableFlag == true) continue;
-            if (tmp.ballManagerList[i].gameObject.GetComponent<Ball>().ballKind == Ball.KIND.BUMB) continue;
+            if (!manager.ballManagerList[i].activeSelf) continue;
+            if (manager.ballManagerList[i].GetComponent<Ball>().removableFlag == true) continue;
+            if (manager.ballManagerList[i].gameObject.GetComponent<Ball>().ballKind == Ball.KIND.BUMB) continue;
 
-            if ( tradeBallName == tmp.ballManagerList[i].name ) {
-                tmp.ballManagerList[i].GetComponent<Ball>().removableFlag = true;
-                tmp.ChangeColorAlpha(tmp.ballManagerList[i], 0.5f);
+            if ( tradeBallName == manager.ballManagerList[i].name ) {
+                manager.ballManagerList[i].GetComponent<Ball>().removableFlag = true;
+                manager.ChangeColorAlpha(manager.ballManagerList[i], 0.5f);
                 bList.removableList.Add(i);
             }
         }
 
-        tmp.removableBallList.Add(bList);
+        manager.removableBallList.Add(bList);
     }
 
     /// <summary>

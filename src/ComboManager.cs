@@ -62,7 +62,7 @@ public class ComboManager : MonoBehaviour
     private void ImageNumUpdate()
     {
         ImageManager manager = GetComponent<ImageManager>();
-        int tmp = 1;
+        int place = 1;
 
         float a;
         // Alpha stays 0 for the first 0.3 s or at combos of 1 or less, then rises toward 1 as time
@@ -75,8 +75,8 @@ public class ComboManager : MonoBehaviour
         for (int i = 0; i < comboNumber.Length; i++)
         {
             // Each digit object gets the place value 1, 10, 100… in array order.
-            comboNumber[i].GetComponent<NumberImage>().NumberImageUpdate(comboCount, tmp, comboNumber[i], false);
-            tmp *= 10;
+            comboNumber[i].GetComponent<NumberImage>().NumberImageUpdate(comboCount, place, comboNumber[i], false);
+            place *= 10;
 
             if (time < 0.3f)
             {

@@ -13,11 +13,11 @@ public class ConnectCountEffect : MonoBehaviour {
     {
         num = connect;
 
-        int tmp = 1;
+        int place = 1;
         for (int i = 0; i < connectNumber.Length; i++)
         {
-            connectNumber[i].GetComponent<NumberImage>().NumberImageUpdate(num, tmp, connectNumber[i], false);
-            tmp *= 10;
+            connectNumber[i].GetComponent<NumberImage>().NumberImageUpdate(num, place, connectNumber[i], false);
+            place *= 10;
         }
     }
     void Update()

@@ -26,9 +26,7 @@ public class DropBallManager : MonoBehaviour
         List<NekoData.NekoID> config = new List<NekoData.NekoID>();
         //色リストの初期化
         Dictionary<NekoCategory.NekoColor, bool> colorList = new Dictionary<NekoCategory.NekoColor, bool>();
-        // Assumes exactly 9 NekoColor values from 0; any other color would throw in the lookups
-        // below.
-        for (int i = 0; i < 9; i++)
+        for (int i = 0; i < (int)NekoCategory.NekoColor.COLORMAX; i++)
             colorList.Add((NekoCategory.NekoColor)i, false);
 
         // Takes releaseNekoList entries indexed by NEKOROBE..NEKOROBE_B, so that array must reach
@@ -36,14 +34,13 @@ public class DropBallManager : MonoBehaviour
         for (int i = (int)NekoData.NekoID.NEKOROBE; i <= (int)NekoData.NekoID.NEKOROBE_B; i++)
             config.Add(releaseNekoList[i]);
 
-        List<NekoData.NekoID> tmp = new List<NekoData.NekoID>();
-        tmp = NekoDataManager.instance.GetCanUseNekoData();
+        List<NekoData.NekoID> canUseNeko = NekoDataManager.instance.GetCanUseNekoData();
 
-        for (int i = 0; i < tmp.Count; i++)
+        for (int i = 0; i < canUseNeko.Count; i++)
         {
-            allNekoData.Add(tmp[i]);
-            if (tmp[i] <= NekoData.NekoID.NEKOROBE_B)
-                config.Remove(tmp[i]);
+            allNekoData.Add(canUseNeko[i]);
+            if (canUseNeko[i] <= NekoData.NekoID.NEKOROBE_B)
+                config.Remove(canUseNeko[i]);
         }
 
         //代表ボールの設定
@@ -57,17 +54,17 @@ public class DropBallManager : MonoBehaviour
         while (neko.Count < dropNekoNum && allNekoData.Count > 0)
         {
             int rand = Random.Range(0, allNekoData.Count);
-            NekoData tmpNeko = nekoDataManager.GetNekoData(allNekoData[rand]);
+            NekoData candidate = nekoDataManager.GetNekoData(allNekoData[rand]);
             // A cat whose color is taken is dropped from the pool, so each loop ends once the pool
             // is used up.
-            if (colorList[tmpNeko.color] == true)
+            if (colorList[candidate.color] == true)
             {
                 allNekoData.RemoveAt(rand);
             }
             else
             {
                 //未出現のネコの色
-                colorList[tmpNeko.color] = true;
+                colorList[candidate.color] = true;
                 neko.Add(nekoDataManager.GetNekoData(allNekoData[rand]));
                 ballManager.removableBallNum.Add(allNekoData[rand], 0);
                 allNekoData.RemoveAt(rand);
@@ -78,15 +75,15 @@ public class DropBallManager : MonoBehaviour
         while (neko.Count < dropNekoNum)
         {
             int rand = Random.Range(0, config.Count);
-            NekoData tmpNeko = nekoDataManager.GetNekoData(config[rand]);
-            if (colorList[tmpNeko.color] == true)
+            NekoData candidate = nekoDataManager.GetNekoData(config[rand]);
+            if (colorList[candidate.color] == true)
             {
                 config.RemoveAt(rand);
             }
             else
             {
                 //未出現のネコの色
-                colorList[tmpNeko.color] = true;
+                colorList[candidate.color] = true;
                 neko.Add(nekoDataManager.GetNekoData(config[rand]));
                 ballManager.removableBallNum.Add(config[rand], 0);
                 config.RemoveAt(rand);
@@ -102,8 +99,7 @@ public class DropBallManager : MonoBehaviour
         neko = new List<NekoData>();
         for (int i = 0; i < dropNekoNum; i++)
         {
-            NekoData neko_ = NekoDataManager.instance.GetNekoData((NekoData.NekoID)i);
-            neko.Add(neko_);
+            neko.Add(NekoDataManager.instance.GetNekoData((NekoData.NekoID)i));
         }
     }
 

@@ -28,9 +28,9 @@ public class EffectMaker : MonoBehaviour {
         GameObject eff = EffectManager.instance.GetEffect(id);
         // Created at this maker's position, parented with its world pose kept, then moved to the
         // given world position.
-        GameObject parent = Instantiate(eff, transform.position, Quaternion.identity) as GameObject;
-        parent.transform.SetParent(transform);
-        parent.transform.position = position;
+        GameObject effect = Instantiate(eff, transform.position, Quaternion.identity);
+        effect.transform.SetParent(transform);
+        effect.transform.position = position;
     }
 
     /// <summary>
@@ -40,9 +40,9 @@ public class EffectMaker : MonoBehaviour {
     public void AddEffect(EffectManager.EffectID id)
     {
         GameObject eff = EffectManager.instance.GetEffect(id);
-        GameObject parent = Instantiate(eff, eff.transform.position, Quaternion.identity) as GameObject;
+        GameObject effect = Instantiate(eff, eff.transform.position, Quaternion.identity);
         // With false, the prefab's own position becomes a local offset under this maker.
-        parent.transform.SetParent(transform, false);
+        effect.transform.SetParent(transform, false);
     }
 
     /// <summary>
@@ -52,7 +52,7 @@ public class EffectMaker : MonoBehaviour {
     public void AddEffect(EffectManager.EffectID id,Transform parent)
     {
         GameObject eff = EffectManager.instance.GetEffect(id);
-        GameObject effect = Instantiate(eff, eff.transform.position, Quaternion.identity) as GameObject;
+        GameObject effect = Instantiate(eff, eff.transform.position, Quaternion.identity);
         // With false, the prefab's own position becomes a local offset under the given parent.
         effect.transform.SetParent(parent, false);
     }
@@ -64,7 +64,7 @@ public class EffectMaker : MonoBehaviour {
     public void AddEffect(EffectManager.EffectID id, Transform parent,Vector3 position)
     {
         GameObject eff = EffectManager.instance.GetEffect(id);
-        GameObject effect = Instantiate(eff, eff.transform.position, Quaternion.identity) as GameObject;
+        GameObject effect = Instantiate(eff, eff.transform.position, Quaternion.identity);
         // World pose is kept on parenting, so the next line sets the final world position.
         effect.transform.SetParent(parent);
         effect.transform.position = position;
@@ -77,10 +77,10 @@ public class EffectMaker : MonoBehaviour {
     {
         GameObject eff = EffectManager.instance.GetEffect(id);
         // Same placement as AddEffect(id, position), but the caller gets the instance.
-        GameObject parent = Instantiate(eff, transform.position, Quaternion.identity) as GameObject;
-        parent.transform.SetParent(transform);
-        parent.transform.position = position;
-        return parent;
+        GameObject effect = Instantiate(eff, transform.position, Quaternion.identity);
+        effect.transform.SetParent(transform);
+        effect.transform.position = position;
+        return effect;
     }
 
     /// <summary>
@@ -91,9 +91,9 @@ public class EffectMaker : MonoBehaviour {
     {
         GameObject eff = EffectManager.instance.GetEffect(id);
         // Same placement as AddEffect(id), but the caller gets the instance.
-        GameObject parent = Instantiate(eff, eff.transform.position, Quaternion.identity) as GameObject;
-        parent.transform.SetParent(transform,false);
-        return parent;
+        GameObject effect = Instantiate(eff, eff.transform.position, Quaternion.identity);
+        effect.transform.SetParent(transform,false);
+        return effect;
     }
 
 }

@@ -7,9 +7,9 @@ public class Fish : MonoBehaviour
 
     public void FishUpdate()
     {
-        // Plain distance, not squared. Within 0.2 the fish scores and hides.
-        float sqrMag = Vector2.Distance(this.transform.position, target);
-        if (sqrMag < 0.2f)
+        // Within 0.2 the fish scores and hides.
+        float distance = Vector2.Distance(this.transform.position, target);
+        if (distance < 0.2f)
         {
             ScoreManager.instance.FishCountUp();
             this.gameObject.SetActive(false);

@@ -45,15 +45,14 @@ public class FishManager : MonoBehaviour
 
         for (int i = 0; i < fishNum; i++)
         {
-            GameObject Ball_;
-            Ball_ = (GameObject)Instantiate(fishObj, Vector2.zero, Quaternion.identity);
-            Ball_.transform.SetParent(this.gameObject.transform, false);
-            RectTransform trans = Ball_.GetComponent<RectTransform>();
+            GameObject fish = Instantiate(fishObj, Vector2.zero, Quaternion.identity);
+            fish.transform.SetParent(this.gameObject.transform, false);
+            RectTransform trans = fish.GetComponent<RectTransform>();
             // Set after SetParent, so this is world zero, not local zero.
             trans.position = new Vector2(0, 0);
             trans.localScale = new Vector3(1, 1, 1);
-            Ball_.SetActive(false);
-            fishList.Add(Ball_);
+            fish.SetActive(false);
+            fishList.Add(fish);
         }
     }
 

@@ -15,7 +15,7 @@ public class LeaderEffect : MonoBehaviour {
     private float scale;
     [SerializeField]
     private float amp;
-    private float deltaTime;
+    private float elapsedTime;
     private float time;
 
     void Awake()
@@ -54,7 +54,7 @@ public class LeaderEffect : MonoBehaviour {
         }
         // Elapsed time in the current state. It is added after the state update, so a new state's
         // first frame sees 0.
-        deltaTime += Time.deltaTime;
+        elapsedTime += Time.deltaTime;
 	}
 
     /// <summary>
@@ -70,7 +70,7 @@ public class LeaderEffect : MonoBehaviour {
         {
             scale = 3.0f;
             state = STATE.AMP;
-            deltaTime = 0.0f;
+            elapsedTime = 0.0f;
             start = scale;
             time = 0.4f;
             FindObjectOfType<EffectMaker>().AddEffect(EffectManager.EffectID.SKILLSTART, Vector2.zero);
@@ -81,14 +81,14 @@ public class LeaderEffect : MonoBehaviour {
     private void AmpUpdate()
     {
         //デルタ時間からパーセントを割り出す
-        scale = start + amp*Mathf.Sin(3.14f*(deltaTime/(time/2.0f)%1.0f));
+        scale = start + amp*Mathf.Sin(3.14f*(elapsedTime/(time/2.0f)%1.0f));
         // The period is time / 2 = 0.2, so over 0.4 seconds the sine gives two bumps of up to amp
         // above the rest scale.
-        if( deltaTime >= time )
+        if( elapsedTime >= time )
         {
             state = STATE.STOP;
             start = scale;
-            deltaTime = 0.0f;
+            elapsedTime = 0.0f;
             time = 0.2f;
         }
         gameObject.transform.localScale = new Vector3(scale, scale, scale); 
@@ -97,10 +97,10 @@ public class LeaderEffect : MonoBehaviour {
     private void StopUpdate()
     {
         // Holds the current scale for 0.2 seconds.
-        if( deltaTime >= time )
+        if( elapsedTime >= time )
         {
             state = STATE.FINISH;
-            deltaTime = 0.0f;
+            elapsedTime = 0.0f;
             time = 0.3f;
         }
     }
@@ -111,11 +111,11 @@ public class LeaderEffect : MonoBehaviour {
         // Grows back toward 4.5 while alpha fades from 1 to 0 over 0.3 seconds, then the object is
         // destroyed.
         scale += (4.5f - start) / time * Time.deltaTime;
-        if (deltaTime >= time)
+        if (elapsedTime >= time)
         {
             Destroy(gameObject);
         }
         gameObject.transform.localScale = new Vector3(scale, scale, scale);
-        spriteRenderer.color = new Color(spriteRenderer.color.r, spriteRenderer.color.g, spriteRenderer.color.b, 1.0f-deltaTime/time);
+        spriteRenderer.color = new Color(spriteRenderer.color.r, spriteRenderer.color.g, spriteRenderer.color.b, 1.0f-elapsedTime/time);
     }
 }

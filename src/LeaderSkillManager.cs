@@ -16,7 +16,7 @@ public class LeaderSkillManager : MonoBehaviour {
     /// True while a skill is in progress. For the timed skills (NEKO5 and NEKO18) it stays true
     /// after the effect, so SkillUpdate keeps counting time down until EndSkill clears it.
     /// </summary>
-    private bool flag = false;
+    private bool skillFlag = false;
     /// <summary>
     /// True while the effect is waiting to start. Cleared just before the effect is added so that
     /// it fires only once.
@@ -66,7 +66,7 @@ public class LeaderSkillManager : MonoBehaviour {
     /// </summary>
     public void SkillUpdate()
     {
-        if (flag)
+        if (skillFlag)
         {
             if (time <= 0)
             {
@@ -103,7 +103,7 @@ public class LeaderSkillManager : MonoBehaviour {
     /// </summary>
     public void SetUp(NekoData neko)
     {
-        flag = true;
+        skillFlag = true;
         effectFlag = true;
         leader = neko;
         SetEffect();
@@ -189,9 +189,9 @@ public class LeaderSkillManager : MonoBehaviour {
         if (PuzzleManager.instance.leaderNekoButton.GetComponent<LeaderNekoButton>().GetNextState() == PuzzleManager.STATE.LASTSKILL)
         {
             AudioManager.instance.PlaySE("11_スキル使用02");
-            // Clearing flag here stops SkillUpdate from calling EndSkill later for this
+            // Clearing skillFlag here stops SkillUpdate from calling EndSkill later for this
             // activation.
-            flag = false;
+            skillFlag = false;
             LastSkill();
             // FinishLeaderSkill moves the state to the button's next state, which is LASTSKILL
             // here, and unpauses the balls. The curtain is turned on after that.
@@ -288,7 +288,7 @@ public class LeaderSkillManager : MonoBehaviour {
         if (TutorialPuzzleManager.instance.leaderNekoButton.GetComponent<LeaderNekoButton>().GetNextState() == PuzzleManager.STATE.LASTSKILL)
         {
             AudioManager.instance.PlaySE("11_スキル使用02");
-            flag = false;
+            skillFlag = false;
             LastSkill();
             TutorialPuzzleManager.instance.FinishLeaderSkill();
             TutorialPuzzleManager.instance.EnableCurtain();
@@ -373,8 +373,8 @@ public class LeaderSkillManager : MonoBehaviour {
 
     /// <summary>
     /// Called when the skill effect ends; it applies the skill and returns control to the puzzle.
-    /// NEKO5 and NEKO18 leave flag set, start the looping sound, and show the time display and
-    /// skill-limit object, so EndSkill later stops all three. Every other cat clears flag right
+    /// NEKO5 and NEKO18 leave skillFlag set, start the looping sound, and show the time display and
+    /// skill-limit object, so EndSkill later stops all three. Every other cat clears skillFlag right
     /// away.
     /// </summary>
     public void OnEffectFinish()
@@ -387,22 +387,22 @@ public class LeaderSkillManager : MonoBehaviour {
         switch (leader.id)
         {
             case NekoData.NekoID.ID_NEKO1:
-                flag = false;
+                skillFlag = false;
                 UseSkill();
                 PuzzleManager.instance.FinishLeaderSkill();
                 break;
             case NekoData.NekoID.ID_NEKO2:
-                flag = false;
+                skillFlag = false;
                 UseSkill();
                 PuzzleManager.instance.FinishLeaderSkill();
                 break;
             case NekoData.NekoID.ID_NEKO3:
-                flag = false;
+                skillFlag = false;
                 UseSkill();
                 PuzzleManager.instance.FinishLeaderSkill();
                 break;
             case NekoData.NekoID.ID_NEKO4:
-                flag = false;
+                skillFlag = false;
                 UseSkill();
                 PuzzleManager.instance.FinishLeaderSkill();
                 break;
@@ -417,62 +417,62 @@ public class LeaderSkillManager : MonoBehaviour {
                 PuzzleManager.instance.FinishLeaderSkill();
                 break;
             case NekoData.NekoID.ID_NEKO6:
-                flag = false;
+                skillFlag = false;
                 UseSkill();
                 PuzzleManager.instance.FinishLeaderSkill();
                 break;
             case NekoData.NekoID.ID_NEKO7:
-                flag = false;
+                skillFlag = false;
                 UseSkill();
                 PuzzleManager.instance.FinishLeaderSkill();
                 break;
             case NekoData.NekoID.ID_NEKO8:
-                flag = false;
+                skillFlag = false;
                 UseSkill();
                 PuzzleManager.instance.FinishLeaderSkill();
                 break;
             case NekoData.NekoID.ID_NEKO9:
-                flag = false;
+                skillFlag = false;
                 UseSkill();
                 PuzzleManager.instance.FinishLeaderSkill();
                 break;
             case NekoData.NekoID.ID_NEKO10:
-                flag = false;
+                skillFlag = false;
                 UseSkill();
                 PuzzleManager.instance.FinishLeaderSkill();
                 break;
             case NekoData.NekoID.ID_NEKO11:
-                flag = false;
+                skillFlag = false;
                 UseSkill();
                 PuzzleManager.instance.FinishLeaderSkill();
                 break;
             case NekoData.NekoID.ID_NEKO12:
-                flag = false;
+                skillFlag = false;
                 UseSkill();
                 PuzzleManager.instance.FinishLeaderSkill();
                 break;
             case NekoData.NekoID.ID_NEKO13:
-                flag = false;
+                skillFlag = false;
                 UseSkill();
                 PuzzleManager.instance.FinishLeaderSkill();
                 break;
             case NekoData.NekoID.ID_NEKO14:
-                flag = false;
+                skillFlag = false;
                 UseSkill();
                 PuzzleManager.instance.FinishLeaderSkill();
                 break;
             case NekoData.NekoID.ID_NEKO15:
-                flag = false;
+                skillFlag = false;
                 UseSkill();
                 PuzzleManager.instance.FinishLeaderSkill();
                 break;
             case NekoData.NekoID.ID_NEKO16:
-                flag = false;
+                skillFlag = false;
                 UseSkill();
                 PuzzleManager.instance.FinishLeaderSkill();
                 break;
             case NekoData.NekoID.ID_NEKO17:
-                flag = false;
+                skillFlag = false;
                 UseSkill();
                 PuzzleManager.instance.FinishLeaderSkill();
                 break;
@@ -494,22 +494,22 @@ public class LeaderSkillManager : MonoBehaviour {
         switch (leader.id)
         {
             case NekoData.NekoID.ID_NEKO1:
-                flag = false;
+                skillFlag = false;
                 UseSkill();
                 TutorialPuzzleManager.instance.FinishLeaderSkill();
                 break;
             case NekoData.NekoID.ID_NEKO2:
-                flag = false;
+                skillFlag = false;
                 UseSkill();
                 TutorialPuzzleManager.instance.FinishLeaderSkill();
                 break;
             case NekoData.NekoID.ID_NEKO3:
-                flag = false;
+                skillFlag = false;
                 UseSkill();
                 TutorialPuzzleManager.instance.FinishLeaderSkill();
                 break;
             case NekoData.NekoID.ID_NEKO4:
-                flag = false;
+                skillFlag = false;
                 UseSkill();
                 TutorialPuzzleManager.instance.FinishLeaderSkill();
                 break;
@@ -521,62 +521,62 @@ public class LeaderSkillManager : MonoBehaviour {
                 effectTime.SetActive(true);
                 break;
             case NekoData.NekoID.ID_NEKO6:
-                flag = false;
+                skillFlag = false;
                 UseSkill();
                 TutorialPuzzleManager.instance.FinishLeaderSkill();
                 break;
             case NekoData.NekoID.ID_NEKO7:
-                flag = false;
+                skillFlag = false;
                 UseSkill();
                 TutorialPuzzleManager.instance.FinishLeaderSkill();
                 break;
             case NekoData.NekoID.ID_NEKO8:
-                flag = false;
+                skillFlag = false;
                 UseSkill();
                 TutorialPuzzleManager.instance.FinishLeaderSkill();
                 break;
             case NekoData.NekoID.ID_NEKO9:
-                flag = false;
+                skillFlag = false;
                 UseSkill();
                 TutorialPuzzleManager.instance.FinishLeaderSkill();
                 break;
             case NekoData.NekoID.ID_NEKO10:
-                flag = false;
+                skillFlag = false;
                 UseSkill();
                 TutorialPuzzleManager.instance.FinishLeaderSkill();
                 break;
             case NekoData.NekoID.ID_NEKO11:
-                flag = false;
+                skillFlag = false;
                 UseSkill();
                 TutorialPuzzleManager.instance.FinishLeaderSkill();
                 break;
             case NekoData.NekoID.ID_NEKO12:
-                flag = false;
+                skillFlag = false;
                 UseSkill();
                 TutorialPuzzleManager.instance.FinishLeaderSkill();
                 break;
             case NekoData.NekoID.ID_NEKO13:
-                flag = false;
+                skillFlag = false;
                 UseSkill();
                 TutorialPuzzleManager.instance.FinishLeaderSkill();
                 break;
             case NekoData.NekoID.ID_NEKO14:
-                flag = false;
+                skillFlag = false;
                 UseSkill();
                 TutorialPuzzleManager.instance.FinishLeaderSkill();
                 break;
             case NekoData.NekoID.ID_NEKO15:
-                flag = false;
+                skillFlag = false;
                 UseSkill();
                 TutorialPuzzleManager.instance.FinishLeaderSkill();
                 break;
             case NekoData.NekoID.ID_NEKO16:
-                flag = false;
+                skillFlag = false;
                 UseSkill();
                 TutorialPuzzleManager.instance.FinishLeaderSkill();
                 break;
             case NekoData.NekoID.ID_NEKO17:
-                flag = false;
+                skillFlag = false;
                 UseSkill();
                 TutorialPuzzleManager.instance.FinishLeaderSkill();
                 break;
@@ -700,11 +700,11 @@ public class LeaderSkillManager : MonoBehaviour {
     /// </summary>
     public void EndSkill()
     {
-        if(!flag)
+        if(!skillFlag)
         {
             return;
         }
-        flag = false;
+        skillFlag = false;
         // Only the active board's skillState is reset; which board that is depends on
         // tutorialState.
         if(GameManager.instance.tutorialState != GameManager.TUTORIAL_STATE.TUTORIAL_END)

@@ -18,19 +18,19 @@ public class Neko1Skill : NekoSkill
         for (int i = 0; i < manager.ballManagerList.Count; i++)
         {
             //条件を満たしていなければ次へ
-            GameObject test = manager.ballManagerList[i];
+            GameObject ball = manager.ballManagerList[i];
 
             //球が指定範囲内か
-            float range1 = Vector2.Distance(Vector2.zero, test.transform.position);
-            if (range1 > range) { continue; }
+            float distance = Vector2.Distance(Vector2.zero, ball.transform.position);
+            if (distance > range) { continue; }
             //すでに選ばれていないか
-            if (test.GetComponent<Ball>().removableFlag) { continue; }
+            if (ball.GetComponent<Ball>().removableFlag) { continue; }
             //出現しているか
-            if (!test.activeSelf) { continue; }
+            if (!ball.activeSelf) { continue; }
             //選ぶ
             removable.removableList.Add(i);
             //消えたことを知らせる
-            test.GetComponent<Ball>().SetRemovable();
+            ball.GetComponent<Ball>().SetRemovable();
         }
         // Only a non-empty group is queued, so an empty board adds no removal entry, but the skill
         // timer still resets.

@@ -56,8 +56,8 @@ public class NekoSkill : MonoBehaviour {
     public virtual int GetEraseNum()
     {
         // eraseNumTable must have an entry for each tier up to 5.
-        int level = GetLevelClass();
-        eraseNum = eraseNumTable[level];
+        int levelClass = GetLevelClass();
+        eraseNum = eraseNumTable[levelClass];
         return eraseNum;
     }
     /// <summary>
@@ -104,8 +104,7 @@ public class NekoSkill : MonoBehaviour {
     /// </summary>
     public virtual string GetSkillClass()
     {
-        string ret = string.Empty;
-        return ret;
+        return string.Empty;
     }
 
 }

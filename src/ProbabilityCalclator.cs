@@ -14,7 +14,7 @@ public static class ProbabilityCalclator
 		//小数点がカンマの地域でも桁数がわかるように書式を固定する
 		string text = percent.ToString(System.Globalization.CultureInfo.InvariantCulture);
 		if(text.IndexOf(".") > 0){ decimalPartLength = text.Split('.')[1].Length ; }
-		int figure = ( int )Mathf.Pow(10.0f , ( float )decimalPartLength ) ;
+		int figure = ( int )Mathf.Pow(10.0f , decimalPartLength ) ;
 		int bound = 100 * figure ;
 		int border = ( int )( figure * percent ) ;
 		
@@ -23,12 +23,12 @@ public static class ProbabilityCalclator
 
     public static T DetermineFromDict<T>( Dictionary<T, int> targetDict )
     {
-        Dictionary<T, float> tmp = new Dictionary<T, float>();
+        Dictionary<T, float> weights = new Dictionary<T, float>();
         foreach (KeyValuePair<T, int> keypair in targetDict)
         {
-            tmp.Add(keypair.Key, (float)keypair.Value);
+            weights.Add(keypair.Key, keypair.Value);
         }
-        return DetermineFromDict<T>(tmp);
+        return DetermineFromDict<T>(weights);
     }
 
 	//辞書の辺ずな値から当選アイテムを抽選する

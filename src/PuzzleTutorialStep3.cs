@@ -94,8 +94,8 @@ public class PuzzleTutorialStep3 : PuzzleTutorialManager
     private void UpdateStep2()
     {
         // GetUseBumbTotal counts bomb uses, and one use is enough.
-        int ballNum = PuzzleDataManager.instance.GetUseBumbTotal();
-        if( ballNum >= 1 )
+        int bumbNum = PuzzleDataManager.instance.GetUseBumbTotal();
+        if( bumbNum >= 1 )
         {
             normaBoundary.text = 1 + " / " + 1;
             step = Step.STEP2_WAIT;

@@ -52,14 +52,14 @@ public class ScoreManager : MonoBehaviour
     /// </summary>
     void ScoreNumUpdate()
     {
-        // a is the place value for each digit slot: 1, 10, 100, and so on, so scoreNumber[0] shows
-        // the ones digit.
-        int a = 1;
+        // place is the place value for each digit slot: 1, 10, 100, and so on, so scoreNumber[0]
+        // shows the ones digit.
+        int place = 1;
         for (int i = 0; i < this.scoreNumber.Length; i++)
         {
-            this.scoreNumber[i].GetComponent<NumberImage>().NumberImageUpdate(score, a, this.scoreNumber[i], true);
+            this.scoreNumber[i].GetComponent<NumberImage>().NumberImageUpdate(score, place, this.scoreNumber[i], true);
 
-            a = a * 10;
+            place = place * 10;
         }
     }
 
@@ -70,15 +70,15 @@ public class ScoreManager : MonoBehaviour
     {
         ImageManager imageManager = GetComponent<ImageManager>();
 
-        int a = 1;
+        int place = 1;
         for (int i = 0; i < this.addScoreNumber.Length; i++)
         {
             // The last slot gets no digit, only the alpha fade, so it can hold a fixed symbol.
             if (i != (this.addScoreNumber.Length - 1))
             {
-                this.addScoreNumber[i].GetComponent<NumberImage>().NumberImageUpdate(addScore, a, this.addScoreNumber[i], false);
+                this.addScoreNumber[i].GetComponent<NumberImage>().NumberImageUpdate(addScore, place, this.addScoreNumber[i], false);
 
-                a *= 10;
+                place *= 10;
             }
             // Alpha is time / intervalTime, so the popup fades from 1 to 0 over intervalTime
             // seconds after each score.
@@ -195,12 +195,12 @@ public class ScoreManager : MonoBehaviour
     /// </summary>
     void FishNumUpdate()
     {
-        int a = 1;
+        int place = 1;
         for (int i = 0; i < fishNumber.Length; i++)
         {
-            this.fishNumber[i].GetComponent<NumberImage>().NumberImageUpdate(fish, a, this.fishNumber[i], true);
+            this.fishNumber[i].GetComponent<NumberImage>().NumberImageUpdate(fish, place, this.fishNumber[i], true);
 
-            a = a * 10;
+            place = place * 10;
         }
     }
 }

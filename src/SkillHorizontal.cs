@@ -24,26 +24,26 @@ public class SkillHorizontal : NekoSkill
         for (int i = 0; i < manager.ballManagerList.Count; i++)
         {
             //条件を満たしていなければ次へ
-            bool check = false;
-            GameObject test = manager.ballManagerList[i];
+            bool onLine = false;
+            GameObject ball = manager.ballManagerList[i];
             for (int l = 0; l < line.Length; l++)
             {
                 //ラインと重なっていないだったら次へ
-                float line1 = line[l] - test.transform.position.y;
+                float offset = line[l] - ball.transform.position.y;
                 // For a line at 1.0 and Param 0.3, balls with y from 0.7 to 1.3 qualify.
-                if (line1 < -Param() || line1 > Param()) { continue; }
-                check = true;
+                if (offset < -Param() || offset > Param()) { continue; }
+                onLine = true;
                 break;
             }
-            if (!check) { continue; }
+            if (!onLine) { continue; }
             //すでに選ばれていないか
-            if (test.GetComponent<Ball>().removableFlag) { continue; }
+            if (ball.GetComponent<Ball>().removableFlag) { continue; }
             //出現しているか
-            if (!test.activeSelf) { continue; }
+            if (!ball.activeSelf) { continue; }
             //選ぶ
             removable.removableList.Add(i);
             //消えたことを知らせる
-            test.GetComponent<Ball>().SetRemovable();
+            ball.GetComponent<Ball>().SetRemovable();
         }
         if (removable.removableList.Count > 0)
         {

@@ -14,12 +14,12 @@ public class TouchEffectMaker : MonoBehaviour {
         if( Input.GetMouseButtonDown(0) && !flag )
         {
             flag = true;
-            GameObject obj = Instantiate(baseObj, transform.position, Quaternion.identity) as GameObject;
-            Vector3 temp = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            GameObject obj = Instantiate(baseObj, transform.position, Quaternion.identity);
+            Vector3 position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             // ScreenToWorldPoint returns the camera's z, so z is set to 0 to put the effect on the
             // play plane.
-            temp.z = 0;
-            obj.transform.position = temp;
+            position.z = 0;
+            obj.transform.position = position;
         }
 
         if(Input.GetMouseButtonUp(0))
