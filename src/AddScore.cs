@@ -39,7 +39,6 @@ public class AddScore : MonoBehaviour {
     private void UpdateAlpha()
     {
         ImageManager imageManager = GetComponent<ImageManager>();
-        int n = 1;
         for (int i = 0; i < addScoreNumber.Length; i++)
         {
             imageManager.ChangeAlpha(addScoreNumber[i], time / intervalTime);

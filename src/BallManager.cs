@@ -479,7 +479,6 @@ public class BallManager : MonoBehaviour
             GameObject chainObj = ballManagerList[i];
             for (int j = 0; j < ballManagerList.Count; j++)
             {
-                GameObject targetObj = ballManagerList[j];
                 // チェック対象の玉がお互いに縦横で隣接していたら繋がり玉に登録
                 if (chainObj.GetComponent<Ball>().CheckChain(ballManagerList[j], maxDistance))
                 {
@@ -544,16 +543,15 @@ public class BallManager : MonoBehaviour
     }
 
     // 繋がっている玉かの確認(繋がっていたらリストを続ける)
-    private void ChainBall(int obj1)
+    private void ChainBall(int index)
     {
         for (int i = 0; i < ballManagerList.Count; i++)
         {
             Ball obj = ballManagerList[i].GetComponent<Ball>();
             GameObject targetObj = ballManagerList[i];
             // 対象が同じ見た目の玉じゃなかったら処理を飛ばす
-            if (ballManagerList[obj1].name != targetObj.name) continue;
-            float distance = Vector2.Distance(ballManagerList[obj1].transform.position, targetObj.transform.position);
-            if (ballManagerList[obj1].GetComponent<Ball>().CheckChain(targetObj, maxDistance))
+            if (ballManagerList[index].name != targetObj.name) continue;
+            if (ballManagerList[index].GetComponent<Ball>().CheckChain(targetObj, maxDistance))
             {
                 obj.SetCheckFlag(true);
                 removableStandbyBallList.Add(i);
@@ -837,27 +835,27 @@ public class BallManager : MonoBehaviour
         // 0, 8 to 9 give 1, 10 to 11 give 3, 12 gives 2, and 13 or more give 4.
         if (num >= 13)
         {
-            SetBumb(obj, 4);
+            SetBumb(obj, (int)Bumb.Kind.RAINBOW);
             return;
         }
         if (num >= 12)
         {
-            SetBumb(obj, 2);
+            SetBumb(obj, (int)Bumb.Kind.VIRTICAL);
             return;
         }
         if (num >= 10)
         {
-            SetBumb(obj, 3);
+            SetBumb(obj, (int)Bumb.Kind.TIME);
             return;
         }
         if (num >= 8)
         {
-            SetBumb(obj, 1);
+            SetBumb(obj, (int)Bumb.Kind.HORIZONTAL);
             return;
         }
         if (num >= 7)
         {
-            SetBumb(obj, 0);
+            SetBumb(obj, (int)Bumb.Kind.SPHERE);
             return;
         }
     }

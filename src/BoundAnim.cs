@@ -59,7 +59,7 @@ public class BoundAnim : MonoBehaviour
 		Transform tr = this.gameObject.GetComponent<Transform>();
 		// With change 0.4 and duration 3, y shrinks 1.0 to about 0.867, 0.733 and 0.6 over the
 		// three frames.
-		float a = change*frame/(float)duration;
+		float a = change*frame/duration;
 		tr.localScale = new Vector3( 1.0f, 1.0f-a, 1.0f );
 
 		if( frame >= duration )
@@ -72,8 +72,8 @@ public class BoundAnim : MonoBehaviour
 	private void UpdateStep2()
 	{
 		Transform tr = this.gameObject.GetComponent<Transform>();
-		float a = change*frame/(float)duration;
-		float b = change*frame/(float)duration;
+		float a = change*frame/duration;
+		float b = change*frame/duration;
 		// y grows back from 0.6 to 1.0 while x shrinks to 0.6, so the squash moves from height to
 		// width.
 		tr.localScale = new Vector3( 1.0f-a, 1.0f-change+b, 1.0f );
@@ -88,7 +88,7 @@ public class BoundAnim : MonoBehaviour
 	private void UpdateStep3()
 	{
 		Transform tr = this.gameObject.GetComponent<Transform>();
-		float a = change*frame/(float)duration;
+		float a = change*frame/duration;
 		// x returns from 0.6 to 1.0; play is cleared on the last frame, so scale ends at exactly
 		// 1.
 		tr.localScale = new Vector3( 1.0f-change+a, 1.0f, 1.0f );

@@ -102,7 +102,6 @@ public class EffectManager : MonoBehaviour {
     {
         // The indexer throws KeyNotFoundException for an id that no prefab registered. The asset
         // is loaded by name from the "effect" bundle.
-        GameObject eff = (GameObject)AssetBundleManager.instance.LoadAsset("effect", data[id]);
-        return eff;
+        return (GameObject)AssetBundleManager.instance.LoadAsset("effect", data[id]);
     }
 }

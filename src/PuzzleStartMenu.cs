@@ -106,7 +106,7 @@ public class PuzzleStartMenu : MainButton
             }
             else
             {
-                var obj = FindObjectOfType<BoardMaker>().CreateBoard(heartHusoku);
+                FindObjectOfType<BoardMaker>().CreateBoard(heartHusoku);
             }
         }
     }
@@ -142,6 +142,6 @@ public class PuzzleStartMenu : MainButton
 
     public void OnFishHusokuBoard()
     {
-        var obj = FindObjectOfType<BoardMaker>().CreateBoard(fishHusoku);
+        FindObjectOfType<BoardMaker>().CreateBoard(fishHusoku);
     }
 }

@@ -76,7 +76,7 @@ public class SkillChangeNyanko : NekoSkill
     {
         string ret = string.Empty;
         int level = GetLevelClass();                //ネコのレベルから段階を取得
-        int eraseBall = (int)createNum[level];
+        int eraseBall = createNum[level];
         // createNum is an int array, so this difference is always 0 and the single-count text is
         // used.
         if( ( createNum[level] - eraseBall ) > 0 )

@@ -40,7 +40,7 @@ public class SkillCreateBomb1 : NekoSkill
         {
             for(int i=0;i < removable.Count; i++)
             {
-                manager.SetBumb(manager.ballManagerList[removable[i]],0);
+                manager.SetBumb(manager.ballManagerList[removable[i]],(int)Bumb.Kind.SPHERE);
                 //エフェクトを出す
                 GameObject.FindObjectOfType<EffectMaker>().AddEffect(EffectManager.EffectID.NEKOTOBUMB, manager.ballManagerList[removable[i]].transform.position);
             }
@@ -54,7 +54,7 @@ public class SkillCreateBomb1 : NekoSkill
             while (true)
             {
                 int rdm = Random.Range(0, removable.Count);
-                manager.SetBumb(manager.ballManagerList[removable[rdm]], 0);
+                manager.SetBumb(manager.ballManagerList[removable[rdm]], (int)Bumb.Kind.SPHERE);
                 //エフェクトを出す
                 GameObject.FindObjectOfType<EffectMaker>().AddEffect(EffectManager.EffectID.NEKOTOBUMB, manager.ballManagerList[removable[rdm]].transform.position);
                 //消したボールの番号を除く
@@ -70,7 +70,7 @@ public class SkillCreateBomb1 : NekoSkill
     {
         string ret = string.Empty;
         int level = GetLevelClass();                //ネコのレベルから段階を取得
-        int eraseBall = (int)createNum[level];
+        int eraseBall = createNum[level];
         // createNum is int, so the range text is never shown.
         if( ( createNum[level] - eraseBall ) > 0 )
         {

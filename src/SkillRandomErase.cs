@@ -36,7 +36,6 @@ public class SkillRandomErase : NekoSkill
             removableNum.Add(i);
         }
         int level = GetLevelClass();
-        int eraseBall = eraseBallNum[level];
         // When every candidate is taken, all are flagged and queued, even as an empty group.
         if (eraseBallNum[level] >= removableNum.Count)
         {
