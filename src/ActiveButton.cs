@@ -25,10 +25,10 @@ public class ActiveButton : MonoBehaviour
     public void CreateBoard()
     {
         Debug.Log("開きます");
-        var obj = FindObjectOfType<BoardMaker>().CreateBoard(board);
+        var created = FindObjectOfType<BoardMaker>().CreateBoard(board);
         // Passing false keeps the board's own local layout instead of preserving its world
         // position under the new parent.
-        obj.transform.SetParent(boardParent, false);
+        created.transform.SetParent(boardParent, false);
     }
 
     public void DestroyButton()

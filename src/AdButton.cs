@@ -3,16 +3,16 @@ using System.Collections;
 
 public class AdButton : MonoBehaviour {
 
-    bool flag = false;
+    bool bannerOpened = false;
 
 	void Update ()
     {
-        // Opens the banner on the first frame only. The flag stops later frames from calling it
+        // Opens the banner on the first frame only. bannerOpened stops later frames from calling it
         // again.
-        if (!flag)
+        if (!bannerOpened)
         {
             OpenBanner();
-            flag = true;
+            bannerOpened = true;
         }
 	}
 

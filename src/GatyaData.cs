@@ -218,11 +218,11 @@ public class GatyaData : MonoBehaviour {
             totalProbability += gatyaNekoDic[gatyaNekoList[i].nekoID];
         }
         Debug.Log("個人ガチャテーブル個数:" + totalProbability);
-        int arry = UnityEngine.Random.Range(0, totalProbability)+0;
-        Debug.Log(arry+"番がでました");
+        int pick = UnityEngine.Random.Range(0, totalProbability);
+        Debug.Log(pick+"番がでました");
         for (int i = 0; i < gatyaNekoList.Count; ++i) {
             allPercent += gatyaNekoDic[gatyaNekoList[i].nekoID];
-            if (arry < allPercent) {
+            if (pick < allPercent) {
                 //いーんじゃね
                 Debug.Log(allPercent + "％内です");
                 selectNeko = i;
@@ -235,12 +235,12 @@ public class GatyaData : MonoBehaviour {
         if (nk.canUse) {
              Debug.Log("ダブりなのでもう一度だけ抽選");
             Debug.Log("個人ガチャテーブル個数:" + totalProbability);
-            arry = UnityEngine.Random.Range(0, totalProbability)+0;
-            Debug.Log(arry + "番がでました");
+            pick = UnityEngine.Random.Range(0, totalProbability);
+            Debug.Log(pick + "番がでました");
             allPercent = 0;
             for (int i = 0; i < gatyaNekoList.Count; ++i) {
                 allPercent += gatyaNekoDic[gatyaNekoList[i].nekoID];
-                if (arry < allPercent) {
+                if (pick < allPercent) {
                     //いーんじゃね
                     Debug.Log(allPercent + "％内です");
                     selectNeko = i;
@@ -278,12 +278,12 @@ public class GatyaData : MonoBehaviour {
             totalProbability += gatyaUpNekoDic[gatyaUpNekoList[i].nekoID];
         }
         Debug.Log("個人ガチャテーブル個数:" + totalProbability);
-        int arry = UnityEngine.Random.Range(0, totalProbability)+0;
-        Debug.Log(arry + "番がでました");
+        int pick = UnityEngine.Random.Range(0, totalProbability);
+        Debug.Log(pick + "番がでました");
 
         for (int i = 0; i < gatyaUpNekoList.Count; ++i) {
             allPercent += gatyaUpNekoDic[gatyaUpNekoList[i].nekoID];
-            if (arry < allPercent) {
+            if (pick < allPercent) {
                 //いーんじゃね
                 Debug.Log(allPercent + "％内です");
                 selectNeko = i;
@@ -294,12 +294,12 @@ public class GatyaData : MonoBehaviour {
         if (nk.canUse) {
             Debug.Log("ダブりなのでもう一度だけ抽選");
             Debug.Log("個人ガチャテーブル個数:" + totalProbability);
-            arry = UnityEngine.Random.Range(0, totalProbability)+0;
-            Debug.Log(arry + "番がでました");
+            pick = UnityEngine.Random.Range(0, totalProbability);
+            Debug.Log(pick + "番がでました");
             allPercent = 0;
             for (int i = 0; i < gatyaUpNekoList.Count; ++i) {
                 allPercent += gatyaUpNekoDic[gatyaUpNekoList[i].nekoID];
-                if (arry < allPercent) {
+                if (pick < allPercent) {
                     //いーんじゃね
                     Debug.Log(allPercent + "％内です");
                     selectNeko = i;

@@ -19,16 +19,15 @@ public class LoginStampChecker : MonoBehaviour {
     /// </summary>
     public void SetUp(int countLogin,int maxLogin,PresentData[] dats)
     {
-        int tmp = 0;
-        for (tmp = 0; tmp < maxLogin; tmp++)
+        for (int day = 0; day < maxLogin; day++)
         {
-            if (tmp < countLogin-1)
+            if (day < countLogin-1)
             {
-                ProcessStampAlready(StampBaseObj[tmp]);
+                ProcessStampAlready(StampBaseObj[day]);
             }
             else
             {
-                ProcessStampStill(StampBaseObj[tmp]);
+                ProcessStampStill(StampBaseObj[day]);
             }
         }
         ProcessStampNow(StampBaseObj[countLogin-1],dats[countLogin-1]);
@@ -58,9 +57,9 @@ public class LoginStampChecker : MonoBehaviour {
 
         // The stamp button is spawned at today's slot and reparented so that it sits in the same
         // UI container.
-        GameObject tempStamp = Instantiate(StampButtonObj, obj.transform.position, Quaternion.identity);
-        tempStamp.transform.parent = obj.transform.parent;
-        tempStamp.transform.localScale = new Vector3(1f,1f,1f);
+        GameObject stamp = Instantiate(StampButtonObj, obj.transform.position, Quaternion.identity);
+        stamp.transform.parent = obj.transform.parent;
+        stamp.transform.localScale = new Vector3(1f,1f,1f);
     }
 
     void SetItemImage(Transform Stamp, bool isActive)

@@ -184,8 +184,7 @@ public class MainButtonManager : MonoBehaviour
     {
         if (active)
         {
-            // This local hides the component's own gameObject inside this block.
-            GameObject gameObject = menuButton[id].transform.Find("Image").gameObject;
+            GameObject imageObj = menuButton[id].transform.Find("Image").gameObject;
 
             menuButton[id].GetComponent<Button>().interactable = button;
             if (button)
@@ -197,7 +196,7 @@ public class MainButtonManager : MonoBehaviour
                 menuButton[id].GetComponent<Animator>().SetTrigger("Disabled");
             }
 
-            gameObject.GetComponent<Image>().sprite = image;
+            imageObj.GetComponent<Image>().sprite = image;
 
         }
         menuButton[id].SetActive(active);

@@ -10,7 +10,7 @@ public class MainNekoBall : MonoBehaviour
 {
     private Vector2 vec;
     private NekoData neko;
-    private bool flag = false;
+    private bool touching = false;
 
     public int id;
 
@@ -189,7 +189,7 @@ public class MainNekoBall : MonoBehaviour
         else if( Input.GetMouseButtonUp( 0 ) || ( Vector2.Distance( transform.position,
                                                                     Camera.main.ScreenToWorldPoint( Input.mousePosition ) ) > range ) )
         {
-            flag = false;
+            touching = false;
             mainNekoBallManager.tapNekoBall = null;
             mode = MODE.NORMAL;
             AudioManager.instance.PlaySE( soundFile );
@@ -211,7 +211,7 @@ public class MainNekoBall : MonoBehaviour
 
         if( Input.GetMouseButtonUp( 0 ) )
         {
-            flag = false;
+            touching = false;
             mainNekoBallManager.tapNekoBall = null;
             mode = MODE.NORMAL;
             Throw();
@@ -250,21 +250,21 @@ public class MainNekoBall : MonoBehaviour
     {
         // Only one ball can be grabbed at a time. The manager's tapNekoBall is the lock, and any
         // mouse-up releases it.
-        if( ( Input.GetMouseButtonDown( 0 ) ) && ( !flag ) && (mainNekoBallManager.tapNekoBall==null) )
+        if( ( Input.GetMouseButtonDown( 0 ) ) && ( !touching ) && (mainNekoBallManager.tapNekoBall==null) )
         {
             Vector2 v2 = Camera.main.ScreenToWorldPoint( Input.mousePosition );
             float dist = Vector2.Distance( transform.position, v2 );
             if( dist < range )
             {
                 frame = 0;
-                flag = true;
+                touching = true;
                 mode = MODE.TAP;
                 mainNekoBallManager.tapNekoBall = this;
             }
         }
         if( Input.GetMouseButtonUp( 0 ) )
         {
-            flag = false;
+            touching = false;
             mainNekoBallManager.tapNekoBall = null;
         }
     }
@@ -356,7 +356,7 @@ public class MainNekoBall : MonoBehaviour
             case PresentData.Kind.ITEM:
                 presentData.kind = PresentData.Kind.ITEM;
                 // The item ID is chosen from the first four ItemDataManager.KIND values, 0..3.
-                int num = Random.Range( 0, 4 );
+                int num = Random.Range( 0, (int)ItemDataManager.KIND.ITEMMAX );
                 presentData.itemID = (ItemDataManager.KIND)num;
                 break;
 

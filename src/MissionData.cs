@@ -80,9 +80,9 @@ public class MissionData : MonoBehaviour
         SaveData.instance.Set(saveKey + "TotalScore", totalScore);
         
         // The gift is granted only on the first clear; clearFlag never goes back to false here.
-        bool flag = GetScore() >= boundary;
+        bool reached = GetScore() >= boundary;
 
-        if (!clearFlag && flag)
+        if (!clearFlag && reached)
         {
             clearFlag = true;
             SaveData.instance.Set(saveKey, 1);
@@ -100,7 +100,7 @@ public class MissionData : MonoBehaviour
         int load = SaveData.instance.LoadInt(saveKey, 0);
 
         // Only a stored 1 counts as cleared; anything else loads as not cleared.
-        clearFlag = load == 1 ? true : false;
+        clearFlag = load == 1;
 
         score = 0;
 
@@ -345,7 +345,7 @@ public class MissionData : MonoBehaviour
         //indexを取得
         _index = MissionDataManager.instance.GetMissionData(saveKey).index;
 
-        return index == id ? true : false;
+        return index == id;
     }
 
     /// <summary>

@@ -44,8 +44,6 @@ public class MissionGroup : MonoBehaviour
     {
         int num = mission.Count;
 
-        bool flag = false;
-
         for (int i = 0; i < mission.Count; i++)
         {
             MissionData m = mission[i];
@@ -57,9 +55,9 @@ public class MissionGroup : MonoBehaviour
         }
 
         // Cleared when no child is left uncleared; an empty group counts as cleared at once.
-        flag = (num == 0);
+        bool allCleared = (num == 0);
 
-        if (!clearFlag && flag)
+        if (!clearFlag && allCleared)
         {
             clearFlag = true;
             // The flag is saved before the gift is added, so a failure while granting still leaves
@@ -80,7 +78,7 @@ public class MissionGroup : MonoBehaviour
     {
         int load = SaveData.instance.LoadInt(saveKey, 0);
         
-        clearFlag = load == 1 ? true : false;
+        clearFlag = load == 1;
     }
 
     public void SetUp(bool flag)

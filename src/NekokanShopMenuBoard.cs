@@ -129,35 +129,32 @@ public class NekokanShopMenuBoard : Board {
 	//情報ボードを作成する
 	public void CreateInfoBoard()
 	{
-		GameObject cantvasObj = CreateObject.CreateGameObject(infoBoard,this.transform,false);
-		cantvasObj.GetComponent<ShopInfoBoard>().SetUp("ねこ缶を購入しました。");
+		GameObject board = CreateObject.CreateGameObject(infoBoard,this.transform,false);
+		board.GetComponent<ShopInfoBoard>().SetUp("ねこ缶を購入しました。");
 	}
 
 	public void CreateNekokanBuyBoardMoney(string  purchaseKey, int nekokanCount, int requireYen)
 	{
-		GameObject cantvasObj = CreateObject.CreateGameObject(moneyBoard, this.transform, false);
-		cantvasObj.GetComponent<NekokanBuyBoardMoney> ().SetUp (purchaseKey, nekokanCount, requireYen);
+		GameObject board = CreateObject.CreateGameObject(moneyBoard, this.transform, false);
+		board.GetComponent<NekokanBuyBoardMoney> ().SetUp (purchaseKey, nekokanCount, requireYen);
 
 	}
 
 	public void CreateNekokanBuyBoardFish(int fishNum, int nekokanNum)
 	{
-		GameObject cantvasObj = CreateObject.CreateGameObject (fishBoard, this.transform, false);
+		GameObject board = CreateObject.CreateGameObject (fishBoard, this.transform, false);
 		// Reorders the arguments, since NekokanBuyBoardFish.SetUp takes cans first.
-		cantvasObj.GetComponent<NekokanBuyBoardFish> ().SetUp (nekokanNum, fishNum);
+		board.GetComponent<NekokanBuyBoardFish> ().SetUp (nekokanNum, fishNum);
 
 	}
 
 	public void CreateNekokanBuyBoardAdvertisement()
 	{
-		GameObject cantvasObj = CreateObject.CreateGameObject(this.AdvertisementBoard, this.transform, false);
+		CreateObject.CreateGameObject(this.AdvertisementBoard, this.transform, false);
 		
 	}
 
 	public void UpdateMovieCountText(int max,int countPlay)
 	{
-		// The values are copied into locals only and no text is updated.
-		int maxCount = max;
-		int count = countPlay;
 	}
 }

@@ -103,22 +103,22 @@ public class PresentMenuBoard : Board {
 	}
 	public void CreateAllGetBoard()
 	{
-		GameObject cantvasObj = CreateObject.CreateGameObject(allGetBoard,this.transform,false);
+		CreateObject.CreateGameObject(allGetBoard,this.transform,false);
 	}
 	public void CreateAllGetInfoBoard()
 	{
-		GameObject cantvasObj = CreateObject.CreateGameObject(allGetInfoBoard,this.transform,false);
+		CreateObject.CreateGameObject(allGetInfoBoard,this.transform,false);
 	}
 	public void CreateOneGetBoard(PresentObject present)
 	{
-		GameObject cantvasObj = CreateObject.CreateGameObject(oneGetBoard,this.transform,false);
+		GameObject board = CreateObject.CreateGameObject(oneGetBoard,this.transform,false);
 		// presentObj is assigned before SetUp, so SetUp can run with it already set.
-		cantvasObj.GetComponent<OneGetBoard>().presentObj=present;
-		cantvasObj.GetComponent<OneGetBoard>().SetUp(present);
+		board.GetComponent<OneGetBoard>().presentObj=present;
+		board.GetComponent<OneGetBoard>().SetUp(present);
 	}
 	public void CreateOneGetInfoBoard(PresentObject present)
 	{
-		GameObject cantvasObj = CreateObject.CreateGameObject(oneGetInfoBoard,this.transform,false);
-		cantvasObj.GetComponent<OneGetInfoBoard>().SetUp(present);
+		GameObject board = CreateObject.CreateGameObject(oneGetInfoBoard,this.transform,false);
+		board.GetComponent<OneGetInfoBoard>().SetUp(present);
 	}
 }
