@@ -5,8 +5,6 @@ public class BoardMaker : MonoBehaviour {
     public GameObject CreateBoard(GameObject obj)
     {
         // Boards are created as children of this maker.
-        GameObject board = CreateObject.CreateGameObject(obj,this.transform,false);
-
-        return board;
+        return CreateObject.CreateGameObject(obj,this.transform,false);
     }
 }

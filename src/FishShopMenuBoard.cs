@@ -112,7 +112,7 @@ public class FishShopMenuBoard : Board {
 	public void PushFishButton(int fishNum,int nekocanNum)
 	{
 		// Each press creates a new buy board under this one, so repeated presses stack boards.
-		GameObject fishBoard = CreateObject.CreateGameObject (fishBuyBoard, this.transform.transform, false);
+		GameObject fishBoard = CreateObject.CreateGameObject (fishBuyBoard, this.transform, false);
 		fishBoard.GetComponent<FishBuyBoard> ().SetUp(fishNum, nekocanNum);
 	}
 
@@ -133,13 +133,13 @@ public class FishShopMenuBoard : Board {
 	//情報ボードを作成する
 	public void CreateInfoBoard()
 	{
-		GameObject cantvasObj = CreateObject.CreateGameObject(infoBoard,this.transform,false);
+		CreateObject.CreateGameObject(infoBoard,this.transform,false);
 	}
 
 	//ねこ缶不足エラーボードを作成する
 	public void CreateLackBoard()
 	{
-		GameObject cantvasObj = CreateObject.CreateGameObject(lackBoard,this.transform,false);
+		CreateObject.CreateGameObject(lackBoard,this.transform,false);
 	}
 
 }

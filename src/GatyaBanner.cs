@@ -59,7 +59,7 @@ public class GatyaBanner : MonoBehaviour
         {
             this.ticket.SetActive(false);
             this.nekocan.SetActive(true);
-            priceText.text = 30.ToString();
+            priceText.text = _price.ToString();
         }
 
         

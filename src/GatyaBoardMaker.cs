@@ -5,7 +5,6 @@ public class GatyaBoardMaker : MonoBehaviour
     public GameObject CreateBoard(GameObject obj)
     {
         // The board is parented under this maker.
-        GameObject board = CreateObject.CreateGameObject(obj, transform, false);        
-        return board;
+        return CreateObject.CreateGameObject(obj, transform, false);
     }
 }

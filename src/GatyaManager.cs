@@ -103,7 +103,7 @@ public class GatyaManager : MonoBehaviour {
         bool ret = true;
         if (kind == GatyaBoard.Kind.TICKET) return ret;
         if (!PurchasableCurrencyManager.instance.IsNekocanEnough(cost)) {
-            GameObject board = FindObjectOfType<BoardMaker>().CreateBoard(nekocanEmptyPanelPrefab);
+            FindObjectOfType<BoardMaker>().CreateBoard(nekocanEmptyPanelPrefab);
             ret = false;
         }
         return ret;

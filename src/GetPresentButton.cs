@@ -20,7 +20,6 @@ public class GetPresentButton: MonoBehaviour
     public PresentObject SetPresentObject()
     {
         // The button sits under the PresentObject row it claims.
-        PresentObject obj = GetComponentInParent<PresentObject>();
-        return obj;
+        return GetComponentInParent<PresentObject>();
     }
 }

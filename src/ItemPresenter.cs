@@ -166,8 +166,7 @@ public class ItemPresenter : MonoBehaviour
         Debug.Log(limitTime);
         //比較
         if (Utility.CompareDate(thisTime, limitTime)) { Debug.Log("期限内です"); return true; }
-        string text = "期限が過ぎています";
-        Debug.Log(text);
+        Debug.Log("期限が過ぎています");
         return false;
     }
 

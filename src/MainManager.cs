@@ -72,7 +72,7 @@ public class MainManager : MonoBehaviour
         neko = NekoDataManager.instance.GetNekoData(id);
         playerDataManager.leader = id;
 
-        SaveData.instance.Save("SelectLeaderNeko", (int)id, false);
+        SaveData.instance.Save(SaveData.LEADER_NEKO_KEY, (int)id, false);
 
         leaderImage.GetComponent<Image>().sprite = NekoDataManager.instance.GetNekoData(playerDataManager.leader).GetNekoImage();
         nekoName.text = neko.nekoName;

@@ -104,14 +104,11 @@ public class MainNekoBallManager : MonoBehaviour
     private void CheckHitMainNekoBall( GameObject ball1, GameObject ball2 )
     {
 
-        Transform rt1 = ball1.GetComponent<Transform>();
-        Transform rt2 = ball2.GetComponent<Transform>();
 
         float dist = Vector2.Distance( ball1.transform.position, ball2.transform.position );
         if( dist < ball1.GetComponent<MainNekoBall>().range + ball2.GetComponent<MainNekoBall>().range )
         {
-            Vector2 vec = new Vector2();
-            vec = ball1.transform.position - ball2.transform.position;
+            Vector2 vec = ball1.transform.position - ball2.transform.position;
             vec.Normalize();
             // Pushes ball1 to exactly 1 world unit from ball2, which matches the two default
             // ranges of 0.5 added together.

@@ -21,7 +21,6 @@ public class MissionMenu : MainButton
     public override void Init()
     {
         mode = MODE.START;
-        PlayerDataManager playerData = PlayerDataManager.instance;
 
         menuButtonManager.GetComponent<MainButtonManager>().SetUpMainButton( 0, button1Image, true, true );
         menuButtonManager.GetComponent<MainButtonManager>().SetUpMainButton( 1, button2Image, true, true );

@@ -55,7 +55,6 @@ public class MissionPage : MonoBehaviour
     public bool CheckClear()
     {
         int count = missionGroup.Count;
-        bool ret = false;
         for (int i = 0; i < missionGroup.Count; ++i)
         {
             MissionGroup group = missionGroup[i];
@@ -64,7 +63,7 @@ public class MissionPage : MonoBehaviour
                 --count;
             }
         }
-        ret = count == 0 ? true : false;
+        bool ret = count == 0;
         // The reward and save happen only on the false-to-true change of clearFlag, so repeat
         // calls never grant it twice.
         if(!clearFlag && ret)
@@ -86,7 +85,7 @@ public class MissionPage : MonoBehaviour
     {
         // Any stored value other than 1 loads as not cleared.
         int flag = SaveData.instance.LoadInt(saveKey, 0);
-        clearFlag = flag == 1 ? true : false;
+        clearFlag = flag == 1;
     }
     public void SetUp(bool flag)
     {

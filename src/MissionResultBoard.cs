@@ -131,7 +131,7 @@ public class MissionResultBoard : MonoBehaviour
 			if (MissionOrderManager.instance.orderClearFlag)
 			{
                 step = Step.STAMPWAIT;
-                GameObject stamp = Instantiate(clearStamp, Vector2.zero, Quaternion.identity) as GameObject;
+                GameObject stamp = Instantiate(clearStamp, Vector2.zero, Quaternion.identity);
                 // The stamp is parented to the mission button and placed at the prefab's own local
                 // position.
                 stamp.transform.SetParent(missionButton.transform);

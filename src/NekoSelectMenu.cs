@@ -19,8 +19,7 @@ public class NekoSelectMenu : MainButton
     public override void Init()
     {
         mode = MODE.START;
-        PlayerDataManager playerData = PlayerDataManager.instance;
-        leaderID = playerData.leader;
+        leaderID = PlayerDataManager.instance.leader;
 
         menuButtonManager.GetComponent<MainButtonManager>().SetUpMainButton( 0, button1Image, true, true );
         menuButtonManager.GetComponent<MainButtonManager>().SetUpMainButton( 1, button2Image, true, true );

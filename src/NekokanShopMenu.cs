@@ -23,7 +23,6 @@ public class NekokanShopMenu : MainButton
     {
         mode = MODE.START;
 
-        PlayerDataManager p = PlayerDataManager.instance;
 
         menuButtonManager.GetComponent<MainButtonManager>().SetUpMainButton(0, button1Image, true, true);
         menuButtonManager.GetComponent<MainButtonManager>().SetUpMainButton(1, button2Image, true, true);

@@ -165,11 +165,6 @@ public class PresentData : MonoBehaviour
     /// <returns>文字列としての日付</returns>
     public string GetPresentDateText()
     {
-        string text;
-        int _year = _presentDate.Year;       //年
-        int _month = _presentDate.Month;     //月
-        int _day = _presentDate.Day;         //日付
-        text = _year + "/" + _month + "/" + _day;
-        return text;
+        return _presentDate.Year + "/" + _presentDate.Month + "/" + _presentDate.Day;
     }
 }

@@ -40,7 +40,6 @@ public class SearchSwipe : SwipeManager
 
     void Awake()
     {
-        virtualPos = new Vector3();
         virtualPos = Vector3.zero;
     }
 
@@ -68,7 +67,6 @@ public class SearchSwipe : SwipeManager
     {
         float vectorX = touchEndPos.x - dragPos.x;
         float diff = touchEndPos.x - touchStartPos.x;
-        float vectorY = touchEndPos.y - dragPos.y;
         virtualPos.x += vectorX;
 
 

@@ -82,19 +82,19 @@ public class SystemMenu : MainButton {
     {
         // The prefab becomes a child of this menu, keeping local values, and is then moved to x 0
         // at the board's world height.
-        var sysMenuBoard = Instantiate(systemMenuBoard[(int)SYSTEMMENUBOARD.PLAYINFO], Vector2.zero, Quaternion.identity) as GameObject;
+        var sysMenuBoard = Instantiate(systemMenuBoard[(int)SYSTEMMENUBOARD.PLAYINFO], Vector2.zero, Quaternion.identity);
 		sysMenuBoard.transform.SetParent(this.transform, false);
         sysMenuBoard.transform.position = new Vector2(0, board.transform.position.y);
     }
     public void PushHowToPlayButton()
     {
-        var sysMenuBoard = Instantiate(systemMenuBoard[(int)SYSTEMMENUBOARD.HOWTOPLAY], Vector2.zero, Quaternion.identity) as GameObject;
+        var sysMenuBoard = Instantiate(systemMenuBoard[(int)SYSTEMMENUBOARD.HOWTOPLAY], Vector2.zero, Quaternion.identity);
 		sysMenuBoard.transform.SetParent(this.transform, false);
 		sysMenuBoard.transform.position = new Vector2(0, board.transform.position.y);
     }
     public void PushSoundButton()
     {
-        var sysMenuBoard = Instantiate(systemMenuBoard[(int)SYSTEMMENUBOARD.SOUND], Vector2.zero, Quaternion.identity) as GameObject;
+        var sysMenuBoard = Instantiate(systemMenuBoard[(int)SYSTEMMENUBOARD.SOUND], Vector2.zero, Quaternion.identity);
 		sysMenuBoard.transform.SetParent(this.transform, false);
 		sysMenuBoard.transform.position = new Vector2(0, board.transform.position.y);
     }
