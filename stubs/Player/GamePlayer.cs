@@ -42,14 +42,14 @@ namespace Player
             {
                 case "screen": return Screen();
                 case "press": return Press(string.Join(" ", parts.Skip(1).ToArray())) ? "" : "no button " + string.Join(" ", parts.Skip(1).ToArray()) + "\n";
-                case "tap": Tap(F(parts[1]), F(parts[2])); return "";
-                case "drag": Drag(parts.Skip(1).Select(F).ToArray()); return "";
-                case "wait": Wait(F(parts[1])); return "";
+                case "tap": Tap(ParseNumber(parts[1]), ParseNumber(parts[2])); return "";
+                case "drag": Drag(parts.Skip(1).Select(ParseNumber).ToArray()); return "";
+                case "wait": Wait(ParseNumber(parts[1])); return "";
                 case "quit": Quit(); return "";
                 default: return "commands: screen, press NAME, tap X Y, drag X1 Y1 X2 Y2, wait SECONDS, quit\n";
             }
         }
-        static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+        static float ParseNumber(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
         public void Frame()
         {
