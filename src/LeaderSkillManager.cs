@@ -373,9 +373,9 @@ public class LeaderSkillManager : MonoBehaviour {
 
     /// <summary>
     /// Called when the skill effect ends; it applies the skill and returns control to the puzzle.
-    /// NEKO5 and NEKO18 leave skillFlag set, start the looping sound, and show the time display and
-    /// skill-limit object, so EndSkill later stops all three. Every other cat clears skillFlag right
-    /// away.
+    /// NEKO5 and NEKO18 leave skillFlag set, start the looping sound, and show the time display
+    /// and skill-limit object, so EndSkill later stops all three. Every other cat clears skillFlag
+    /// right away.
     /// </summary>
     public void OnEffectFinish()
     {
